@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WELMELIO
+{
+    public partial class App : Application
+    {
+    }
+}

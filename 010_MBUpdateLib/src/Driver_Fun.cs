@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace MB_Update_Lib
+{
+    public class Driver_Fun
+    {
+        public static List<string[]> Get_Driver_info(string File_Path)
+        {
+            List<string[]> Driver_Info = new List<string[]>();
+            string Line = "";
+            StreamReader sr = new StreamReader(File_Path);
+
+            while ((Line = sr.ReadLine()) != null)
+            {
+                string[] RAW = Line.Split(',');
+                Driver_Info.Add(RAW);
+            }
+            sr.Close();
+
+            return Driver_Info;
+        }
+    }
+}
