@@ -89,12 +89,9 @@ namespace RGBFI
             }  
         }
 
-        /// <summary>
-        /// Always returns false whatever the list holds.
-        /// </summary>
         public bool Contains(IRGBDev item)
         {
-            return false;
+            return innerCol.Contains(item);
         }
         public void Add(IRGBDev item)
         {
@@ -122,12 +119,9 @@ namespace RGBFI
             get { return false; }
         }
 
-        /// <summary>
-        /// Always returns true and leaves the list unchanged.
-        /// </summary>
         public bool Remove(IRGBDev item)
         {
-            return true;
+            return innerCol.Remove(item);
         }
     }
 }
