@@ -304,7 +304,7 @@ namespace FileDropLib
 
                                     if (filegroup.Count == 0)
                                     {
-                                        filegroup.Add(new FileObject(false, Command[3], Helper.path, Command[1], Command[4], false));
+                                        filegroup.Add(new FileObject(false, Command[3], Path.Combine(Helper.path, Command[3]), Command[1], Command[4], false));
                                     }
                                     else
                                     {
@@ -313,12 +313,12 @@ namespace FileDropLib
                                         {
                                             if (fo_check.File_Owner != Command[1])
                                             {
-                                                filegroup.Add(new FileObject(false, Command[3], Helper.path, Command[1], Command[4], false));
+                                                filegroup.Add(new FileObject(false, Command[3], Path.Combine(Helper.path, Command[3]), Command[1], Command[4], false));
                                             }
                                         }
                                         else
                                         {
-                                            filegroup.Add(new FileObject(false, Command[3], Helper.path, Command[1], Command[4], false));
+                                            filegroup.Add(new FileObject(false, Command[3], Path.Combine(Helper.path, Command[3]), Command[1], Command[4], false));
                                         }
                                     }
                                 }
@@ -366,9 +366,9 @@ namespace FileDropLib
                                     //if the command goes from receiver
                                     foreach (FileObject obj in filegroup)
                                     {
-                                        SelectedFile = obj;
-                                        if (SelectedFile.File_Name == Command[3] && SelectedFile.File_Owner == Command[1])
+                                        if (obj.File_Name == Command[3] && obj.File_Owner == Command[1])
                                         {
+                                            SelectedFile = obj;
                                             //waiting for fakearray
                                             if (Command[4] == "on")
                                             {
@@ -678,7 +678,7 @@ namespace FileDropLib
                 //reset last select, change color
                 if (SelectedTarget != null)
                 {
-                    CommandGroup("BreakUp", "null", "null", "null");
+                    CommandGroup("BreakUp", SelectedTarget.ComputerIp, "null", "null");
                     SelectedTarget.IsChecked = false;
                     SelectedTarget.Img = new BitmapImage(new Uri(@"Resources\Default\icon_Devices.png", UriKind.Relative));
                     SelectedTarget.Textcolor = ColorHex(0);
@@ -1104,7 +1104,19 @@ namespace FileDropLib
             self_filepath = null;
             dName = null;
             
-            if(SelectedFile.HalfCancel == false)
+            if (e.Error != null)
+            {
+                //copy failed: the receiver drops its row and partial file, the queue goes on
+                Dispatcher.Invoke(() =>
+                {
+                    if (SelectedTarget != null)
+                    {
+                        CommandGroup("DelFile", SelectedTarget.ComputerIp, SelectedFile.File_Name, "null");
+                    }
+                });
+                SelectedFile.HalfCancel = true;
+            }
+            else if(SelectedFile.HalfCancel == false)
             {
                 SelectedFile.File_Complete = true;
             }
@@ -1172,13 +1184,11 @@ namespace FileDropLib
                     }
                     else if (fo_input.File_Complete == true)
                     {
-                        //use foreground to change object value
+                        //use foreground to change object value, the file was moved when FakeTimer off came
                         f_percent = 100;
 
                         Dispatcher.Invoke(() =>
                         {
-                            SelectedPathObject path = PathBox.SelectedValue as SelectedPathObject;
-                            Helper.FileMove(SelectedFile.File_Name, path.SelectedPath);
                             fo_input.DValue = 100;
                             f_Lfo.RemoveAt(0);
                         });
