@@ -12,5 +12,14 @@ namespace LannoRen.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://cloudmatrix.example/interval")]
+        public string CloudMatrixUrl {
+            get {
+                return ((string)(this["CloudMatrixUrl"]));
+            }
+        }
     }
 }
