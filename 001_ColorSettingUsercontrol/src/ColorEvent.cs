@@ -6,6 +6,11 @@ using System;
 namespace Color_Setting_Usercontrol
 {
     /// <summary>
+    /// Handler type of ucColorPicker.OnColorChange.
+    /// </summary>
+    public delegate void ColorChangeEventHandler(object sender, ColorEvent e);
+
+    /// <summary>
     /// Routed event arguments that carry a colour as a 32-bit ARGB number.
     /// </summary>
     public class ColorEvent : RoutedEventArgs

@@ -16,7 +16,7 @@ namespace Color_Setting_Usercontrol
             // A colour with zero alpha becomes opaque, so 0x00112233 is treated as 0xFF112233.
             if((Argb & 0xFF000000) != 0xFF000000 )
             {
-                Argb += 0xFF000000;
+                Argb |= 0xFF000000;
             }
             // Reading alpha from temp[3] relies on BitConverter's little-endian byte order.
             byte[] temp = BitConverter.GetBytes(Argb);
