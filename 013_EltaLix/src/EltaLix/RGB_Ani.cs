@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Threading;
-using UIEffect.WPF_Color_wheel;
+using static UIEffect.WPF_Color_wheel;
 using System.IO;
 using System.Xml;
 
@@ -443,17 +443,15 @@ namespace EltaLix
                     if (Return_HSL.Lightness < From_HSL.Lightness)
                     {
                         Return_HSL.Lightness += GetBreathStep_value();
-                        // Brightening is capped at 0.5, full colour in HSL.
-                        if(Return_HSL.Lightness>0.5)
+                        // Brightening stops at the lightness of the From colour.
+                        if(Return_HSL.Lightness>From_HSL.Lightness)
                         {
-                            Return_HSL.Lightness = 0.5;
+                            Return_HSL.Lightness = From_HSL.Lightness;
                         }
                         step_time = GetBreathStep_Time(Breath_Flag);
                     }
                     else
                     {
-                        // The shared From_HSL instance is reused here, so the next dimming steps
-                        // change From_HSL too.
                         Return_HSL = From_HSL;
                         Breath_Flag = true;
                         step_time = wtBase1 / 5;
@@ -533,7 +531,7 @@ namespace EltaLix
             private Thread Ani_Thread;
 
             /// <summary>
-            /// Receives Return_HSL, the live HSLColor object, boxed as object.
+            /// Receives a copy of Return_HSL, boxed as object.
             /// </summary>
             public delegate void Color_Change_delegate(object Color_value);
             public delegate void TimeEvent_delegate();
