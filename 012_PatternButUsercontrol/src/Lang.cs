@@ -30,7 +30,7 @@ namespace Pattern_But_Usercontrol
                 {
                     Set_Lang_File_Resource("en-US");
                 }
-                Result = Lang_Resource[Key] as string;
+                Result = (Lang_Resource[Key] as string) ?? Key;
                 // Dictionary text stores line breaks as literal backslash-r and backslash-n pairs,
                 // and these become real control characters.
                 Result = Result.Replace("\\r", "\r");

@@ -245,8 +245,8 @@ namespace Pattern_But_Usercontrol
                     }
    
                 }
-                // Twelve is one full page, two columns by six rows.
-                if (Pattern_List_Property.Count >= 12)
+                // Twelve is one full page, two columns by six rows; more need the second page.
+                if (Pattern_List_Property.Count > 12)
                 {
                     Next_but.Background = FindResource("Down_but_Default") as ImageBrush;
                     Next_but.Foreground = FindResource("Down_but_Click") as ImageBrush;
