@@ -53,8 +53,8 @@ namespace Update_Center
         }
 
         /// <summary>
-        /// Set_But 0 shows Msg_text in the OK panel and 1 switches to the Yes/No panel. Any other
-        /// value leaves both panels as they were.
+        /// Set_But 0 shows Msg_text in the OK panel and 1 in the Yes/No panel. Any other value
+        /// leaves both panels as they were.
         /// </summary>
         public void Set_Msg(string Msg_text,int Set_But)
         {
@@ -66,6 +66,7 @@ namespace Update_Center
                     YesNo_Grid.Visibility = Visibility.Hidden;
                     break;
                 case 1:
+                    YES_NO_Desp.Text = Msg_text;
                     Exit_Grid.Visibility = Visibility.Hidden;
                     YesNo_Grid.Visibility = Visibility.Visible;
                     break;

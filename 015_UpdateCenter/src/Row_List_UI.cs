@@ -107,8 +107,6 @@ namespace Update_Center
                     Sel_Ceeck_Box = new CheckBox();
                     Sel_Ceeck_Box.Uid = Index.ToString();
                     Sel_Ceeck_Box.Tag = Updtae_info;
-
-                    Sel_Ceeck_Box = new CheckBox();
                     Sel_Ceeck_Box.Style = Style_dictionary["GbtSquareCheckBoxStyle"];
                     Sel_Ceeck_Box.Content = Updtae_info.Name;
 
