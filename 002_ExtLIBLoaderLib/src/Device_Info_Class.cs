@@ -160,7 +160,7 @@ namespace ExtLIB_Loader_Lib
         }
         /// <summary>
         /// Returns the union of capabilities across all devices, without duplicates and in
-        /// first-seen order. WIN_UPDATE is always left out. On error, returns whatever was gathered
+        /// first-seen order. Cap_Update is always left out. On error, returns whatever was gathered
         /// so far.
         /// </summary>
         public static List<Capability_Keys> Get_All_Cap(ref List<Device_Info_Class> Device_List)
@@ -172,7 +172,7 @@ namespace ExtLIB_Loader_Lib
                 {
                     foreach (var Temp_Keys in Get_Device_Cap_List(Temp_Device_Cap.Device_Cap))
                     {
-                        if (Temp_Keys == Capability_Keys.WIN_UPDATE)
+                        if (Temp_Keys == Capability_Keys.Cap_Update)
                             continue;
                         if (Temp_List.FindIndex(X => X == Temp_Keys) == -1)
                             Temp_List.Add(Temp_Keys);
@@ -193,47 +193,47 @@ namespace ExtLIB_Loader_Lib
         public static List<Capability_Keys> Get_Device_Cap_List(Device_Capability_Desp Caps)
         {
             List<Capability_Keys> Temp_Device_Caps = new List<Capability_Keys>();
-            if ((Caps.Support_Flag & (int)Capability_Keys.GENERAL) == (int)Capability_Keys.GENERAL)
-                Temp_Device_Caps.Add(Capability_Keys.GENERAL);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_General) == (int)Capability_Keys.Cap_General)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_General);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.DASHBOARD) == (int)Capability_Keys.DASHBOARD)
-                Temp_Device_Caps.Add(Capability_Keys.DASHBOARD);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_Dashboard) == (int)Capability_Keys.Cap_Dashboard)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_Dashboard);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.FAN) == (int)Capability_Keys.FAN)
-                Temp_Device_Caps.Add(Capability_Keys.FAN);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_FanControl) == (int)Capability_Keys.Cap_FanControl)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_FanControl);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.PERFORMANCE) == (int)Capability_Keys.PERFORMANCE)
-                Temp_Device_Caps.Add(Capability_Keys.PERFORMANCE);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_Performance) == (int)Capability_Keys.Cap_Performance)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_Performance);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.RGB) == (int)Capability_Keys.RGB)
-                Temp_Device_Caps.Add(Capability_Keys.RGB);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_RGB) == (int)Capability_Keys.Cap_RGB)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_RGB);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.RECOVERY) == (int)Capability_Keys.RECOVERY)
-                Temp_Device_Caps.Add(Capability_Keys.RECOVERY);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_Recovery) == (int)Capability_Keys.Cap_Recovery)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_Recovery);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.GIG_INFORMAITON) == (int)Capability_Keys.GIG_INFORMAITON)
-                Temp_Device_Caps.Add(Capability_Keys.GIG_INFORMAITON);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_HwInfo) == (int)Capability_Keys.Cap_HwInfo)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_HwInfo);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.MACRO_CENTER) == (int)Capability_Keys.MACRO_CENTER)
-                Temp_Device_Caps.Add(Capability_Keys.MACRO_CENTER);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_Macro) == (int)Capability_Keys.Cap_Macro)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_Macro);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.KEYBOARD_TOOL) == (int)Capability_Keys.KEYBOARD_TOOL)
-                Temp_Device_Caps.Add(Capability_Keys.KEYBOARD_TOOL);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_KeyBoardTool) == (int)Capability_Keys.Cap_KeyBoardTool)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_KeyBoardTool);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.LCDPANEL_TOOL) == (int)Capability_Keys.LCDPANEL_TOOL)
-                Temp_Device_Caps.Add(Capability_Keys.LCDPANEL_TOOL);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_LCDPanel) == (int)Capability_Keys.Cap_LCDPanel)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_LCDPanel);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.MOUSE_TOOL) == (int)Capability_Keys.MOUSE_TOOL)
-                Temp_Device_Caps.Add(Capability_Keys.MOUSE_TOOL);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_MouseTool) == (int)Capability_Keys.Cap_MouseTool)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_MouseTool);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.SIDEKICK) == (int)Capability_Keys.SIDEKICK)
-                Temp_Device_Caps.Add(Capability_Keys.SIDEKICK);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_Sidekick) == (int)Capability_Keys.Cap_Sidekick)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_Sidekick);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.SSD_TOOL) == (int)Capability_Keys.SSD_TOOL)
-                Temp_Device_Caps.Add(Capability_Keys.SSD_TOOL);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_SsdTool) == (int)Capability_Keys.Cap_SsdTool)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_SsdTool);
 
-            if ((Caps.Support_Flag & (int)Capability_Keys.WIN_UPDATE) == (int)Capability_Keys.WIN_UPDATE)
-                Temp_Device_Caps.Add(Capability_Keys.WIN_UPDATE);
+            if ((Caps.Support_Flag & (int)Capability_Keys.Cap_Update) == (int)Capability_Keys.Cap_Update)
+                Temp_Device_Caps.Add(Capability_Keys.Cap_Update);
 
             return Temp_Device_Caps;
         }
@@ -309,46 +309,46 @@ namespace ExtLIB_Loader_Lib
             {
                 switch (Query_Cap)
                 {
-                    case Capability_Keys.DASHBOARD:
+                    case Capability_Keys.Cap_Dashboard:
                         Desp = "Dashboard";
                         break;
-                    case Capability_Keys.GENERAL:
+                    case Capability_Keys.Cap_General:
                         Desp = "General";
                         break;
-                    case Capability_Keys.GIG_INFORMAITON:
+                    case Capability_Keys.Cap_HwInfo:
                         Desp = "HW Info";
                         break;
-                    case Capability_Keys.KEYBOARD_TOOL:
+                    case Capability_Keys.Cap_KeyBoardTool:
                         Desp = "Keyboard Tool";
                         break;
-                    case Capability_Keys.LCDPANEL_TOOL:
+                    case Capability_Keys.Cap_LCDPanel:
                         Desp = "LCDPanel";
                         break;
-                    case Capability_Keys.MACRO_CENTER:
+                    case Capability_Keys.Cap_Macro:
                         Desp = "Macro Center";
                         break;
-                    case Capability_Keys.MOUSE_TOOL:
+                    case Capability_Keys.Cap_MouseTool:
                         Desp = "Mouse Tool";
                         break;
-                    case Capability_Keys.RECOVERY:
+                    case Capability_Keys.Cap_Recovery:
                         Desp = "Recovery";
                         break;
-                    case Capability_Keys.SIDEKICK:
+                    case Capability_Keys.Cap_Sidekick:
                         Desp = "Sidekick";
                         break;
-                    case Capability_Keys.SSD_TOOL:
+                    case Capability_Keys.Cap_SsdTool:
                         Desp = "SSD Tool";
                         break;
-                    case Capability_Keys.WIN_UPDATE:
+                    case Capability_Keys.Cap_Update:
                         Desp = "Update Center";
                         break;
-                    case Capability_Keys.PERFORMANCE:
+                    case Capability_Keys.Cap_Performance:
                         Desp = "Performance";
                         break;
-                    case Capability_Keys.RGB:
+                    case Capability_Keys.Cap_RGB:
                         Desp = "RGB Fusion";
                         break;
-                    case Capability_Keys.FAN:
+                    case Capability_Keys.Cap_FanControl:
                         Desp = "FAN Control";
                         break;
                     default:

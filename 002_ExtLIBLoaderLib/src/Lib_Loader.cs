@@ -365,7 +365,7 @@ namespace ExtLIB_Loader_Lib
                         Temp_Device_Sync = new Device_Sync_Info();
                         Temp_Device_Sync.Device_Category_ID = (Category_ID_Enum)(Temp_Devcie_But.Device_Category_ID);
                         Temp_Device_Sync.Device_ID = (Temp_Devcie_But.Device_ID);
-                        Temp_Device_Sync.Support_Flag = Capability_Keys.RGB;
+                        Temp_Device_Sync.Support_Flag = Capability_Keys.Cap_RGB;
 
                         // This copies the delegate as it stands now. Handlers added to ucSyncRGB
                         // later do not reach this entry.
@@ -429,7 +429,7 @@ namespace ExtLIB_Loader_Lib
             {
                 UI_Ini_Device_Args_Class Temp_list = new UI_Ini_Device_Args_Class();
                 Temp_list.Device_ID = DevInfo.Device_ID;
-                Temp_list.FunctionPage = Capability_Keys.WIN_UPDATE;
+                Temp_list.FunctionPage = Capability_Keys.Cap_Update;
                 Temp_list.Ext_Desp = new Dictionary<string, string>();
                 Temp_list.Ext_Desp.Add("Cap_Update", "Query");
             }

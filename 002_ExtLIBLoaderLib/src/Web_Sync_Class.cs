@@ -35,7 +35,7 @@ namespace ExtLIB_Loader_Lib
         public static extern int GetPrivateProfileInt(String section, String key, int def, String filePath);
         [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
         public static extern bool WritePrivateProfileString(String section, String key, String val, String filePath);
-        public event GBT_Capability_Event_delegate UI_Event;
+        public event IXTELIO_Capability_Event_delegate UI_Event;
         public void Start_Web_Sync(Object Thread_Args)
         {
             try

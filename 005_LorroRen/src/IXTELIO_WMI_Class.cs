@@ -16,7 +16,11 @@ namespace LorroRen
         Driver,
         Software,
         Firmware,
-        Bios
+        Bios,
+        LinuxBios,
+        AutoInstall,
+        Manual,
+        OS_Patch
     }
 
     public enum UpdateGroup
@@ -24,7 +28,9 @@ namespace LorroRen
         Norrano,
         ThirdPartyRgbDevicesExtensions,
         Seltevia,
-        Aero
+        Aero,
+        Bios,
+        HARDWARE
     }
     #endregion
 }

@@ -33,6 +33,21 @@ namespace LorroRen
         AllinOne,//19 - All in one -- no use
         PSU,//20 - Power supply , no suse
         Storage,//21 - storage , no use      seems similar as MDot2SSD ,PCIeSSD , except of direct attach
+        AIO_Cooler,//22
+        Fan_Hub,//23
+        Speaker,//24
+        Soundcard,//25
+        SSD,//26
+        SSD_LASER_STAND,//27
+        LIB_Update,//28
+        Motion_Mechine,//29
+        RGBFusion2_0,//30
+        Liginting_Extender,//31
+        RGB_LED,//32
+        BDR,//33 - motherboard driver and BIOS updates
+        None,//34 - shown as a GCC component in the update list
+        GBT_Center,//35
+        GCC = -1,// the library update entry; a member appended after this one needs an explicit value
     };
 
     /// <summary>

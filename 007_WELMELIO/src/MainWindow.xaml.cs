@@ -196,9 +196,9 @@ namespace WELMELIO
                                         switch (Page_Nav.Current_Cap)
                                         {
 
-                                            case Capability_Keys.SSD_TOOL:
+                                            case Capability_Keys.Cap_SsdTool:
                                                 break;
-                                            case Capability_Keys.Recovery:
+                                            case Capability_Keys.Cap_Recovery:
                                                 Send_Windows_Message_To_User_Control(message, wParam, lParam);
                                                 break;
                                             default:
@@ -424,7 +424,7 @@ namespace WELMELIO
             {
                
                 Set_Windows_Hook();
-                Web_Sync_Obj.UI_Event += new GBT_Capability_Event_delegate(Web_Sync_Obj_UI_Event);
+                Web_Sync_Obj.UI_Event += new IXTELIO_Capability_Event_delegate(Web_Sync_Obj_UI_Event);
 
                 // First run: the flags are cleared so the update list is fetched before any
                 // library is loaded. Declining the EULA dialog ends the process with exit code 0.
@@ -913,7 +913,7 @@ namespace WELMELIO
             // mDevice_List before the saved sync flags are applied.
             Set_Menu(1);
             Menu_Select(0);
-            mDevice_List = Device_Info_Class.Get_Device_List_From_Cap(Capability_Keys.RGB_SYNC, ref Device_List);
+            mDevice_List = Device_Info_Class.Get_Device_List_From_Cap(Capability_Keys.Cap_RGB, ref Device_List);
             Set_Device_RGB_Sync_By_Flag();
             Log_Fun.Save_to_Log("[MSG 009]", "Have Device:" + Device_List.Count.ToString());
         }
@@ -1070,8 +1070,8 @@ namespace WELMELIO
                 foreach (Device_Capability_Desp Temp_Desp in ltEventargs)
                 {
                     // Accepts only the GCC-category entry named "LIB Update". The flag test passes
-                    // only when Support_Flag sets no bit outside Capability_Keys.Update.
-                    if (((Temp_Desp.Support_Flag | (int)Capability_Keys.Update) == (int)Capability_Keys.Update) &&
+                    // only when Support_Flag sets no bit outside Capability_Keys.Cap_Update.
+                    if (((Temp_Desp.Support_Flag | (int)Capability_Keys.Cap_Update) == (int)Capability_Keys.Cap_Update) &&
                             Temp_Desp.Device_Category_ID == (int)Category_ID_Enum.GCC &&
                             Temp_Desp.Device_Desp_Name.CompareTo("LIB Update") == 0)
                     {
@@ -1100,11 +1100,11 @@ namespace WELMELIO
             try
             {
                 // Found by reflection through its name, so Event_Fun must stay public and keep the
-                // GBT_Capability_Event_delegate signature. Otherwise GetMethod or CreateDelegate
+                // IXTELIO_Capability_Event_delegate signature. Otherwise GetMethod or CreateDelegate
                 // fails, this method returns null, and every plug-in is set up with a null
                 // callback.
                 MethodInfo info = this.GetType().GetMethod("Event_Fun");
-                return Delegate.CreateDelegate(typeof(GBT_Capability_Event_delegate), this, info);
+                return Delegate.CreateDelegate(typeof(IXTELIO_Capability_Event_delegate), this, info);
             }
             catch(Exception )
             {
@@ -1119,7 +1119,7 @@ namespace WELMELIO
                 {
                     object[] args = { m_HandleSource.Handle };
 
-                    UserControl_Obj_Class Temp_User_Control_Info = Find_Sel_UserControl(Capability_Keys.Sidekick, Temp_Cap);
+                    UserControl_Obj_Class Temp_User_Control_Info = Find_Sel_UserControl(Capability_Keys.Cap_Sidekick, Temp_Cap);
                     if (Temp_User_Control_Info != null)
                     {
                         IGBT_Usercontrol_Interface Temp_UserControl = Temp_User_Control_Info.UI_Controler;
@@ -1197,9 +1197,9 @@ namespace WELMELIO
                                             // key, the device list and UI are rebuilt.
                                             if (TD.Ext_Desp.ContainsKey("change") == true)
                                             {
-                                                if (TD.Ext_Desp["change"] != null && (TD.Support_Flag == (int)Capability_Keys.RGB_SYNC))
+                                                if (TD.Ext_Desp["change"] != null && (TD.Support_Flag == (int)Capability_Keys.Cap_RGB))
                                                 {
-                                                    Page_Nav.Current_Cap = Capability_Keys.RGB_SYNC;
+                                                    Page_Nav.Current_Cap = Capability_Keys.Cap_RGB;
                                                     Device_Click_Fun(TD);
                                                 }
                                             }
@@ -1320,7 +1320,7 @@ namespace WELMELIO
                 Download_Lib_List.Clear();
                 // These two names always head Download_Lib_List, whatever devices were found.
                 Download_Lib_List.Add("GCC.MainWindow");
-                Download_Lib_List.Add("GBT_RGB_Sync_Control.RGB_Sync_UI");
+                Download_Lib_List.Add("IXTELIO_RGB_Sync_Control.RGB_Sync_UI");
 
                 // Previously loaded controls are dropped here, so Load_Lib(true) must follow
                 // before the UI uses Lib_List.
@@ -1477,7 +1477,7 @@ namespace WELMELIO
             S_Device_Grid.Children.Clear();
             S_Device_Grid.RowDefinitions.Clear();
             mDevice_List = Device_Info_Class.Get_Device_List_From_Cap(Cap, ref Device_List);
-            if(Cap==Capability_Keys.RGB_SYNC)
+            if(Cap==Capability_Keys.Cap_RGB)
             {
                
                 Set_Sync_All_But();
@@ -1497,12 +1497,12 @@ namespace WELMELIO
                     S_Device_Grid.RowDefinitions.Add(D_Row);
                     S_Device_Grid.Children.Add(Create_Device_Button(mDevice_List[Index].Device_Cap, Index));
 
-                    if (Cap == Capability_Keys.RGB_SYNC)
+                    if (Cap == Capability_Keys.Cap_RGB)
                     {
                         S_Device_Grid.Children.Add(Create_Sync_Border(Index));
                         // The SYNC label and switch are added only when a library serves RGB_SYNC
                         // for this device.
-                        int Lib_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.RGB_SYNC, mDevice_List[Index].Device_Cap, Device_List);
+                        int Lib_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[Index].Device_Cap, Device_List);
                         if (Lib_Index != -1)
                         {
                             ToggleButton Temp_Tog_Button = Create_Device_Sync_Button(Lib_Index, Index);
@@ -1579,13 +1579,13 @@ namespace WELMELIO
                         Return_hButton.Foreground = this.FindResource("AIOClick") as ImageBrush;
         
                         break;
-                    case (int)Category_ID_Enum.Chassis:
+                    case (int)Category_ID_Enum.Case:
                         Return_hButton.Background = this.FindResource("CaseDefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("CaseHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("CaseClick") as ImageBrush;
           
                         break;
-                    case (int)Category_ID_Enum.CPU_Cooler:
+                    case (int)Category_ID_Enum.CpuCooler:
                         Return_hButton.Background = this.FindResource("CoolerDefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("CoolerHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("CoolerClick") as ImageBrush;
@@ -1602,7 +1602,7 @@ namespace WELMELIO
                         Return_hButton.BorderBrush = this.FindResource("MBHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("MBClick") as ImageBrush;
                         break;
-                    case (int)Category_ID_Enum.Headset:
+                    case (int)Category_ID_Enum.Headphone:
                         Return_hButton.Background = this.FindResource("HeadsetDefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("HeadsetHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("HeadsetClick") as ImageBrush;
@@ -1622,7 +1622,7 @@ namespace WELMELIO
 
                         break;
 
-                    case (int)Category_ID_Enum.MotherBoard:
+                    case (int)Category_ID_Enum.MB:
                         Return_hButton.Background = this.FindResource("MBDefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("MBHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("MBClick") as ImageBrush;
@@ -1653,12 +1653,12 @@ namespace WELMELIO
                         Return_hButton.BorderBrush = this.FindResource("MBHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("MBClick") as ImageBrush;
                         break;
-                    case (int)Category_ID_Enum.Power_Supply:
+                    case (int)Category_ID_Enum.PSU:
                         Return_hButton.Background = this.FindResource("PSUDefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("PSUHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("PSUClick") as ImageBrush;
                         break;
-                    case (int)Category_ID_Enum.RAM:
+                    case (int)Category_ID_Enum.Ram:
                         Return_hButton.Background = this.FindResource("RAMDefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("RAMHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("RAMClick") as ImageBrush;
@@ -1678,7 +1678,7 @@ namespace WELMELIO
                         Return_hButton.BorderBrush = this.FindResource("MBHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("MBClick") as ImageBrush;
                         break;
-                    case (int)Category_ID_Enum.GPU:
+                    case (int)Category_ID_Enum.VgaCard:
                         Return_hButton.Background = this.FindResource("VGADefault") as ImageBrush;
                         Return_hButton.BorderBrush = this.FindResource("VGAHover") as ImageBrush;
                         Return_hButton.Foreground = this.FindResource("VGAClick") as ImageBrush;
@@ -1728,10 +1728,10 @@ namespace WELMELIO
                 case Category_ID_Enum.AIO_Cooler:
                     temp_str = Category_ID_Enum.Fan_Hub.ToString();
                     break;
-                case Category_ID_Enum.Chassis:
+                case Category_ID_Enum.Case:
                     temp_str = "Chassis";
                     break;
-                case Category_ID_Enum.CPU_Cooler:
+                case Category_ID_Enum.CpuCooler:
                     temp_str = "AIO Cooler";     
                     break;
                 case Category_ID_Enum.Fan_Hub:
@@ -1740,7 +1740,7 @@ namespace WELMELIO
                 case Category_ID_Enum.Speaker:
                     temp_str = Category_ID_Enum.Fan_Hub.ToString();   
                     break;
-                case Category_ID_Enum.Headset:
+                case Category_ID_Enum.Headphone:
                     temp_str = "Hedset";
                     break;
 
@@ -1751,7 +1751,7 @@ namespace WELMELIO
                     temp_str = Category_ID_Enum.Fan_Hub.ToString();
                     break;
 
-                case Category_ID_Enum.MotherBoard:
+                case Category_ID_Enum.MB:
                     temp_str = "Motherboard";
                     break;
                 case Category_ID_Enum.SSD:
@@ -1770,10 +1770,10 @@ namespace WELMELIO
                 case Category_ID_Enum.SSD_LASER_STAND:
                     temp_str = "SSD";
                     break;
-                case Category_ID_Enum.Power_Supply:
+                case Category_ID_Enum.PSU:
                     temp_str = "PSU";
                     break;
-                case Category_ID_Enum.RAM:
+                case Category_ID_Enum.Ram:
                     temp_str = "Memory";
                     break;
                 case Category_ID_Enum.LIB_Update:
@@ -1783,7 +1783,7 @@ namespace WELMELIO
                     temp_str = Category_ID_Enum.Fan_Hub.ToString();      
                     break;
 
-                case Category_ID_Enum.GPU:
+                case Category_ID_Enum.VgaCard:
                     temp_str = "Graphics Card";
   
                     break;
@@ -1905,7 +1905,7 @@ namespace WELMELIO
                 // A capability not listed keeps the General icons and gets no caption.
                 switch (Cap)
                 {
-                    case Capability_Keys.RGB_Monitor:
+                    case Capability_Keys.Cap_Dashboard:
                         Return_hButton.Content = "Dashboard";
                         btn_Default = this.FindResource("dashboard_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1914,7 +1914,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("dashboard_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.B_Boot:
+                    case Capability_Keys.Cap_General:
                         Return_hButton.Content = "General";
                         btn_Default = this.FindResource("GENERAL_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1924,7 +1924,7 @@ namespace WELMELIO
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
 
-                    case Capability_Keys.G_Infomation:
+                    case Capability_Keys.Cap_HwInfo:
                         Return_hButton.Content = "HW Info";
                         btn_Default = this.FindResource("HW_INFO_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1933,7 +1933,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("HW_INFO_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Keyboard_Tool:
+                    case Capability_Keys.Cap_KeyBoardTool:
                         Return_hButton.Content = "Keyboard Tool";
                         btn_Default = this.FindResource("KEYBOARD TOOL_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1942,7 +1942,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("KEYBOARD TOOL_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.LCDPanel:
+                    case Capability_Keys.Cap_LCDPanel:
                         Return_hButton.Content = "LCDPanel";
                         btn_Default = this.FindResource("GENERAL_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1951,7 +1951,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("GENERAL_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Macro_Center:
+                    case Capability_Keys.Cap_Macro:
                         Return_hButton.Content = "Macro Center";
                         btn_Default = this.FindResource("MACRO_CENTER_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1960,7 +1960,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("MACRO_CENTER_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Mouse_Tool:
+                    case Capability_Keys.Cap_MouseTool:
                         Return_hButton.Content = "Mouse Tool";
                         btn_Default = this.FindResource("MOUSE TOOL_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1969,7 +1969,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("MOUSE TOOL_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Recovery:
+                    case Capability_Keys.Cap_Recovery:
                         Return_hButton.Content = "Recovery";
                         btn_Default = this.FindResource("RECOVERY_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1978,7 +1978,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("RECOVERY_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Sidekick:
+                    case Capability_Keys.Cap_Sidekick:
                         Return_hButton.Content = "Sidekick";
                         btn_Default = this.FindResource("sidekick_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1987,7 +1987,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("sidekick_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.SSD_TOOL:
+                    case Capability_Keys.Cap_SsdTool:
                         Return_hButton.Content = "SSD Tool";
                         btn_Default = this.FindResource("SSD_TOOL_01-BN01Default") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -1996,7 +1996,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("SSD_TOOL_01-BN01Click") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Update:
+                    case Capability_Keys.Cap_Update:
                         Return_hButton.Content = "Update Center";
                         btn_Default = this.FindResource("UPDATE_CENTER_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -2005,7 +2005,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("UPDATE_CENTER_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.Performance:
+                    case Capability_Keys.Cap_Performance:
                         Return_hButton.Content = "Performance";
                         btn_Default = this.FindResource("PERFORMANCE_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -2014,7 +2014,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("PERFORMANCE_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.RGB_SYNC:
+                    case Capability_Keys.Cap_RGB:
                         Return_hButton.Content = "RGB Fusion";
                         btn_Default = this.FindResource("RGB_FUSION_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -2023,7 +2023,7 @@ namespace WELMELIO
                         btn_MouseDown = this.FindResource("RGB_FUSION_iconClick") as ImageBrush;
                         btn_MouseDown.Stretch = System.Windows.Media.Stretch.None;
                         break;
-                    case Capability_Keys.FAN_CONTROL:
+                    case Capability_Keys.Cap_FanControl:
                         Return_hButton.Content = "FAN Control";
                         btn_Default = this.FindResource("FAN_CONTROL_iconDefault") as ImageBrush;
                         btn_Default.Stretch = System.Windows.Media.Stretch.None;
@@ -2138,7 +2138,7 @@ namespace WELMELIO
                     Temp_args.Device_ID = But_Tag.Device_ID;
                     Temp_args.Ext_Desp = new Dictionary<string, string>();
 
-                    if (Cap == Capability_Keys.RGB_SYNC)
+                    if (Cap == Capability_Keys.Cap_RGB)
                     {
                         // RGB_SYNC pages go through Show_RGB_Page, which picks between the shared
                         // sync page and the device's own page.
@@ -2170,7 +2170,7 @@ namespace WELMELIO
             {
                 if (Device_ID == (int)Category_ID_Enum.NoteBook)
                 {
-                    if ((Cap == Capability_Keys.B_Boot)||(Cap== Capability_Keys.RGB_Monitor)||(Cap == Capability_Keys.Recovery))
+                    if ((Cap == Capability_Keys.Cap_General)||(Cap== Capability_Keys.Cap_Dashboard)||(Cap == Capability_Keys.Cap_Recovery))
                     {
                         Page_Nav.Current_Page_Nav = Nav_Class.Page_Nav_enum.Cap_Page_2;
                         Menu_Grid.Visibility = System.Windows.Visibility.Collapsed;
@@ -2198,11 +2198,11 @@ namespace WELMELIO
                 Set_Select_Fun_But();
                 // Both bit tests pass only when Cap sets no bit outside the capability on the
                 // right.
-                if ((Device_List[Device_Index].isSync == true) && ((Cap | Capability_Keys.RGB_SYNC) == Capability_Keys.RGB_SYNC))
+                if ((Device_List[Device_Index].isSync == true) && ((Cap | Capability_Keys.Cap_RGB) == Capability_Keys.Cap_RGB))
                 {
                     Display_Frame.Navigate(RGB_Sync_Obj.RGB_Sync_Control.UI_Controler);
                 }
-                else if ((Cap | Capability_Keys.Update) == Capability_Keys.Update)
+                else if ((Cap | Capability_Keys.Cap_Update) == Capability_Keys.Cap_Update)
                 {
                 }
                 else
@@ -2325,7 +2325,7 @@ namespace WELMELIO
         Capability_Keys Find_Fun_But_Cap(int But_Index)
         {
             // B_Boot is returned when no button with that name exists.
-            Capability_Keys Tmep_Cap = Capability_Keys.B_Boot;
+            Capability_Keys Tmep_Cap = Capability_Keys.Cap_General;
             try
             {
                 
@@ -2593,7 +2593,7 @@ namespace WELMELIO
         {
             // Update queries open the update page. Any other query opens that device and
             // capability in the device menu.
-            if (Query_Cap == Capability_Keys.Update)
+            if (Query_Cap == Capability_Keys.Cap_Update)
             {
                 Show_Update();
             }
@@ -2707,8 +2707,8 @@ namespace WELMELIO
                     && mDevice_List[Sel_Index].Device_Cap.Device_Category_ID == Page_Nav.Current_Device_But.Device_Category_ID
                     && mDevice_List[Sel_Index].Device_Cap.Device_ID == Page_Nav.Current_Device_But.Device_ID)
                 {
-                    Find_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.RGB_SYNC, mDevice_List[Sel_Index].Device_Cap, Device_List);
-                    if (Page_Nav.Current_Cap == Capability_Keys.RGB_SYNC)
+                    Find_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[Sel_Index].Device_Cap, Device_List);
+                    if (Page_Nav.Current_Cap == Capability_Keys.Cap_RGB)
                     {
                         if (mDevice_List[Sel_Index].isSync == true)
                         {
@@ -2722,7 +2722,7 @@ namespace WELMELIO
                             if (Find_Index != -1)
                             {
                                 UI_Ini_Device_Args_Class Temp_args = new UI_Ini_Device_Args_Class();
-                                Temp_args.FunctionPage = Capability_Keys.RGB_SYNC;
+                                Temp_args.FunctionPage = Capability_Keys.Cap_RGB;
                                 Temp_args.Device_ID = mDevice_List[Sel_Index].Device_Cap.Device_ID;
                                 Temp_args.Ext_Desp = new Dictionary<string, string>();
                                 Lib_Obj.Lib_List[Find_Index].UI_Controler.UICulture(Lang_Str);
@@ -2788,13 +2788,13 @@ namespace WELMELIO
                 Set_Sync_Border_Status(i, Visibility.Collapsed);
                 if (Temp_info.isSync == true)
                 {
-                     temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.RGB_SYNC, Temp_info.Device_Cap, Device_List);
+                     temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
                     if (temp_index != -1)
                     {
                         Device_Sync_Info Return_info = new Device_Sync_Info();
                         Return_info.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
                         Return_info.Device_ID = Temp_info.Device_Cap.Device_ID;
-                        Return_info.Support_Flag = Capability_Keys.RGB_SYNC;
+                        Return_info.Support_Flag = Capability_Keys.Cap_RGB;
                         Return_info.syncRGB = Lib_Obj.Lib_List[temp_index].ucSyncRGB;
 
                         Sync_Info.Add(Return_info);
@@ -2835,9 +2835,9 @@ namespace WELMELIO
                     Device_Sync_Info Return_info = new Device_Sync_Info();
                     Return_info.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
                     Return_info.Device_ID = Temp_info.Device_Cap.Device_ID;
-                    Return_info.Support_Flag = Capability_Keys.RGB_SYNC;
+                    Return_info.Support_Flag = Capability_Keys.Cap_RGB;
                     Set_Sync_Border_Status(i, Visibility.Visible);
-                    temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.RGB_SYNC, Temp_info.Device_Cap, Device_List);
+                    temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
                     if (temp_index != -1)
                     {
                         Return_info.syncRGB = Lib_Obj.Lib_List[temp_index].ucSyncRGB;
@@ -2848,7 +2848,7 @@ namespace WELMELIO
                     }
                 }
                 Set_Sync_info_To_Device();
-                if(Page_Nav.Current_Cap==Capability_Keys.RGB_SYNC)
+                if(Page_Nav.Current_Cap==Capability_Keys.Cap_RGB)
                 {
                     Display_Frame.Navigate(RGB_Sync_Obj.RGB_Sync_Control.UI_Controler);
                 }
@@ -2863,11 +2863,11 @@ namespace WELMELIO
                 }
                 Sync_Info.Clear();
                 Set_Sync_info_To_Device();
-                temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.RGB_SYNC, mDevice_List[0].Device_Cap, Device_List);
+                temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
                 if (temp_index != -1)
                 {
                     Page_Nav.Current_Device_But = mDevice_List[0].Device_Cap;
-                    Page_Nav.Current_Cap = Capability_Keys.RGB_SYNC;
+                    Page_Nav.Current_Cap = Capability_Keys.Cap_RGB;
                     SetUI_To_Current_Device();
                     Display_Frame.Navigate(Lib_Obj.Lib_List[temp_index].UI_Controler);
                 }
@@ -2903,7 +2903,7 @@ namespace WELMELIO
                 Save_Sync_info(mDevice_List);
                 foreach (Device_Info_Class temp_info in mDevice_List)
                 {
-                    int lib_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.RGB_SYNC, temp_info.Device_Cap, Device_List);
+                    int lib_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, temp_info.Device_Cap, Device_List);
                     if (lib_index != -1)
                     {
                         Lib_Obj.Lib_List[lib_index].ucSyncDevice_Fun(Sync_Info);
@@ -3032,12 +3032,12 @@ namespace WELMELIO
                         Timeout = 200;
                         // The query is sent once per Device_List entry, not once per library. A
                         // library that serves several devices is asked once for each of them.
-                        Int32 Lib_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Update, Device_List[Index].Device_Cap, Device_List);
+                        Int32 Lib_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_Update, Device_List[Index].Device_Cap, Device_List);
                         if (Lib_Index != -1)
                         {
                             Log_Fun.Save_to_Log("[MSG 008]", "Get_User_Control_Update_Info:Get lib " + Lib_Obj.Lib_List[Lib_Index].Class_Name + " Update info");
                             Temp_args.Device_ID = Device_List[Index].Device_Cap.Device_ID;
-                            Temp_args.FunctionPage = Capability_Keys.Update;
+                            Temp_args.FunctionPage = Capability_Keys.Cap_Update;
                             Temp_args.Ext_Desp = new Dictionary<string, string>();
                             Temp_args.Ext_Desp.Add("Cap_Update", "Query");
                             Lib_Obj.Lib_List[Lib_Index].ucSyncUI_Fun(Temp_args);

@@ -9,7 +9,7 @@ using Norrano.DeviceDriver;
 using HTTP_LIB;
 using Microsoft.Win32;
 using GCC_Main_COMM_Fun;
-using static LorroRen.Tool_Fun;
+using static MB_Update_Lib.Tool_Fun;
 
 
 namespace MB_Update_Lib
@@ -311,6 +311,8 @@ namespace MB_Update_Lib
                                     string current_driver_Ver_Sring = string.Empty;
                                     UpdateItemInfo current_Item = null;
 
+                                    // A driver with no package row gets an empty one, not the previous driver's.
+                                    temp_package_info = new PackageInfo();
                                     foreach (var item in packageInfos)
                                     {
                                         if (item.DriverID == driverId)
@@ -382,7 +384,7 @@ namespace MB_Update_Lib
                 };
                 ItemInfos_Array.Status = new StatusInfo
                 {
-                    StatusMsg = SetupStatus.DOWNLOADING,
+                    StatusMsg = SetupStatus.Downloading,
                     ProgressValue = 0
                 };
                 ItemInfos_Array.Name = Driver_Desp[0];
@@ -407,7 +409,7 @@ namespace MB_Update_Lib
                     };
                     ItemInfos_Array.Status = new StatusInfo
                     {
-                        StatusMsg = SetupStatus.DOWNLOADING,
+                        StatusMsg = SetupStatus.Downloading,
                         ProgressValue = 0
                     };
                     ItemInfos_Array.Name = Driver_Desp[0];
@@ -461,7 +463,7 @@ namespace MB_Update_Lib
             {
                 verInDB = Get_DriverVerIndex(DriverNumIndex);
 
-                if (verInDB == DriverVer_Index_enum.Check_PCI_Power)
+                if (verInDB == DriverVer_Index_enum.Check_PCI_Device)
                 {
                     str = PCI_Ver;
                 }
@@ -779,7 +781,7 @@ namespace MB_Update_Lib
             };
             NewItem.Status = new StatusInfo
             {
-                StatusMsg = SetupStatus.DOWNLOADING,
+                StatusMsg = SetupStatus.Downloading,
                 ProgressValue = 0
             };
             NewItem.Name = Model_name + " " + Version;
