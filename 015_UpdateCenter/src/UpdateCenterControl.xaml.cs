@@ -41,7 +41,7 @@ namespace Update_Center
         /// <summary>
         /// Ext_Desp holds "Update_List" (the updates to offer) and "Update_List_Gen2" (every known
         /// item). Device_ID 0 means GCC was started for an update and shows no other menu: the
-        /// update list comes at once, with Skip to let GCC go on. While an update runs, the rows
+        /// update list comes at once. While an update runs, the rows
         /// it works on are kept.
         /// </summary>
         public void SyncUI(UI_Ini_Device_Args_Class DevInfo)
@@ -52,7 +52,6 @@ namespace Update_Center
             }
             Update_List = Update_Run_Class.Get_Update_List(DevInfo.Ext_Desp, "Update_List");
             Version_List = Update_Run_Class.Get_Update_List(DevInfo.Ext_Desp, "Update_List_Gen2");
-            Skip_But.Visibility = (DevInfo.Device_ID == 0) ? Visibility.Visible : Visibility.Collapsed;
             Show_Page((DevInfo.Device_ID == 0) ? 2 : 1);
         }
 
@@ -134,11 +133,6 @@ namespace Update_Center
             Send_Event("PAGE_NAV");
         }
 
-        private void Skip_But_Click(object sender, RoutedEventArgs e)
-        {
-            Send_Event("LIBUPDATE");
-        }
-
         private void Install_But_Click(object sender, RoutedEventArgs e)
         {
             List<Row_List_UI> Sel_Rows = Row_List.FindAll(X => X.mUpdtae_info.isSelected);
@@ -151,7 +145,6 @@ namespace Update_Center
             }
             Update_Running = true;
             Install_But.IsEnabled = false;
-            Skip_But.IsEnabled = false;
             Wait_Spinner.Visibility = Visibility.Visible;
             foreach (Row_List_UI Row in Row_List)
             {
@@ -224,7 +217,6 @@ namespace Update_Center
             Msg_window.Set_Msg("Updates installed: " + Done_Count.ToString() + " of " + Sel_Count.ToString() + ".", (int)MSG_TYPE.EXIT);
             Msg_window.ShowDialog();
             Update_Running = false;
-            Skip_But.IsEnabled = true;
             Send_Event("LIBUPDATE");
         }
 
