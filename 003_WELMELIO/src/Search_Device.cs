@@ -68,6 +68,8 @@ namespace WELMELIO
         {            
             Devices_List = new List<System_Device_Class>();
             Get_Device_From_SMBIOS();
+            // A failed SMBIOS or chassis entry has no hardware ID and is not listed.
+            Devices_List.RemoveAll(X => X.HARDWAREID == null);
             Get_Device_From_Setup_Di();            
         }
 
@@ -161,8 +163,9 @@ namespace WELMELIO
                         // A device is skipped if its HARDWAREID is a substring of any ID already
                         // listed, not only an exact match. For example, with "USB\VID_1&PID_2"
                         // already listed, a new "USB\VID_1" is dropped. The SMBIOS entries are
-                        // added first, so they also take part in this check.
-                        int FindIndex = Devices_List.FindIndex(X => X.HARDWAREID.IndexOf(Temp_Device.HARDWAREID) != -1);
+                        // added first, so they also take part in this check. A device without a
+                        // hardware ID is not listed.
+                        int FindIndex = (Temp_Device.HARDWAREID == null) ? 0 : Devices_List.FindIndex(X => X.HARDWAREID.IndexOf(Temp_Device.HARDWAREID) != -1);
                         if (FindIndex == -1)
                         {
                             Devices_List.Add(Temp_Device);

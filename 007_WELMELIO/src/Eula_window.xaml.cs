@@ -6,7 +6,7 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
-using WELMELIO_Main_COMM_Fun;
+using GCC_Main_COMM_Fun;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 

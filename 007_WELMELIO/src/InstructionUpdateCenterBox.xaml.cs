@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using WELMELIO_Main_COMM_Fun;
+using GCC_Main_COMM_Fun;
 
 namespace WELMELIO
 {

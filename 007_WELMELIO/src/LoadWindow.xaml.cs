@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Threading;
-using GCC.UI.Btn_EX;
 
 
 namespace WELMELIO

@@ -1062,7 +1062,7 @@ namespace WELMELIO
             }
             else
             {
-                Update_List = new List<UpdateItemInfo>();
+                Show_Update_List = new List<UpdateItemInfo>();
             }
 
             if (ltEventargs != null)

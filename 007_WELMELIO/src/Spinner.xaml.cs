@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Animation;
-using GCC.UI.Btn_EX;
 
 namespace WELMELIO
 {

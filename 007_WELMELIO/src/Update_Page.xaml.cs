@@ -1,5 +1,4 @@
 using LorroRen;
-using GCC.UI.Btn_EX;
 using GCC_Main_COMM_Fun;
 using System.Windows;
 using System.Windows.Controls;
