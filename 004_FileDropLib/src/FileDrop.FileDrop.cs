@@ -714,7 +714,7 @@ namespace FileDropLib
             //exit app, socket receive close
             if (sock != null)
             {
-                sock.Shutdown(SocketShutdown.Both);
+                sock.Close();
             }
         }
         #endregion

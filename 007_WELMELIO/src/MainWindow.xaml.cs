@@ -125,6 +125,8 @@ namespace WELMELIO
         InstructionUpdateCenterBox Instruction_UpdateCenterBox = null;
         InstructionDevicePageBox Instruction_DevicePageBox = null;
 
+        FileDropLib.FileDrop File_Drop = null;
+
         public MainWindow()
         {
             try
@@ -142,6 +144,10 @@ namespace WELMELIO
                 // Kill_Process runs. The hook answers that message with GCC_Tray.Show_Try(false).
                 Window_Message_Class.Send_to_Process("GCC", (uint)GBT_WM_Message_ShowWindow, 0, 0);
                 Tool_Fun.Kill_Process("GCC", false);
+                // The "File drop" page holds one file drop control. It binds UDP port 9527, so it
+                // is made once, after any older instance is killed.
+                File_Drop = new FileDropLib.FileDrop();
+                FD_Area_Grid.Children.Add(File_Drop);
             }
             catch(Exception XE)
             {
@@ -746,13 +752,17 @@ namespace WELMELIO
 
         /// <summary>
         /// Order of shutdown: hide the tray icon, then give every plug-in SC_CLOSE with zero
-        /// parameters, then call Kill_Process.
+        /// parameters, then close the file drop socket, then call Kill_Process.
         /// </summary>
         void Close_GCC()
         {
             GCC_Tray.Show_Try(false);
             // SC_CLOSE is passed as the message ID itself, with zero wParam and lParam.
             Send_Windows_Message_To_User_Control(SC_CLOSE, (IntPtr)0, (IntPtr)0);
+            if (File_Drop != null)
+            {
+                File_Drop.CloseEvent();
+            }
             Tool_Fun.Kill_Process("GCC", true);
         }
 
