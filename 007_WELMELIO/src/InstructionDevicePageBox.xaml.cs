@@ -91,6 +91,7 @@ namespace WELMELIO
              * 將訊息框的箭頭之位置調整至對應的說明等級
              */
             ShowFunctionBar2MessageBox();
+            ShowHighlightBorder(1);
         }
 
         /// <summary>

@@ -174,6 +174,11 @@ namespace WELMELIO
                 UcInstructionMessageBox.ArrowUpTailMargin = arrowUpMargin;
             }
 
+            if (UcInstructionMessageBox.ArrowUpTailHorizontalAlignment != arrowUpHorizontalAlignment)
+            {
+                UcInstructionMessageBox.ArrowUpTailHorizontalAlignment = arrowUpHorizontalAlignment;
+            }
+
             if (UcInstructionMessageBox.ArrowLeftTailVisibility != arrowLeftVisibility)
             {
                 UcInstructionMessageBox.ArrowLeftTailVisibility = arrowLeftVisibility;

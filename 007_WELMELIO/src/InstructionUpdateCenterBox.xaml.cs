@@ -73,12 +73,13 @@ namespace WELMELIO
 
         private void InstructionUpdateCenterBox_Loaded(object sender, RoutedEventArgs e)
         {
-            // ValueChanged does not fire for the initial Value of 1, so step 1's text is set
-            // directly here. MaximizeValue is set first so the counter reads "1/2" or "1/3" as the
-            // page needs.
+            // ValueChanged does not fire for the initial Value of 1, so step 1's text and
+            // highlight are set directly here. MaximizeValue is set first so the counter reads
+            // "1/2" or "1/3" as the page needs.
             ChangeButtonContent();
             ChangeMaximizeValue2MessageBox(NavigationStatus);
             ShowVersionInfo2MessageBox();
+            ShowHighlightBorder(1);
         }
 
         private void ChangeMaximizeValue2MessageBox(Nav_Class navigationStatus)

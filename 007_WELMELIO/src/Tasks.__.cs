@@ -135,12 +135,16 @@ namespace WELMELIO
             {
                 if (mCurrent_Lib.Get_Setting_Page_Fun != null)
                 {
-                    // The library's settings page is appended after the built-in controls; a null
-                    // result adds nothing.
+                    // The library's settings page is appended after the built-in controls, hosted
+                    // in a Frame (a Page can only be a child of a Window or a Frame); a null result
+                    // adds nothing.
                     Page mpage = (Page)mCurrent_Lib.Get_Setting_Page_Fun.Invoke(mCurrent_Lib.UI_Controler, null);
                     if (mpage != null)
                     {
-                        Setting_Panel.Children.Add(mpage);
+                        Frame mframe = new Frame();
+                        mframe.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
+                        mframe.Content = mpage;
+                        Setting_Panel.Children.Add(mframe);
                     }
                 }
             }
