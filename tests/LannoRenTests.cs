@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 using LannoRen.ViewModels;
 using Xunit;
 
@@ -23,30 +20,12 @@ namespace Tests
                 "{\"UUIDTotalCount\":1,\"TotalSetupCount\":1,\"TotalUsageCount\":5,\"TotalUninstallCount\":0,\"AppInfoList\":[" +
                 "{\"uuId\":\"C3\",\"appName\":\"z\",\"usageCount\":5,\"setupCount\":1,\"uninstallCount\":0}]}"
             };
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            var paths = new List<string>();
-            var serve = Task.Run(() =>
-            {
-                foreach (var answer in answers)
-                {
-                    var ctx = listener.GetContext();
-                    paths.Add(ctx.Request.Url.AbsolutePath);
-                    var body = Encoding.UTF8.GetBytes(answer);
-                    ctx.Response.OutputStream.Write(body, 0, body.Length);
-                    ctx.Response.Close();
-                }
-            });
-            try
+            var files = new Dictionary<string, byte[]> { { "/interval", Encoding.UTF8.GetBytes(answers[0]) } };
+            using (var server = new Local_Http_Server(files))
             {
                 var settings = (SettingsBase)typeof(FindPageViewModel).Assembly.GetType("LannoRen.Properties.Settings")
                     .GetProperty("Default").GetValue(null);
-                settings["CloudMatrixUrl"] = "http://127.0.0.1:" + port + "/interval";
+                settings["CloudMatrixUrl"] = server.Base + "interval";
                 var vm = new FindPageViewModel();
                 var list = vm.AppsInfoList;
                 var raised = new List<string>();
@@ -63,18 +42,14 @@ namespace Tests
                 Assert.All(vm.AppsInfoList, a => Assert.Equal("", a.updateDate));
                 Assert.Equal(new[] { "AppsInfoList", "UnitsCount", "InstallCount", "UninstallCount", "UsageCount" }, raised);
 
+                files["/interval"] = Encoding.UTF8.GetBytes(answers[1]);
                 vm.FindCommand.Execute(null);
 
                 Assert.Same(list, vm.AppsInfoList);
                 Assert.Equal(new[] { "C3" }, vm.AppsInfoList.Select(a => a.uuId));
                 Assert.Equal(new[] { 1, 1, 5, 0 }, new[] { vm.UnitsCount, vm.InstallCount, vm.UsageCount, vm.UninstallCount });
                 Assert.Equal(10, raised.Count);
-                serve.Wait(5000);
-                Assert.Equal(new[] { "/interval", "/interval" }, paths);
-            }
-            finally
-            {
-                listener.Close();
+                Assert.Equal(new[] { "/interval", "/interval" }, server.Paths);
             }
         }
     }

@@ -7,12 +7,14 @@ using System.Threading;
 namespace Tests
 {
     /// <summary>
-    /// Test listener on 127.0.0.1: serves the given paths (GET and HEAD), 404 for any other.
+    /// Test listener on 127.0.0.1: serves the given paths (GET and HEAD), 404 for any other, and
+    /// records the path of each request. Files may be changed between requests.
     /// </summary>
     sealed class Local_Http_Server : IDisposable
     {
         readonly HttpListener Listener = new HttpListener();
         public readonly string Base;
+        public readonly List<string> Paths = new List<string>();
 
         public Local_Http_Server(Dictionary<string, byte[]> Files)
         {
@@ -29,6 +31,7 @@ namespace Tests
                 {
                     HttpListenerContext c;
                     try { c = Listener.GetContext(); } catch (Exception) { return; }
+                    lock (Paths) Paths.Add(c.Request.Url.AbsolutePath);
                     if (Files.TryGetValue(c.Request.Url.AbsolutePath, out byte[] Body))
                     {
                         c.Response.ContentLength64 = Body.Length;
