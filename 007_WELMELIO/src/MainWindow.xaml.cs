@@ -2553,6 +2553,11 @@ namespace WELMELIO
             {
                 // The plug-in counts only when it has a loaded UI_Controler.
                 temp_Obj = Lib_Obj.Lib_List.Find(X => X.Class_Name.IndexOf(Lib_Class_name) != -1);
+                // The update center is loaded on its own (Ini_Update_Center_Obj), not into Lib_List.
+                if (temp_Obj == null && Update_Center_Obj != null && Update_Center_Obj.Class_Name.IndexOf(Lib_Class_name) != -1)
+                {
+                    temp_Obj = Update_Center_Obj.Update_Center_Control;
+                }
                 if (temp_Obj != null && (temp_Obj.UI_Controler != null))
                 {
                     temp_Obj.UI_Controler.UICulture(Lang_Str);

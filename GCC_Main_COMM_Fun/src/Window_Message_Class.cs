@@ -17,12 +17,12 @@ namespace GCC_Main_COMM_Fun
         [DllImport("user32.dll")]
         private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
 
-        [DllImport("user32.dll", SetLastError = true)]
-        private static extern bool PostMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
+        [DllImport("user32.dll")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
         /// <summary>
-        /// Posts the message to every top-level window, hidden ones included, of every other
-        /// process with this name.
+        /// Sends the message to every top-level window, hidden ones included, of every other
+        /// process with this name, and returns once each window has handled it.
         /// </summary>
         public static void Send_to_Process(string Process_Name, uint Msg, int wParam, int lParam)
         {
@@ -40,7 +40,7 @@ namespace GCC_Main_COMM_Fun
                     GetWindowThreadProcessId(hWnd, out Window_Process_ID);
                     if (Window_Process_ID == Target_ID)
                     {
-                        PostMessage(hWnd, Msg, (IntPtr)wParam, (IntPtr)lParam);
+                        SendMessage(hWnd, Msg, (IntPtr)wParam, (IntPtr)lParam);
                     }
                     return true;
                 }, IntPtr.Zero);
