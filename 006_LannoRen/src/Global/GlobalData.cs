@@ -144,27 +144,16 @@ namespace LannoRen.Global
     }
 
     /// <summary>
-    /// One machine's inventory: its OS and battery, and a list of each kind of part.
+    /// The record type of PowerOnData.sysInfo and powerOnData1.sysInfo; nothing fills it.
     /// </summary>
     public class SysInfo
     {
-        public OS os { get; set; }
-        public List<Mac> mac { get; set; }
-        public List<Ip> ip { get; set; }
-        public List<Cpu> cpu { get; set; }
-        public List<Gpu> gpu { get; set; }
-        public List<Ram> ram { get; set; }
-        public List<Hdd> hdd { get; set; }
-        public SysBattery sysBattery { get; set; }
     }
 
     /// <summary>
-    /// One sensor reading, with the same id, name and value as the inventory entries.
+    /// The record type of COLLECTEDDATA_TEST_01.sensorInfo; nothing fills it.
     /// </summary>
     public class SensorInfo
     {
-        public int id { get; set; }
-        public string name { get; set; }
-        public string value { get; set; }
     }
 }
