@@ -193,6 +193,8 @@ namespace FileDropLib
                         if (data != null && _ip != ip && data.Contains("|"))
                         {
                             string[] Command = data.Split('|');
+                            //commands of a pairing are taken from the partner only, the handshake from any host
+                            bool fromPartner = SelectedTarget != null && SelectedTarget.ComputerIp == _ip;
                             if (Command[0] == "Add")
                             {
                                 if (_ip != ip && Command[1] != OwnerName.Text && linkgroup.Where(X => X.ComputerIp == _ip).FirstOrDefault() == null)
@@ -269,7 +271,7 @@ namespace FileDropLib
                             }
                             else if (Command[0] == "BreakUp")
                             {
-                                if (Command[2] == ip)
+                                if (Command[2] == ip && fromPartner)
                                 {
                                     foreach (LinkObject obj in linkgroup)
                                     {
@@ -290,14 +292,14 @@ namespace FileDropLib
                             }
                             else if (Command[0] == "SendText")
                             {
-                                if (Command[2] == ip)
+                                if (Command[2] == ip && fromPartner)
                                 {
-                                    ReceivedBox.Text = Command[3];
+                                    ReceivedBox.Text = string.Join("|", Command, 3, Command.Length - 4); //the text may hold the separator
                                 }
                             }
                             else if (Command[0] == "AddFile")
                             {
-                                if (Command[2] == ip && IsPlainFileName(Command[3]))
+                                if (Command[2] == ip && fromPartner && IsPlainFileName(Command[3]))
                                 {
                                     UploadArea0.Visibility = Visibility.Collapsed;
                                     UploadArea1.Visibility = Visibility.Visible;
@@ -326,7 +328,7 @@ namespace FileDropLib
                             else if (Command[0] == "DelFile")
                             {
                                 //command from file owner only
-                                if (Command[2] == ip)
+                                if (Command[2] == ip && fromPartner)
                                 {
                                     foreach (FileObject fo in filegroup)
                                     {
@@ -346,7 +348,7 @@ namespace FileDropLib
                             else if (Command[0] == "RejectFile")
                             {
                                 //reject file is command from file receiver only
-                                if (Command[2] == ip)
+                                if (Command[2] == ip && fromPartner)
                                 {
                                     foreach (FileObject fo in filegroup)
                                     {
@@ -361,31 +363,30 @@ namespace FileDropLib
                             }
                             else if (Command[0] == "FakeTimer")
                             {
-                                if (Command[2] == ip)
+                                if (Command[2] == ip && fromPartner)
                                 {
                                     //if the command goes from receiver
                                     foreach (FileObject obj in filegroup)
                                     {
                                         if (obj.File_Name == Command[3] && obj.File_Owner == Command[1])
                                         {
-                                            SelectedFile = obj;
                                             //waiting for fakearray
                                             if (Command[4] == "on")
                                             {
-                                                WaitForFakeArray(SelectedFile);
+                                                WaitForFakeArray(obj);
                                             }
                                             //fakearray end
-                                            else if (Command[4] == "off" && SelectedFile.File_Complete == false)
+                                            else if (Command[4] == "off" && obj.File_Complete == false)
                                             {
                                                 //download completed with path count
                                                 f_percent = 100;
 
                                                 SelectedPathObject path = PathBox.SelectedValue as SelectedPathObject;
-                                                Helper.FileMove(SelectedFile.File_Name, path.SelectedPath);
+                                                Helper.FileMove(obj.File_Name, path.SelectedPath);
 
                                                 //set completed settings
-                                                SelectedFile.DValue = 100;
-                                                SelectedFile.File_Complete = true;
+                                                obj.DValue = 100;
+                                                obj.File_Complete = true;
                                                 f_percent = 0;
                                             }
                                         }
@@ -973,7 +974,18 @@ namespace FileDropLib
 
                 self_filepath = SelectedFile.File_Path;
                 self_filename = SelectedFile.File_Name;
-                DoDownload(SelectedTarget.ComputerName);
+                if (DoDownload(SelectedTarget.ComputerName) == false)
+                {
+                    //no copy started: the receiver drops its row, the queue goes on
+                    Dispatcher.Invoke(() =>
+                    {
+                        if (SelectedTarget != null)
+                        {
+                            CommandGroup("DelFile", SelectedTarget.ComputerIp, SelectedFile.File_Name, "null");
+                        }
+                    });
+                    SelectedFile.HalfCancel = true;
+                }
 
                 while (fo_input.File_Complete == false)
                 {
@@ -1006,7 +1018,10 @@ namespace FileDropLib
                 {
                     Dispatcher.Invoke(() =>
                     {
-                        CommandGroup("FakeTimer", SelectedTarget.ComputerIp, SelectedFile.File_Name, "off");
+                        if (SelectedTarget != null)
+                        {
+                            CommandGroup("FakeTimer", SelectedTarget.ComputerIp, SelectedFile.File_Name, "off");
+                        }
                     });
 
                     //remove array object for index 0
@@ -1025,9 +1040,9 @@ namespace FileDropLib
         static extern bool LogonUser(string lpszUsername, string lpszDomain, string lpszPassword, int dwLogonType, int dwLogonProvider, out SafeTokenHandle phToken);
 
         /// <summary>
-        /// do file copy alternative
+        /// do file copy alternative, false when the copy could not be started
         /// </summary>
-        private static void DoDownload(string object_name)
+        private static bool DoDownload(string object_name)
         {
             try
             {
@@ -1057,10 +1072,12 @@ namespace FileDropLib
 
                     }
                 }
+                return true;
             }
             catch
             {
-                //error
+                //error: logon failed or the copy worker is still busy
+                return false;
             }
         }
 
@@ -1081,7 +1098,7 @@ namespace FileDropLib
         private void file_bgw_DoWork(object sender, DoWorkEventArgs e)
         {
             using (FileStream fs = new FileStream(dName, FileMode.CreateNew))
-            using (FileStream fd = new FileStream(self_filepath, FileMode.Open))
+            using (FileStream fd = new FileStream(self_filepath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 byte[] bytes = new byte[1048756];
                 int read;
@@ -1173,7 +1190,7 @@ namespace FileDropLib
             if (fo_reflist != null)
             {
                 //count to 80%, if receive validate from sender, then count to 100%(if 100%, then change to complete status); else if 5/5 cancel receiving, break.
-                SelectedFile = fo_reflist;
+                //SelectedFile belongs to the own upload's copy worker, so it is not set here
 
                 while(fo_input.DValue < 101)
                 {
