@@ -10,14 +10,14 @@ namespace MB_Update_Lib
         {
             List<string[]> Driver_Info = new List<string[]>();
             string Line = "";
-            StreamReader sr = new StreamReader(File_Path);
-
-            while ((Line = sr.ReadLine()) != null)
+            using (StreamReader sr = new StreamReader(File_Path))
             {
-                string[] RAW = Line.Split(',');
-                Driver_Info.Add(RAW);
+                while ((Line = sr.ReadLine()) != null)
+                {
+                    string[] RAW = Line.Split(',');
+                    Driver_Info.Add(RAW);
+                }
             }
-            sr.Close();
 
             return Driver_Info;
         }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using LorroRen;
 using Norrano.DeviceDriver;
 using HTTP_LIB;
@@ -295,7 +296,7 @@ namespace MB_Update_Lib
             var temp_package_info = new PackageInfo();
             try
             {
-                for (int hw_index = 1; hw_index < HW_Devices.Count; hw_index++)
+                for (int hw_index = 0; hw_index < HW_Devices.Count; hw_index++)
                 {
                     for (int PCI_Table = 1; PCI_Table < PCITable_RAW.Count; PCI_Table++)
                     {
@@ -433,10 +434,13 @@ namespace MB_Update_Lib
 
             try
             {
-                RegistryKey rKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey("SOFTWARE\\DownloadCenter\\Sub");
-                if (rKey != null)
+                using (RegistryKey bKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+                using (RegistryKey rKey = bKey.OpenSubKey("SOFTWARE\\DownloadCenter\\Sub"))
                 {
-                    str = (string)rKey.GetValue(Desp, "N/A");
+                    if (rKey != null)
+                    {
+                        str = (string)rKey.GetValue(Desp, "N/A");
+                    }
                 }
             }
             catch(Exception) { }
@@ -502,10 +506,13 @@ namespace MB_Update_Lib
         {
             string str = string.Empty;
             str = "N/A";
-            RegistryKey rKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView).OpenSubKey(regPath);
-            if (rKey != null)
+            using (RegistryKey bKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, registryView))
+            using (RegistryKey rKey = bKey.OpenSubKey(regPath))
             {
-                str = (string)rKey.GetValue(regKeyName, "N/A");
+                if (rKey != null)
+                {
+                    str = (string)rKey.GetValue(regKeyName, "N/A");
+                }
             }
             return str;
         }
@@ -514,10 +521,13 @@ namespace MB_Update_Lib
         {
             string str = string.Empty;
             str = "N/A";
-            RegistryKey rKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default).OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0");
-            if (rKey != null)
+            using (RegistryKey bKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+            using (RegistryKey rKey = bKey.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0"))
             {
-                str = (string)rKey.GetValue("ProcessorNameString", "N/A");
+                if (rKey != null)
+                {
+                    str = (string)rKey.GetValue("ProcessorNameString", "N/A");
+                }
             }
             return str;
         }
@@ -740,7 +750,9 @@ namespace MB_Update_Lib
                     {
                         GetPrivateProfileString(Part_number, "BIOSVer0", "F0", bios_rev, 512, Bios_ini);
                         Web_ver = bios_rev.ToString();
-                        if ((Web_ver.CompareTo(Version) > 0) || Version == "T0d")
+                        // Each run of digits is padded to one width, so "F10" comes after "F9".
+                        Func<string, string> Padded = Ver => Regex.Replace(Ver, "[0-9]+", Digits => Digits.Value.PadLeft(10, '0'));
+                        if ((Padded(Web_ver).CompareTo(Padded(Version)) > 0) || Version == "T0d")
                         {
                             Bios_File_Url = Web_Addr + "BIOS/" + Part_number + "/" + Part_number + "." + Web_ver;
                             HTTP_DL_LIB.Get_File_Header_VIA_HTTP(Bios_File_Url, out FSize, out mBiosHeader);
@@ -753,9 +765,9 @@ namespace MB_Update_Lib
                 }
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                Log_Fun.Save_to_Log("Get_Bois_Update_Item Exception:", e.Message);
             }
         }
 
@@ -946,25 +958,25 @@ namespace MB_Update_Lib
 
                 if (((version.Major == 6) && (version.Minor >= 2)))//win  8 
                 {
-                    RegistryKey BIOS_Registry;
-                    BIOS_Registry = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                    BIOS_Registry = BIOS_Registry.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion");
-                    if (BIOS_Registry != null)
+                    using (RegistryKey Base_Registry = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                    using (RegistryKey BIOS_Registry = Base_Registry.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion"))
                     {
-                        Product_Name = BIOS_Registry.GetValue("ProductName").ToString();
-                        string keyValue = BIOS_Registry.GetValue("CurrentBuildNumber").ToString();
-                        if (int.TryParse(keyValue, out iReleaseNum))
+                        if (BIOS_Registry != null)
                         {
-                            if (iReleaseNum >= 22000)
+                            Product_Name = BIOS_Registry.GetValue("ProductName").ToString();
+                            string keyValue = BIOS_Registry.GetValue("CurrentBuildNumber").ToString();
+                            if (int.TryParse(keyValue, out iReleaseNum))
                             {
-                                OS_Type_Num = 3;
-                            }
-                            else
-                            {
-                                OS_Type_Num = 16;
+                                if (iReleaseNum >= 22000)
+                                {
+                                    OS_Type_Num = 3;
+                                }
+                                else
+                                {
+                                    OS_Type_Num = 16;
+                                }
                             }
                         }
-                        BIOS_Registry.Close();
                     }
 
                 }
