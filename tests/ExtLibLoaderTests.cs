@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using ExtLIB_Loader_Lib;
 using GCC_Main_COMM_Fun;
 using LorroRen;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -57,6 +59,41 @@ namespace Tests
             finally
             {
                 File.Delete(Map_File);
+            }
+        }
+
+        [Fact]
+        public void Web_sync_skips_a_library_whose_ini_lacks_ApName_and_goes_on_to_the_next()
+        {
+            var Files = new Dictionary<string, byte[]> {
+                { "/LiveUpdate4//GCC/ver2.ini", Encoding.ASCII.GetBytes("{\"Class_name\":\"A.A\",\"LIB\":\"A\"}\r\n{\"Class_name\":\"B.B\",\"LIB\":\"B\"}\r\n") },
+                { "/LiveUpdate4/GCC/A/ver2.ini", Encoding.ASCII.GetBytes("[Info]\r\nVer=1.0.0.0\r\nApNum=1\r\n") },
+                { "/LiveUpdate4/GCC/B/ver2.ini", Encoding.ASCII.GetBytes("[Info]\r\nApName=B\r\nVer=1.0.0.0\r\nApNum=2\r\nSize=4\r\n") } };
+            string Old_Addr;
+            using (RegistryKey Key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\GCC"))
+                Old_Addr = Key.GetValue(Download_Lib_Class.DL_Server_Key_Name) as string;
+            using (var Server = new Local_Http_Server(Files))
+            {
+                try
+                {
+                    Tool_Fun.Save_To_Key(Download_Lib_Class.DL_Server_Key_Name, Server.Base + "LiveUpdate4/");
+                    var Sync = new Web_Sync_Class();
+                    List<Device_Capability_Desp> Result = null;
+                    Sync.UI_Event += List => Result = List;
+                    Sync.Start_Web_Sync(new List<string> { "A.A", "B.B" });
+
+                    Assert.Contains("/LiveUpdate4/GCC/B/ver2.ini", Server.Paths);
+                    Assert.Equal("LIB Update", Assert.Single(Result).Device_Desp_Name);
+                }
+                finally
+                {
+                    using (RegistryKey Key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\GCC"))
+                    {
+                        if (Old_Addr == null) Key.DeleteValue(Download_Lib_Class.DL_Server_Key_Name, false);
+                        else Key.SetValue(Download_Lib_Class.DL_Server_Key_Name, Old_Addr);
+                        Key.Flush();
+                    }
+                }
             }
         }
     }

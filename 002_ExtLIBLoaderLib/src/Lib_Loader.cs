@@ -62,7 +62,7 @@ namespace ExtLIB_Loader_Lib
         /// <summary>
         /// Each value under the GBT_GCC_Lib key is named after a plug-in class, and its data is the
         /// library path relative to the run directory. Only libraries that yield an instance are
-        /// added to Lib_List.
+        /// added to Lib_List, and their paths are returned.
         /// </summary>
         public List<string> Get_Ext_WIN32_Lib_From_All_Key()
         {
@@ -79,20 +79,30 @@ namespace ExtLIB_Loader_Lib
                     string[] value_List = key.GetValueNames();
                     foreach (string value_each in value_List)
                     {
-                        UserControl_Obj_Class Temp_Lib = new UserControl_Obj_Class();
-                        Temp_Lib.Class_Name = value_each;
-                        Temp_Lib.LIB_Path = (string)key.GetValue(value_each, "");
-
-                        List<System.Reflection.Assembly> test_List = new List<System.Reflection.Assembly>();
-                        
-                        IGBT_Usercontrol_Interface Current_Lib_Class = GCC_Lib_Loader_Class.Load_Lib(Temp_Lib.Class_Name, Temp_Lib.LIB_Path, ref test_List);
-                        if (Current_Lib_Class != null)
+                        try
                         {
-                            // The culture is applied before the plug-in is stored, so every listed
-                            // plug-in has had it set.
-                            Current_Lib_Class.UICulture("zh-TW");
-                            Temp_Lib.UI_Controler = Current_Lib_Class;
-                            Lib_List.Add(Temp_Lib);
+                            UserControl_Obj_Class Temp_Lib = new UserControl_Obj_Class();
+                            Temp_Lib.Class_Name = value_each;
+                            Temp_Lib.LIB_Path = (string)key.GetValue(value_each, "");
+
+                            List<System.Reflection.Assembly> test_List = new List<System.Reflection.Assembly>();
+                            
+                            IGBT_Usercontrol_Interface Current_Lib_Class = GCC_Lib_Loader_Class.Load_Lib(Temp_Lib.Class_Name, Temp_Lib.LIB_Path, ref test_List);
+                            if (Current_Lib_Class != null)
+                            {
+                                // The culture is applied before the plug-in is stored, so every listed
+                                // plug-in has had it set.
+                                Current_Lib_Class.UICulture("zh-TW");
+                                Temp_Lib.UI_Controler = Current_Lib_Class;
+                                Lib_List.Add(Temp_Lib);
+                                FileName_List.Add(Temp_Lib.LIB_Path);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            // A value that is not a string, or a plug-in that fails, skips that
+                            // value alone.
+                            Log_Fun.Save_to_Log("GBT SW", ex.Message);
                         }
 
                     }

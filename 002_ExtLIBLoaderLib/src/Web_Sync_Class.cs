@@ -50,6 +50,7 @@ namespace ExtLIB_Loader_Lib
                 if (version_ready > 0)
                 {
                     string Line = "";
+                    Web_Sync_OK = true;
                     foreach (string line in System.IO.File.ReadLines(VERSION_INI))
                     {
                         try
@@ -71,7 +72,6 @@ namespace ExtLIB_Loader_Lib
                             Log_Fun.Save_to_Log("Start_Web_Sync", ex0.Message);
                         }
                     }
-                    Web_Sync_OK = true;
                     List<Device_Capability_Desp> Dev_Cap_Desps = Create_Update_List();
                     if (UI_Event != null) { UI_Event(Dev_Cap_Desps); }
                 }
@@ -132,7 +132,7 @@ namespace ExtLIB_Loader_Lib
                         if (HTTP_DL_LIB.Get_File_By_HTTP_Request_2(Local_Ver_2_URL, Local_Ver_2_Path) != 0)
                         {
                             VerInfo LIB_Info = ReadIni2(Local_Ver_2_Path);
-                            if (LIB_Info.Name.CompareTo(Temp_obj.LIB) == 0)
+                            if (LIB_Info.Name != null && LIB_Info.Name.CompareTo(Temp_obj.LIB) == 0)
                             {
                                 Check_Str = DL_SERVER_ADDR + "GCC/" + Temp_obj.LIB + "/" + Temp_obj.LIB + "_" + LIB_Info.ver + ".exe";
                                 HTTP_DL_LIB.Get_File_Header_VIA_HTTP(Check_Str, out Download_LIB_Ver_Size, out string LastModified);
