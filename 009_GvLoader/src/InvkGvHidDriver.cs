@@ -49,12 +49,13 @@ namespace GvLoader
 
             // The native buffer gets one element more than the count.
             IntPtr pDevList = Marshal.AllocHGlobal(SizeOf * (nSize + 1));
-            // Search writes the number of entries it filled back into nSize. The loop below reads
-            // that many.
+            // Search writes the number of entries it filled back into nSize. The list is cut to
+            // that many, and never grows past the count taken above.
             Search(hid, pDevList, ref nSize);
+            Array.Resize(ref devList, Math.Min(nSize, devList.Length));
 
             // marshaling
-            for (int i = 0; i < nSize; i++)
+            for (int i = 0; i < devList.Length; i++)
             {
                 // Element i sits at base + i * SizeOf. On 64-bit, SizeOf is 16 (an 8-byte handle
                 // plus two 2-byte lengths, padded), so element 2 is at +32.
@@ -66,7 +67,7 @@ namespace GvLoader
             // handles inside them stay valid.
             Marshal.FreeHGlobal(pDevList);
 
-            return devList;
+            return devList.Length != 0 ? devList : null;
         }
     }
 }

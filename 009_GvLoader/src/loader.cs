@@ -251,12 +251,7 @@ namespace GvLoader
         public static extern UInt32 GvGetPerfOVoltageInfo(Int32 nGpuIndex, ref GVDISP_PARAM_RANGE Range);
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
         public static extern UInt32 GvGetPerfOVoltage(Int32 nGpuIndex, ref Int32 nPercent);
-        /// <summary>
-        /// This binds to the same native export as GvGetPerfOVoltage through EntryPoint. It
-        /// therefore calls that function with the same arguments rather than a separate default
-        /// query.
-        /// </summary>
-        [DllImport(ModuleName, EntryPoint = "GvGetPerfOVoltage", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
         public static extern UInt32 GvGetPerfOVoltageDefault(Int32 nGpuIndex, ref Int32 nPercent);
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
         public static extern UInt32 GvSetPerfOVoltage(Int32 nGpuIndex, Int32 nPercent);
@@ -408,6 +403,7 @@ namespace GvLoader
             // Standard error is read to the end and discarded. Only standard output decides the
             // result.
             errorReader.ReadToEnd();
+            p.Dispose();
 
             // Empty output, or output containing "Error" anywhere (case-sensitive), is replaced by
             // "#". After the split in GetModelnameAndBios this gives an empty model name rather
