@@ -109,12 +109,14 @@ namespace WELMELIO
             int bufferSize = 0x800;            
             uint nDevice = 0;
             bool isSuccess = true;
+            IntPtr pBuf = IntPtr.Zero;
+            IntPtr handle_IntPtr = IntPtr.Zero;
             try
             {
-                IntPtr pBuf;
                 // Opens a device information set across all classes with the flags shown. The
-                // handle is released by SetupDiDestroyDeviceInfoList once enumeration ends.
-                IntPtr handle_IntPtr = WIN32_LIB.SetupDiGetClassDevs(IntPtr.Zero, null, IntPtr.Zero, 0x00000002 | 0x00000004);
+                // handle is released by SetupDiDestroyDeviceInfoList once enumeration ends or
+                // fails.
+                handle_IntPtr = WIN32_LIB.SetupDiGetClassDevs(IntPtr.Zero, null, IntPtr.Zero, 0x00000002 | 0x00000004);
                 WIN32_LIB.SP_DEVINFO_DATA DeviceInfoData = new WIN32_LIB.SP_DEVINFO_DATA();
                 // cbSize must hold the struct size before SetupDiEnumDeviceInfo is called, or the
                 // call fails.
@@ -171,14 +173,21 @@ namespace WELMELIO
                             Devices_List.Add(Temp_Device);
                         }                        
                         Marshal.FreeHGlobal(pBuf);
+                        pBuf = IntPtr.Zero;
                     }
                     nDevice++;
                 }
-                WIN32_LIB.SetupDiDestroyDeviceInfoList(handle_IntPtr);                
             }
             catch (Exception e)
             {
                 Log_Fun.Save_to_Log("IXTELIO SW", e.Message);
+            }
+            finally
+            {
+                // Also after a failure: FreeHGlobal does nothing for IntPtr.Zero, so only a buffer
+                // left by the failure is freed.
+                Marshal.FreeHGlobal(pBuf);
+                if (handle_IntPtr != IntPtr.Zero) { WIN32_LIB.SetupDiDestroyDeviceInfoList(handle_IntPtr); }
             }
         }
 
