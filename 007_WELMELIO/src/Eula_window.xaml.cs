@@ -93,14 +93,14 @@ namespace WELMELIO
             {
                 // The 64-bit view makes a 32-bit process use the same key as 64-bit readers;
                 // failures while writing are ignored.
-                RegistryKey Key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                RegistryKey Sub_key = Key.CreateSubKey(@"SOFTWARE\NORRANO\Control Center");
-                if (Sub_key != null)
+                using (RegistryKey Key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                using (RegistryKey Sub_key = Key.CreateSubKey(@"SOFTWARE\NORRANO\Control Center"))
                 {
-                    Sub_key.SetValue("First_Run", Value);
+                    if (Sub_key != null)
+                    {
+                        Sub_key.SetValue("First_Run", Value);
+                    }
                 }
-                Sub_key.Close();
-                Key.Close();
             }
             catch (Exception)
             {
@@ -112,18 +112,16 @@ namespace WELMELIO
             Boolean R = false;
             try
             {
-                RegistryKey Key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
-                RegistryKey Sub_key = Key.OpenSubKey(@"SOFTWARE\NORRANO\Control Center");
-                if (Sub_key != null)
+                using (RegistryKey Key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                using (RegistryKey Sub_key = Key.OpenSubKey(@"SOFTWARE\NORRANO\Control Center"))
                 {
-                    // A missing First_Run value reads as 0, and decline also writes 0, so both
-                    // count as the agreement still being needed; only a stored 1 ends it.
-                    if ((Int32)Sub_key.GetValue("First_Run", 0) == 0)
+                    // A missing key or First_Run value reads as not yet accepted, and decline
+                    // writes 0, so all count as the agreement still being needed; only a stored 1
+                    // ends it.
+                    if ((Sub_key == null) || ((Int32)Sub_key.GetValue("First_Run", 0) == 0))
                         R = true;
 
                 }
-                Sub_key.Close();
-                Key.Close();
             }
             catch (Exception)
             {

@@ -143,8 +143,8 @@ namespace WELMELIO
             // description text differs.
             ChangePosition2MessageBox(125, 105);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             // The title is the same on every device page step. For example, it reads "Tutorial -
             // Device Page" when neither key is found.
@@ -175,8 +175,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(125, 105);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             title = TryFindTitle();
             subTitle = TryFindLanguageText("FunctionMenu");
@@ -208,8 +208,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(left, top);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             title = TryFindTitle();
             subTitle = TryFindLanguageText("ProductList");
@@ -358,9 +358,13 @@ namespace WELMELIO
             string text = string.Empty;
 
             text = TryFindLanguageText("Skip");
+            if (text == null)
+                text = "Skip";
             UcInstructionMessageBox.SkipButtonContent = text;
 
             text = TryFindLanguageText("Finish");
+            if (text == null)
+                text = "Finish";
             UcInstructionMessageBox.FinishButtonContent = text;
         }
 

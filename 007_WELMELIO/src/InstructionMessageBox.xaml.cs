@@ -336,14 +336,11 @@ namespace WELMELIO
             // "1/2".
             ShowInStepTextBox(Value, newValueData);
 
-            // With a maximum of 1, the first step is also the last, so Finish must replace Next
-            // and the Back/Skip grid must collapse. For larger maxima at step 1 the XAML starting
-            // state already matches.
-            if (newValueData == 1)
-            {
-                ShowBackButtonGrid(Value);
-                ShowNextButtonGrid(Value);
-            }
+            // The buttons follow the new maximum: Finish replaces Next and the Back/Skip grid
+            // collapses when the current step becomes the last, and the reverse when more steps
+            // now remain.
+            ShowBackButtonGrid(Value);
+            ShowNextButtonGrid(Value);
         }
 
         private void SkipButton_Click(object sender, RoutedEventArgs e)

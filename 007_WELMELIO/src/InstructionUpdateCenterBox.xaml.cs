@@ -126,7 +126,7 @@ namespace WELMELIO
             double newTop = Double.Parse("304");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -163,7 +163,7 @@ namespace WELMELIO
             double newTop = Double.Parse("110");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -202,7 +202,7 @@ namespace WELMELIO
             double newTop = Double.Parse("360");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -321,9 +321,19 @@ namespace WELMELIO
             // keys.
             btnContent = TryFindLanguageText("Skip");
 
+            if (btnContent == null)
+            {
+                btnContent = "Skip";
+            }
+
             UcInstructionMessageBox.SkipButtonContent = btnContent;
 
             btnContent = TryFindLanguageText("Finish");
+
+            if (btnContent == null)
+            {
+                btnContent = "Finish";
+            }
 
             UcInstructionMessageBox.FinishButtonContent = btnContent;
         }

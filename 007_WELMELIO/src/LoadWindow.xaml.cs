@@ -56,8 +56,8 @@ namespace WELMELIO
         }
 
         /// <summary>
-        /// Runs on the worker thread; the close is queued only after
-        /// Create_PipeServer("Load_server") returns.
+        /// Runs on the worker thread; the close is queued after Create_PipeServer("Load_server")
+        /// returns, or when it fails.
         /// </summary>
         private void Close_Wait_Window()
         {
@@ -74,6 +74,8 @@ namespace WELMELIO
             catch (Exception ex)
             {
                 Log_Fun.Save_to_Log("Close_Wait_Window", ex.Message);
+                // Without the pipe nothing can signal the end, so the window is closed here.
+                Dispatcher.BeginInvoke(new Action(() => this.Close()));
             }
         }
 

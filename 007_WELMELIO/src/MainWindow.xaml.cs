@@ -2871,14 +2871,14 @@ namespace WELMELIO
             else
             {
                 // Turning sync off clears every flag and the shared list. The first device's own
-                // RGB page is then opened.
+                // RGB page is then opened, when there is a device.
                 foreach (Device_Info_Class Temp_info in mDevice_List)
                 {
                     Temp_info.isSync = Status;
                 }
                 Sync_Info.Clear();
                 Set_Sync_info_To_Device();
-                temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
+                temp_index = (mDevice_List.Count == 0) ? -1 : Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
                 if (temp_index != -1)
                 {
                     Page_Nav.Current_Device_But = mDevice_List[0].Device_Cap;

@@ -279,6 +279,7 @@ namespace WELMELIO
             {
                 Graphics graphics = Graphics.FromHwnd(IntPtr.Zero);
                 float dpi = graphics.DpiX;
+                graphics.Dispose();
                 // 96 DPI (100 %) gives 4, 120 and 144 give 3, 168 and 192 give 2, and any other
                 // DPI gives 1. The result is 0 if reading the DPI fails.
                 switch (dpi)
@@ -317,6 +318,7 @@ namespace WELMELIO
                 double w = SystemParameters.PrimaryScreenWidth;
                 double h = SystemParameters.PrimaryScreenHeight;
                 Graphics graphics = Graphics.FromHwnd(IntPtr.Zero);
+                graphics.Dispose();
                 // The level comes from the primary screen height in device-independent units. For
                 // example, 1080 gives 2 and 1200 gives 3. Heights above 2160 keep 0, the same as
                 // 800 or less.
@@ -417,8 +419,10 @@ namespace WELMELIO
                 string dest = "";
                 // The file list comes from the current folder before the dialog opens, so it names
                 // the files to move. Only top-level files are included, and a missing folder
-                // throws here, before any dialog is shown.
-                string[] mPathList = Directory.GetFiles(mPath);
+                // throws here, before any dialog is shown. The default path is the application
+                // folder; its files are the program's own, so none of them are moved.
+                string[] mPathList = string.Equals(Path.GetFullPath(mPath).TrimEnd('\\'), Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd('\\'), StringComparison.OrdinalIgnoreCase)
+                    ? new string[0] : Directory.GetFiles(mPath);
                 System.Windows.Forms.FolderBrowserDialog folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
                 folderBrowserDialog.RootFolder = System.Environment.SpecialFolder.Desktop;
                 if (folderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
