@@ -143,8 +143,8 @@ namespace WELMELIO
             // description text differs.
             ChangePosition2MessageBox(125, 105);
             ChangeTailPosition2MessageBox(
-                arrowUpTailVisibility, arrowUpTailMargin,
-                arrowLeftTailVisibility, arrowLeftTailMargin);
+                arrowLeftTailVisibility, arrowLeftTailMargin,
+                arrowUpTailVisibility, arrowUpTailMargin);
 
             // The title is the same on every device page step. For example, it reads "Tutorial -
             // Device Page" when neither key is found.
@@ -175,8 +175,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(125, 105);
             ChangeTailPosition2MessageBox(
-                arrowUpTailVisibility, arrowUpTailMargin,
-                arrowLeftTailVisibility, arrowLeftTailMargin);
+                arrowLeftTailVisibility, arrowLeftTailMargin,
+                arrowUpTailVisibility, arrowUpTailMargin);
 
             title = TryFindTitle();
             subTitle = TryFindLanguageText("FunctionMenu");
@@ -208,8 +208,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(left, top);
             ChangeTailPosition2MessageBox(
-                arrowUpTailVisibility, arrowUpTailMargin,
-                arrowLeftTailVisibility, arrowLeftTailMargin);
+                arrowLeftTailVisibility, arrowLeftTailMargin,
+                arrowUpTailVisibility, arrowUpTailMargin);
 
             title = TryFindTitle();
             subTitle = TryFindLanguageText("ProductList");

@@ -90,8 +90,8 @@ namespace WELMELIO
             // Steps 1 and 2 share the spot (115, 80) with the upward arrow.
             ChangePosition2MessageBox(115, 80);
             ChangeTailPosition2MessageBox(
-                arrowUpTailVisibility, arrowUpTailMargin,
-                arrowLeftTailVisibility, arrowLeftTailMargin);
+                arrowLeftTailVisibility, arrowLeftTailMargin,
+                arrowUpTailVisibility, arrowUpTailMargin);
 
             // Step 1 uses the Tutorial text alone as its title, and its fallback already reads
             // "Tutorial - Navigation". Steps 2 and 3 join two strings instead.
@@ -127,8 +127,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(115, 80);
             ChangeTailPosition2MessageBox(
-                arrowUpTailVisibility, arrowUpTailMargin,
-                arrowLeftTailVisibility, arrowLeftTailMargin);
+                arrowLeftTailVisibility, arrowLeftTailMargin,
+                arrowUpTailVisibility, arrowUpTailMargin);
 
             tutorialText = TryFindLanguageText("Tutorial");
             if (tutorialText == null)
@@ -164,8 +164,8 @@ namespace WELMELIO
             // Step 3 moves the box down to (201, 671) and switches to the left-pointing arrow.
             ChangePosition2MessageBox(201, 671);
             ChangeTailPosition2MessageBox(
-                arrowUpTailVisibility, arrowUpTailMargin,
-                arrowLeftTailVisibility, arrowLeftTailMargin);
+                arrowLeftTailVisibility, arrowLeftTailMargin,
+                arrowUpTailVisibility, arrowUpTailMargin);
 
             string tutorialText = TryFindLanguageText("Tutorial");
             if (tutorialText == null)

@@ -126,7 +126,7 @@ namespace WELMELIO
             double newTop = Double.Parse("304");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
+            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
 
             newTitle = TryFindTitle();
 
@@ -163,7 +163,7 @@ namespace WELMELIO
             double newTop = Double.Parse("110");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
+            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
 
             newTitle = TryFindTitle();
 
@@ -202,7 +202,7 @@ namespace WELMELIO
             double newTop = Double.Parse("360");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
+            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
 
             newTitle = TryFindTitle();
 
