@@ -358,9 +358,13 @@ namespace WELMELIO
             string text = string.Empty;
 
             text = TryFindLanguageText("Skip");
+            if (text == null)
+                text = "Skip";
             UcInstructionMessageBox.SkipButtonContent = text;
 
             text = TryFindLanguageText("Finish");
+            if (text == null)
+                text = "Finish";
             UcInstructionMessageBox.FinishButtonContent = text;
         }
 

@@ -321,9 +321,19 @@ namespace WELMELIO
             // keys.
             btnContent = TryFindLanguageText("Skip");
 
+            if (btnContent == null)
+            {
+                btnContent = "Skip";
+            }
+
             UcInstructionMessageBox.SkipButtonContent = btnContent;
 
             btnContent = TryFindLanguageText("Finish");
+
+            if (btnContent == null)
+            {
+                btnContent = "Finish";
+            }
 
             UcInstructionMessageBox.FinishButtonContent = btnContent;
         }
