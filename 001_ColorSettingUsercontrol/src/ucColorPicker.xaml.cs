@@ -39,8 +39,8 @@ namespace Color_Setting_Usercontrol
             }
             set {
                 // Accepts bare hex digits only. A "#" or "0x" prefix throws FormatException, and
-                // more than eight digits throws OverflowException. Only this setter assigns
-                // cur_color, so picks made in the panel do not change what the getter returns.
+                // more than eight digits throws OverflowException. A pick made in the panel
+                // replaces cur_color with the value raised to hosts (see RaiseUserEvent).
                 cur_color = uint.Parse(value, NumberStyles.HexNumber);
                 this.SetColor(Color_Fun.Int_To_Color(cur_color));
             }
@@ -288,7 +288,11 @@ namespace Color_Setting_Usercontrol
             }
             catch (Exception ex) { }
             // 儲存顏色
-            cfgDoc.Save(cfgXml);
+            // A file that did not load leaves no root element to save, and stays as it is.
+            if (cfgDoc.DocumentElement != null)
+            {
+                cfgDoc.Save(cfgXml);
+            }
         }
 
         private void FillColorHexToTextBox(Color _color)
@@ -375,6 +379,7 @@ namespace Color_Setting_Usercontrol
             // Hosts always receive 0x00RRGGBB, with alpha cleared. For example, 0xFF336699 arrives
             // as 0x336699.
             raiseEvent.Color_Value = Color_value & 0x00FFFFFF;
+            cur_color = raiseEvent.Color_Value;
             RaiseEvent(raiseEvent);
         }
 

@@ -216,6 +216,8 @@ namespace Color_Setting_Usercontrol
             {
                 img_Bg.Source = new BitmapImage(new Uri("pack://application:,,,/Color_Setting_Usercontrol;component/Images/normal/color_sel.png"));
             }
+            // A press that leaves the swatch is dropped, so a later release here is no click.
+            bBtnDwn = false;
             this.Cursor = System.Windows.Input.Cursors.Arrow;
             e.Handled = true;
         }
