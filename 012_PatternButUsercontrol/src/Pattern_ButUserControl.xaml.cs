@@ -224,7 +224,8 @@ namespace Pattern_But_Usercontrol
                     temp.SetBinding(Control.BorderBrushProperty, new Binding("Hover_Image"));
                     temp.SetBinding(FrameworkElement.TagProperty, new Binding("PatternType"));
                     temp.SetBinding(ContentControl.ContentProperty, new Binding("PatternName"));
-                    temp.SetBinding(IsEnabledProperty, new Binding("IsSelected"));
+                    // The selected effect's button is disabled; the others stay enabled.
+                    temp.SetBinding(IsEnabledProperty, new Binding("IsSelected") { Converter = new Not_Converter() });
                     // Names longer than five characters get 20pt instead of 24. For example, a
                     // six-character name gets 20.
                     if (Pattern_List_Property[i].PatternName.Length > 5)
@@ -363,6 +364,21 @@ namespace Pattern_But_Usercontrol
             RaiseUserEvent(Temp);
         }
 
+        /// <summary>
+        /// Inverts a bool, so a button is enabled while its item is not selected.
+        /// </summary>
+        private class Not_Converter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return !(bool)value;
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return !(bool)value;
+            }
+        }
       
         }
 }

@@ -174,9 +174,9 @@ namespace Pattern_But_Usercontrol {
         public bool IsSelected {
             get {
                 if(_IsSelected) {
-                    return false;
+                    return true;
                 }
-                return true;
+                return false;
             }
 
             set {
