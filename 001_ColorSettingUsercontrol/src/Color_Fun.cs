@@ -13,7 +13,7 @@ namespace Color_Setting_Usercontrol
         static public System.Windows.Media.Color Int_To_Color(UInt32 Argb)
         {
             System.Windows.Media.Color tmpColor;
-            // A colour with zero alpha becomes opaque, so 0x00112233 is treated as 0xFF112233.
+            // A colour without full alpha becomes opaque, so 0x00112233 and 0x80112233 are treated as 0xFF112233.
             if((Argb & 0xFF000000) != 0xFF000000 )
             {
                 Argb |= 0xFF000000;
