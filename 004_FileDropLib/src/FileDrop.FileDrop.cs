@@ -976,15 +976,8 @@ namespace FileDropLib
                 self_filename = SelectedFile.File_Name;
                 if (DoDownload(SelectedTarget.ComputerName) == false)
                 {
-                    //no copy started: the receiver drops its row, the queue goes on
-                    Dispatcher.Invoke(() =>
-                    {
-                        if (SelectedTarget != null)
-                        {
-                            CommandGroup("DelFile", SelectedTarget.ComputerIp, SelectedFile.File_Name, "null");
-                        }
-                    });
-                    SelectedFile.HalfCancel = true;
+                    //no copy started
+                    CancelUpload();
                 }
 
                 while (fo_input.File_Complete == false)
@@ -1123,20 +1116,28 @@ namespace FileDropLib
             
             if (e.Error != null)
             {
-                //copy failed: the receiver drops its row and partial file, the queue goes on
-                Dispatcher.Invoke(() =>
-                {
-                    if (SelectedTarget != null)
-                    {
-                        CommandGroup("DelFile", SelectedTarget.ComputerIp, SelectedFile.File_Name, "null");
-                    }
-                });
-                SelectedFile.HalfCancel = true;
+                //copy failed
+                CancelUpload();
             }
             else if(SelectedFile.HalfCancel == false)
             {
                 SelectedFile.File_Complete = true;
             }
+        }
+
+        /// <summary>
+        /// the receiver drops its row and partial file, the queue goes on
+        /// </summary>
+        private void CancelUpload()
+        {
+            Dispatcher.Invoke(() =>
+            {
+                if (SelectedTarget != null)
+                {
+                    CommandGroup("DelFile", SelectedTarget.ComputerIp, SelectedFile.File_Name, "null");
+                }
+            });
+            SelectedFile.HalfCancel = true;
         }
         #endregion
 
