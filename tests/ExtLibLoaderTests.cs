@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Download server setting")]
     public class ExtLibLoaderTests
     {
         static Device_Capability_Desp Cap(int Category, int Id, Capability_Keys Flags)
