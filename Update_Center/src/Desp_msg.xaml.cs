@@ -60,12 +60,12 @@ namespace Update_Center
         {
             switch (Set_But)
             {
-                case 0:
+                case (int)MSG_TYPE.EXIT:
                     Desp_info_Text.Text = Msg_text;
                     Exit_Grid.Visibility = Visibility.Visible;
                     YesNo_Grid.Visibility = Visibility.Hidden;
                     break;
-                case 1:
+                case (int)MSG_TYPE.YES_NO:
                     YES_NO_Desp.Text = Msg_text;
                     Exit_Grid.Visibility = Visibility.Hidden;
                     YesNo_Grid.Visibility = Visibility.Visible;
