@@ -247,10 +247,10 @@ namespace Update_Center
                 // A new dialog is created per click so that each ShowDialog gets a window that has
                 // not been closed.
                 Msg_window = new Desp_msg();
-                Hyperlink temp = (Hyperlink)sender;
-                string Temp_Desp = (string)temp.Tag;
+                Hyperlink Link = (Hyperlink)sender;
+                string Temp_Desp = (string)Link.Tag;
                 Msg_window.Set_Msg(Temp_Desp, (int)MSG_TYPE.EXIT);
-                bool? result = Msg_window.ShowDialog();
+                Msg_window.ShowDialog();
             }
             catch(Exception ex)
             {
