@@ -31,11 +31,11 @@ namespace Update_Center
             // One white TextBlock per library string, kept in the order returned.
             foreach (string Lib_Name in Lib_info_list)
             {
-                TextBlock l = new TextBlock();
-                l.Text = Lib_Name;
-                l.FontSize=30;
-                l.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-                Lib_List_Panel.Children.Add(l);
+                TextBlock Lib_Text = new TextBlock();
+                Lib_Text.Text = Lib_Name;
+                Lib_Text.FontSize=30;
+                Lib_Text.Foreground = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+                Lib_List_Panel.Children.Add(Lib_Text);
             }
         }
 
