@@ -35,7 +35,7 @@ namespace RGBFI
             if (++curIndex >= rgbColl.Count) return false;
             else
             {
-                curIRgb = (IRGBDev)rgbColl[curIndex];
+                curIRgb = rgbColl[curIndex];
                 return true;
             }
         }
@@ -81,7 +81,7 @@ namespace RGBFI
         public IRGBDev this[int index]  
         {  
             get {  
-                return (IRGBDev)innerCol[index];  
+                return innerCol[index];  
             }  
             set  
             {  

@@ -29,7 +29,7 @@ namespace RGBFI
         public IRGBVal this[int index]  
         {  
             get {  
-                return (IRGBVal)innerCol[index];  
+                return innerCol[index];  
             }  
             set  
             {  
