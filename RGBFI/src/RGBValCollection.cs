@@ -43,13 +43,12 @@ namespace RGBFI
         /// </summary>
         public bool Contains(IRGBVal item)
         {
-            bool br = false;
             foreach(IRGBVal e in innerCol)
             {
                 if (e.R == item.R && e.G == item.G && e.B == item.B)
                     return true;
             }
-            return br;
+            return false;
         }
         public void Add(IRGBVal item)
         {
