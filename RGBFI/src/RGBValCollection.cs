@@ -29,7 +29,7 @@ namespace RGBFI
         public IRGBVal this[int index]  
         {  
             get {  
-                return (IRGBVal)innerCol[index];  
+                return innerCol[index];  
             }  
             set  
             {  
@@ -43,13 +43,12 @@ namespace RGBFI
         /// </summary>
         public bool Contains(IRGBVal item)
         {
-            bool br = false;
             foreach(IRGBVal e in innerCol)
             {
                 if (e.R == item.R && e.G == item.G && e.B == item.B)
                     return true;
             }
-            return br;
+            return false;
         }
         public void Add(IRGBVal item)
         {
