@@ -83,9 +83,7 @@ namespace FileDropLib
             byte g = (byte)(Convert.ToUInt32(hex.Substring(2, 2), 16));
             byte b = (byte)(Convert.ToUInt32(hex.Substring(4, 2), 16));
 
-            SolidColorBrush sc_b = new SolidColorBrush(Color.FromArgb(255, r, g, b));
-
-            return sc_b;
+            return new SolidColorBrush(Color.FromArgb(255, r, g, b));
         }
 
         #endregion
@@ -539,7 +537,7 @@ namespace FileDropLib
                             if (filegroup.ToList().Find(f => f.File_Name == ofd.SafeFileNames[i]) == null)
                             {
                                 FileInfo info = new FileInfo(ofd.FileNames[i]);
-                                string size = Helper.FileSizeConvert(Convert.ToInt64(info.Length));
+                                string size = Helper.FileSizeConvert(info.Length);
 
                                 //because of senderside, true initialized for showing upload need other value false
                                 FileObject fileobj = new FileObject(false, ofd.SafeFileNames[i], ofd.FileNames[i], selfstring, size, false);
