@@ -457,13 +457,13 @@ namespace FileDropLib
 
         private void BtnClick(object sender, RoutedEventArgs e)
         {
-            Button word = (Button)sender;
-            word.IsEnabled = false;
+            Button button = (Button)sender;
+            button.IsEnabled = false;
             //for ofd
             Forms.OpenFileDialog ofd;
             int i;
 
-            switch (word.Name)
+            switch (button.Name)
             {
                 // action pathpicker
                 case "btn_PathPicker":
@@ -585,7 +585,7 @@ namespace FileDropLib
 
                 // action delete one
                 case "btn_Delete":
-                    FileObject check = word.Tag as FileObject;
+                    FileObject check = button.Tag as FileObject;
                     if (check.File_Complete == false)
                     {
                         if (check.File_Owner == selfstring)
@@ -603,7 +603,7 @@ namespace FileDropLib
                     break;    
             }
 
-            word.IsEnabled = true;
+            button.IsEnabled = true;
         }
 
         // action verify dialog
