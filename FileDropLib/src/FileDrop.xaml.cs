@@ -83,9 +83,7 @@ namespace FileDropLib
             byte g = (byte)(Convert.ToUInt32(hex.Substring(2, 2), 16));
             byte b = (byte)(Convert.ToUInt32(hex.Substring(4, 2), 16));
 
-            SolidColorBrush sc_b = new SolidColorBrush(Color.FromArgb(255, r, g, b));
-
-            return sc_b;
+            return new SolidColorBrush(Color.FromArgb(255, r, g, b));
         }
 
         #endregion
@@ -459,13 +457,13 @@ namespace FileDropLib
 
         private void BtnClick(object sender, RoutedEventArgs e)
         {
-            Button word = (Button)sender;
-            word.IsEnabled = false;
+            Button button = (Button)sender;
+            button.IsEnabled = false;
             //for ofd
             Forms.OpenFileDialog ofd;
             int i;
 
-            switch (word.Name)
+            switch (button.Name)
             {
                 // action pathpicker
                 case "btn_PathPicker":
@@ -539,7 +537,7 @@ namespace FileDropLib
                             if (filegroup.ToList().Find(f => f.File_Name == ofd.SafeFileNames[i]) == null)
                             {
                                 FileInfo info = new FileInfo(ofd.FileNames[i]);
-                                string size = Helper.FileSizeConvert(Convert.ToInt64(info.Length));
+                                string size = Helper.FileSizeConvert(info.Length);
 
                                 //because of senderside, true initialized for showing upload need other value false
                                 FileObject fileobj = new FileObject(false, ofd.SafeFileNames[i], ofd.FileNames[i], selfstring, size, false);
@@ -587,7 +585,7 @@ namespace FileDropLib
 
                 // action delete one
                 case "btn_Delete":
-                    FileObject check = word.Tag as FileObject;
+                    FileObject check = button.Tag as FileObject;
                     if (check.File_Complete == false)
                     {
                         if (check.File_Owner == selfstring)
@@ -605,7 +603,7 @@ namespace FileDropLib
                     break;    
             }
 
-            word.IsEnabled = true;
+            button.IsEnabled = true;
         }
 
         // action verify dialog
