@@ -12,7 +12,6 @@ namespace Color_Setting_Usercontrol
     {
         static public System.Windows.Media.Color Int_To_Color(UInt32 Argb)
         {
-            System.Windows.Media.Color tmpColor;
             // A colour without full alpha becomes opaque, so 0x00112233 and 0x80112233 are treated as 0xFF112233.
             if((Argb & 0xFF000000) != 0xFF000000 )
             {
@@ -20,8 +19,7 @@ namespace Color_Setting_Usercontrol
             }
             // Reading alpha from temp[3] relies on BitConverter's little-endian byte order.
             byte[] temp = BitConverter.GetBytes(Argb);
-            tmpColor = System.Windows.Media.Color.FromArgb(temp[3], temp[2], temp[1], temp[0]);
-            return tmpColor;
+            return System.Windows.Media.Color.FromArgb(temp[3], temp[2], temp[1], temp[0]);
         }
 
         /// <summary>
@@ -29,13 +27,10 @@ namespace Color_Setting_Usercontrol
         /// </summary>
         static public UInt32 Color_To_Int(System.Windows.Media.Color color)
         {
-            UInt32 _color = 0;
-            _color = (UInt32)(color.A) << 24 |
-                     (UInt32)(color.R) << 16 |
-                     (UInt32)(color.G) << 8 |
-                     (UInt32)(color.B);
-
-            return _color;
+            return (UInt32)(color.A) << 24 |
+                   (UInt32)(color.R) << 16 |
+                   (UInt32)(color.G) << 8 |
+                   (UInt32)(color.B);
         }
     }
 }

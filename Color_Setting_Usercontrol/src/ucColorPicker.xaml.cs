@@ -429,8 +429,7 @@ namespace Color_Setting_Usercontrol
         /// <returns></returns>
         private string GetCusColorButtonName()
         {
-            string sCusColorButtonName = "";
-            return sCusColorButtonName;
+            return "";
         }
 
         /// <summary>
