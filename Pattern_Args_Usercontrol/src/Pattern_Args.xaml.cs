@@ -81,7 +81,7 @@ namespace Pattern_Args_Usercontrol
             // Old and new value both carry the current number, so handlers cannot read the
             // previous value from these args. It is sent as double because the event uses the
             // Slider's handler type.
-            RoutedPropertyChangedEventArgs<double> args = new RoutedPropertyChangedEventArgs<double>((double)newValue, (double)newValue);
+            RoutedPropertyChangedEventArgs<double> args = new RoutedPropertyChangedEventArgs<double>(newValue, newValue);
             args.RoutedEvent = ValueChangedEvent;
             RaiseEvent(args);
         }
