@@ -90,7 +90,7 @@ namespace ExtLIB_Loader_Lib
                     {
                       // With no saved state, the default comes from setting "SettingPre3", with 1
                       // passed as the fallback.
-                      Current_Device.isSync = Convert.ToBoolean(Tool_Fun.Get_From_Key("SettingPre3", (int)1));
+                      Current_Device.isSync = Convert.ToBoolean(Tool_Fun.Get_From_Key("SettingPre3", 1));
                     }
                     Device_List.Add(Current_Device);
                 }

@@ -95,7 +95,7 @@ namespace ExtLIB_Loader_Lib
             Device_Capability_Desp Dev_cap_Temp = new Device_Capability_Desp();
             try
             {
-                Dev_cap_Temp.Support_Flag = 0x40;
+                Dev_cap_Temp.Support_Flag = (int)Capability_Keys.Cap_Update;
                 Dev_cap_Temp.Device_Category_ID = -1;
                 Dev_cap_Temp.Device_ID = 0;
                 Dev_cap_Temp.Device_Desp_Name = "LIB Update";
@@ -173,7 +173,7 @@ namespace ExtLIB_Loader_Lib
                 }
                 if (Update_List.Count != 0)
                 {
-                    Local_Status.Add("Update_List", Json_Fun.Get_Json_String((object)Update_List, typeof(List<UpdateItemInfo>)));
+                    Local_Status.Add("Update_List", Json_Fun.Get_Json_String(Update_List, typeof(List<UpdateItemInfo>)));
                 }
                 else
                 {
@@ -181,7 +181,7 @@ namespace ExtLIB_Loader_Lib
                 }
                 if (Update_UpToDate_List.Count != 0)
                 {
-                    Local_Status.Add("Update_List_UpToDate", Json_Fun.Get_Json_String((object)Update_UpToDate_List, typeof(List<UpdateItemInfo>)));
+                    Local_Status.Add("Update_List_UpToDate", Json_Fun.Get_Json_String(Update_UpToDate_List, typeof(List<UpdateItemInfo>)));
                 }
                 else
                 {
