@@ -49,15 +49,13 @@ namespace ExtLIB_Loader_Lib
                 Map_Obj = new List<Download_Lib_Map_Class>();
                 if (version_ready > 0)
                 {
-                    string Line = "";
                     Web_Sync_OK = true;
                     foreach (string line in System.IO.File.ReadLines(VERSION_INI))
                     {
                         try
                         {
-                            Line = line;
-                            Download_Lib_Map_Class Temp_Obj = Json_Fun.From_Json_String(Line, typeof(Download_Lib_Map_Class)) as Download_Lib_Map_Class;
-                            Log_Fun.Save_to_Log("[MSG 007]", "Start_Web_Sync:Get Download_Lib_Map_Class from Json string " + Line);
+                            Download_Lib_Map_Class Temp_Obj = Json_Fun.From_Json_String(line, typeof(Download_Lib_Map_Class)) as Download_Lib_Map_Class;
+                            Log_Fun.Save_to_Log("[MSG 007]", "Start_Web_Sync:Get Download_Lib_Map_Class from Json string " + line);
                             if (Temp_Obj != null)
                             {
                                 if (Map_Obj.FindIndex(X => X.Class_name.CompareTo(Temp_Obj.Class_name) == 0) == -1)
