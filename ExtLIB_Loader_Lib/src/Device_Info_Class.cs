@@ -81,9 +81,9 @@ namespace ExtLIB_Loader_Lib
                     
                     // A sync state already saved for the same device in Reg_sync_Info takes
                     // priority over the default.
-                    int index2 = Reg_sync_Info.FindIndex(X => X.Device_Cap.Device_Category_ID == Temp_Cap.Device_Category_ID && X.Device_Cap.Device_ID == Temp_Cap.Device_ID);
-                    if (index2!=-1) {
-                        Current_Device.isSync = Reg_sync_Info[index2].isSync;
+                    int Saved_Index = Reg_sync_Info.FindIndex(X => X.Device_Cap.Device_Category_ID == Temp_Cap.Device_Category_ID && X.Device_Cap.Device_ID == Temp_Cap.Device_ID);
+                    if (Saved_Index!=-1) {
+                        Current_Device.isSync = Reg_sync_Info[Saved_Index].isSync;
 
                     }
                     else
