@@ -170,14 +170,14 @@ namespace ExtLIB_Loader_Lib
         /// </summary>
         public static string Get_Ext_WIN32_LIB_Current_Version(string LIB_Name)
         {
-            string Temp_Object = "";
+            string Version_Str = "";
             try
             {
                 RegistryKey localKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
                 RegistryKey key = localKey.OpenSubKey("SOFTWARE\\NORRANO\\Control Center");
                 if (key != null)
                 {
-                    Temp_Object = (string)key.GetValue(LIB_Name + " Version", "N/A");
+                    Version_Str = (string)key.GetValue(LIB_Name + " Version", "N/A");
                     key.Close();
                 }
                 localKey.Close();
@@ -185,9 +185,9 @@ namespace ExtLIB_Loader_Lib
             catch (Exception ex)
             {
                 Log_Fun.Save_to_Log("GBT SW", ex.Message);
-                Temp_Object = "";
+                Version_Str = "";
             }
-            return Temp_Object;
+            return Version_Str;
         }
 
 
@@ -237,7 +237,7 @@ namespace ExtLIB_Loader_Lib
             if (string.IsNullOrEmpty(Lib_Path))
                 return Reval_Lib;
 
-            string dirPath = Tool_Fun.Get_Current_Run_Path() + "\\" + Lib_Path;
+            string Full_Lib_Path = Tool_Fun.Get_Current_Run_Path() + "\\" + Lib_Path;
             try
             {
                 Assembly Dll;
@@ -245,10 +245,10 @@ namespace ExtLIB_Loader_Lib
                         // Reuse needs an exact, case-sensitive match between the loaded assembly's
                         // Location and the built path. A path spelled differently loads and stores
                         // a second entry.
-                        int  index = Lib_Dll_List.FindIndex(X => X.Location.CompareTo(dirPath) == 0);
+                        int  index = Lib_Dll_List.FindIndex(X => X.Location.CompareTo(Full_Lib_Path) == 0);
                         if (index == -1)
                         {
-                            Dll = Assembly.LoadFrom(dirPath);
+                            Dll = Assembly.LoadFrom(Full_Lib_Path);
                             Lib_Dll_List.Add(Dll);
                         }
                         else
@@ -437,11 +437,11 @@ namespace ExtLIB_Loader_Lib
             List<UpdateItemInfo> Resval_List = new List<UpdateItemInfo>();
             try
             {
-                UI_Ini_Device_Args_Class Temp_list = new UI_Ini_Device_Args_Class();
-                Temp_list.Device_ID = DevInfo.Device_ID;
-                Temp_list.FunctionPage = Capability_Keys.Cap_Update;
-                Temp_list.Ext_Desp = new Dictionary<string, string>();
-                Temp_list.Ext_Desp.Add("Cap_Update", "Query");
+                UI_Ini_Device_Args_Class Temp_Args = new UI_Ini_Device_Args_Class();
+                Temp_Args.Device_ID = DevInfo.Device_ID;
+                Temp_Args.FunctionPage = Capability_Keys.Cap_Update;
+                Temp_Args.Ext_Desp = new Dictionary<string, string>();
+                Temp_Args.Ext_Desp.Add("Cap_Update", "Query");
             }
             catch (Exception ex)
             {
@@ -512,14 +512,14 @@ namespace ExtLIB_Loader_Lib
                         ucCheckUSBDeviceOwner_Fun += new ucCheckUSBDeviceOwner(Temp_UserControl.CheckUSBDeviceOwner);
                     }
 
-                    MethodInfo method2 = Temp_UserControl.GetType().GetMethod("Register_Hotkey");
-                    if (method2 != null)
+                    MethodInfo Hotkey_Method = Temp_UserControl.GetType().GetMethod("Register_Hotkey");
+                    if (Hotkey_Method != null)
                     {
                         object[] RG_Parms = new object[1];
                         RG_Parms[0] = Window_Handle;
                         // The method must take exactly one parameter that accepts the window
                         // handle.
-                        method2.Invoke(Temp_UserControl, RG_Parms);
+                        Hotkey_Method.Invoke(Temp_UserControl, RG_Parms);
                     }
                     Get_Setting_Page_Fun = Temp_Type.GetMethod("Get_Setting_Page");
                     UI_Controler = Temp_UserControl;
