@@ -14,22 +14,22 @@ namespace GvLoader
     {
         public Int32 nNumCards;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public VGA_TYPE[] nCardTypes;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public Int32[] nMemorySizes;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public UInt16[] wVIDs;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public UInt16[] wDIDs;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public UInt16[] wSSIDs;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public UInt16[] wSVIDs;
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace GvLoader
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 320)]
         public Char[] szDrvVersions;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_CARD_MAXNUM)]
         public GVDISP_VGA_LOC[] stLocs;
 
         /// <summary>
@@ -68,17 +68,17 @@ namespace GvLoader
             // The count is reset here, so the string properties below return no entries until a
             // GvGetVgaInfo call has filled the struct.
             nNumCards = 0;
-            nCardTypes = new VGA_TYPE[10];
-            nMemorySizes = new Int32[10];
-            wVIDs = new UInt16[10];
-            wDIDs = new UInt16[10];
-            wSSIDs = new UInt16[10];
-            wSVIDs = new UInt16[10];
+            nCardTypes = new VGA_TYPE[Define.GVDISP_CARD_MAXNUM];
+            nMemorySizes = new Int32[Define.GVDISP_CARD_MAXNUM];
+            wVIDs = new UInt16[Define.GVDISP_CARD_MAXNUM];
+            wDIDs = new UInt16[Define.GVDISP_CARD_MAXNUM];
+            wSSIDs = new UInt16[Define.GVDISP_CARD_MAXNUM];
+            wSVIDs = new UInt16[Define.GVDISP_CARD_MAXNUM];
 
             szDevDescs = new Char[640];
             szDrvDates = new Char[320];
             szDrvVersions = new Char[320];
-            stLocs = new GVDISP_VGA_LOC[10];
+            stLocs = new GVDISP_VGA_LOC[Define.GVDISP_CARD_MAXNUM];
         }
 
         public String[] sDevDescs
@@ -110,7 +110,7 @@ namespace GvLoader
     public struct GVDISP_CLOCK_INFO
     {
         public Int32 nNumPerfLs;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_PLEVEL_MAXNUM)]
         public GVDISP_PARAM_RANGE[] stRanges;
 
         /// <summary>
@@ -119,14 +119,14 @@ namespace GvLoader
         /// </summary>
         public void alloc()
         {
-            stRanges = new GVDISP_PARAM_RANGE[15];
+            stRanges = new GVDISP_PARAM_RANGE[Define.GVDISP_PLEVEL_MAXNUM];
         }
     };
 
     public struct GVDISP_CLOCKS
     {
         public Int32 nNumPerfLs;
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_PLEVEL_MAXNUM)]
         public Int32[] nPerfLClocks; // Performance clock for each performance level, read-only via GetClockInfo, read-write via GetClock/SetClock
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace GvLoader
         /// </summary>
         public void alloc()
         {
-            nPerfLClocks = new Int32[15];
+            nPerfLClocks = new Int32[Define.GVDISP_PLEVEL_MAXNUM];
         }
     };
 
@@ -144,7 +144,7 @@ namespace GvLoader
     {
         public Int32 nNumVFPoints; // Point count
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 255)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_VFPT_MAXNUM)]
         public GVDISP_CLOCK_VFPT[] vfs; // VF points array
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace GvLoader
         /// </summary>
         public void alloc()
         {
-            vfs = new GVDISP_CLOCK_VFPT[255];
+            vfs = new GVDISP_CLOCK_VFPT[Define.GVDISP_VFPT_MAXNUM];
         }
     };
 
@@ -161,7 +161,7 @@ namespace GvLoader
     {
         public Int32 nNumVFPoints; // Point count
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 255)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_VFPT_MAXNUM)]
         public GVDISP_CLOCK_VFOFFSET[] offset; // VF points array
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace GvLoader
         /// </summary>
         public void alloc()
         {
-            offset = new GVDISP_CLOCK_VFOFFSET[255];
+            offset = new GVDISP_CLOCK_VFOFFSET[Define.GVDISP_VFPT_MAXNUM];
         }
     };
 
@@ -179,7 +179,7 @@ namespace GvLoader
     {
         public GVDISP_FANCTRL_MODE mode;
         public Int32 nStepCount; // how many steps defined in steps[]
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 15)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = Define.GVDISP_FANCURVE_MAXNUM)]
         public GVDISP_FANCURVE_DATA[] steps;
         /// <summary>
         /// Allocates all 15 slots even when nStepCount is smaller. GvSetFanCurve takes the struct
@@ -187,7 +187,7 @@ namespace GvLoader
         /// </summary>
         public void alloc()
         {
-            steps = new GVDISP_FANCURVE_DATA[15];
+            steps = new GVDISP_FANCURVE_DATA[Define.GVDISP_FANCURVE_MAXNUM];
         }
     };
 
