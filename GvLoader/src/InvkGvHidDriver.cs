@@ -59,7 +59,7 @@ namespace GvLoader
             {
                 // Element i sits at base + i * SizeOf. On 64-bit, SizeOf is 16 (an 8-byte handle
                 // plus two 2-byte lengths, padded), so element 2 is at +32.
-                IntPtr p = (IntPtr)((long)pDevList + ((int)i * SizeOf));
+                IntPtr p = (IntPtr)((long)pDevList + (i * SizeOf));
                 devList[i] = (GVDEV_INFO)Marshal.PtrToStructure(p, typeof(GVDEV_INFO));
             }
 
