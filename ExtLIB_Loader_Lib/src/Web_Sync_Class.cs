@@ -49,15 +49,13 @@ namespace ExtLIB_Loader_Lib
                 Map_Obj = new List<Download_Lib_Map_Class>();
                 if (version_ready > 0)
                 {
-                    string Line = "";
                     Web_Sync_OK = true;
                     foreach (string line in System.IO.File.ReadLines(VERSION_INI))
                     {
                         try
                         {
-                            Line = line;
-                            Download_Lib_Map_Class Temp_Obj = Json_Fun.From_Json_String(Line, typeof(Download_Lib_Map_Class)) as Download_Lib_Map_Class;
-                            Log_Fun.Save_to_Log("[MSG 007]", "Start_Web_Sync:Get Download_Lib_Map_Class from Json string " + Line);
+                            Download_Lib_Map_Class Temp_Obj = Json_Fun.From_Json_String(line, typeof(Download_Lib_Map_Class)) as Download_Lib_Map_Class;
+                            Log_Fun.Save_to_Log("[MSG 007]", "Start_Web_Sync:Get Download_Lib_Map_Class from Json string " + line);
                             if (Temp_Obj != null)
                             {
                                 if (Map_Obj.FindIndex(X => X.Class_name.CompareTo(Temp_Obj.Class_name) == 0) == -1)
@@ -95,7 +93,7 @@ namespace ExtLIB_Loader_Lib
             Device_Capability_Desp Dev_cap_Temp = new Device_Capability_Desp();
             try
             {
-                Dev_cap_Temp.Support_Flag = 0x40;
+                Dev_cap_Temp.Support_Flag = (int)Capability_Keys.Cap_Update;
                 Dev_cap_Temp.Device_Category_ID = -1;
                 Dev_cap_Temp.Device_ID = 0;
                 Dev_cap_Temp.Device_Desp_Name = "LIB Update";
@@ -173,7 +171,7 @@ namespace ExtLIB_Loader_Lib
                 }
                 if (Update_List.Count != 0)
                 {
-                    Local_Status.Add("Update_List", Json_Fun.Get_Json_String((object)Update_List, typeof(List<UpdateItemInfo>)));
+                    Local_Status.Add("Update_List", Json_Fun.Get_Json_String(Update_List, typeof(List<UpdateItemInfo>)));
                 }
                 else
                 {
@@ -181,7 +179,7 @@ namespace ExtLIB_Loader_Lib
                 }
                 if (Update_UpToDate_List.Count != 0)
                 {
-                    Local_Status.Add("Update_List_UpToDate", Json_Fun.Get_Json_String((object)Update_UpToDate_List, typeof(List<UpdateItemInfo>)));
+                    Local_Status.Add("Update_List_UpToDate", Json_Fun.Get_Json_String(Update_UpToDate_List, typeof(List<UpdateItemInfo>)));
                 }
                 else
                 {
