@@ -216,7 +216,7 @@ namespace GvLoader
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
         public static extern UInt32 GvIsNvBoost2(ref Int32 bNvBoost2, Int32 nGpuIndex = 0);
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
-        public static extern UInt32 GvIsNvBoost3(ref Int32 bNvBoost4, Int32 nGpuIndex = 0);
+        public static extern UInt32 GvIsNvBoost3(ref Int32 bNvBoost3, Int32 nGpuIndex = 0);
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
         public static extern UInt32 GvIsNvBoost4(ref Int32 bNvBoost4, Int32 nGpuIndex = 0);
         [DllImport(ModuleName, CallingConvention = CallingConvention.Cdecl)]
