@@ -152,10 +152,10 @@ namespace Pattern_But_Usercontrol
             // Children must be detached before re-adding, because a WPF element can have only one
             // visual parent and Add throws otherwise.
             But_Area_Grid.Children.Clear();
-            for (int NUM2 = Start_Index; NUM2 < Pattern_List_Property.Count; NUM2++)
+            for (int i = Start_Index; i < Pattern_List_Property.Count; i++)
             {
                
-                Add_To_Grid(NUM2);
+                Add_To_Grid(i);
             }
         }
 
@@ -274,19 +274,19 @@ namespace Pattern_But_Usercontrol
         {
             try
             {
-                for (int NUMI = 0; NUMI < Pattern_List_Property.Count; NUMI++)
+                for (int i = 0; i < Pattern_List_Property.Count; i++)
                 {
-                    if (PatternType == Pattern_List_Property[NUMI].PatternType)
+                    if (PatternType == Pattern_List_Property[i].PatternType)
                     {
-                        Pattern_List_Property[NUMI].IsSelected = true;
-                        if (NUMI >= 12)
+                        Pattern_List_Property[i].IsSelected = true;
+                        if (i >= 12)
                         {
 
                         }
                     }
                     else
                     {
-                        Pattern_List_Property[NUMI].IsSelected = false;
+                        Pattern_List_Property[i].IsSelected = false;
                     }
                 }
                 
