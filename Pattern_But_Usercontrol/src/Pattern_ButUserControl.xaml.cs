@@ -360,8 +360,7 @@ namespace Pattern_But_Usercontrol
         {
             // Takes object so it fits callbacks with an object parameter. Anything but a boxed int
             // throws InvalidCastException.
-            int Temp = (int)Args;
-            RaiseUserEvent(Temp);
+            RaiseUserEvent((int)Args);
         }
 
         /// <summary>
