@@ -136,9 +136,9 @@ namespace EltaLix
                 {
                     // Only wtBase0 is read for cycle rows.
                     int wtBase_Data = 0;
-                    wtBase1_val = MyNode.Attributes["wtBase0"].Value;
+                    wtbase0_val = MyNode.Attributes["wtBase0"].Value;
 
-                    if (int.TryParse(wtBase1_val, out wtBase_Data))
+                    if (int.TryParse(wtbase0_val, out wtBase_Data))
                     {
                         Ani_Time_Table_Class.CycleTiming[loop_index] = wtBase_Data;
                         loop_index++;
