@@ -6,6 +6,7 @@ using System.Threading;
 using static UIEffect.WPF_Color_wheel;
 using System.IO;
 using System.Xml;
+using JalneLin;
 
 namespace EltaLix
 {
@@ -288,7 +289,7 @@ namespace EltaLix
             private HSLColor To_HSL;
 
             /// <summary>
-            /// Same value as the 8888 case in Ani_Fun.
+            /// Mode for which Ani_Fun runs Sync_Fun.
             /// </summary>
             public const int Pattern_Sync_Color = 8888;
 
@@ -346,21 +347,21 @@ namespace EltaLix
             {
                 switch (Mode)
                 {
-                    case 1:
+                    case Pattern_Comm.PatternType_Breath:
                         AniBreathFun();
                         return true;
-                    case 9:
+                    case Pattern_Comm.PatternType_auto:
                         AniColorCycleFun();
                         return true;
-                    case 4:
-                    case 11:
+                    case Pattern_Comm.PatternType_Flash:
+                    case Pattern_Comm.PatternType_DFlash:
                         AniFlashFun();
                         return true;
-                    case 8888:
+                    case Pattern_Sync_Color:
                         Sync_Fun();
                         return true;
-                    case 0:
-                    case 8:
+                    case Pattern_Comm.PatternType_Still:
+                    case Pattern_Comm.PatternType_off:
                         AniStillFun();
                         return false;
                     default:
