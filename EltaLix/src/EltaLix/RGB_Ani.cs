@@ -254,13 +254,13 @@ namespace EltaLix
 
         public static uint Color_To_ARGBInt(System.Drawing.Color color)
         {
-            return ((uint)(((byte)(color.A) << 24) | ((byte)(color.R) << 16) | ((byte)(color.G) << 8) | ((byte)(color.B))));
+            return (uint)((color.A << 24) | (color.R << 16) | (color.G << 8) | color.B);
         }
 
         public static uint Color_To_RGBInt(System.Drawing.Color color)
         {
             // Alpha is dropped, so 0xFF112233 round-trips to 0x00112233.
-            return ((uint)(((byte)(color.R) << 16) | ((byte)(color.G) << 8) | ((byte)(color.B))));
+            return (uint)((color.R << 16) | (color.G << 8) | color.B);
         }
 
         /// <summary>
