@@ -468,9 +468,7 @@ namespace EltaLix
 
                 // Integer division: Steps above 30 makes 30/Steps zero and throws. With Steps 10,
                 // 1000/3 = 333 ms per step.
-                int temp = wtBase0 / (30 / Steps);
-
-                SpinWait.SpinUntil(() => false, temp);
+                SpinWait.SpinUntil(() => false, wtBase0 / (30 / Steps));
 
                 Return_HSL.Hue += Steps;
                 // Only an exact 360 resets, so Steps must divide 360 or the hue never matches.
