@@ -6,6 +6,7 @@ using System.Threading;
 using static UIEffect.WPF_Color_wheel;
 using System.IO;
 using System.Xml;
+using JalneLin;
 
 namespace EltaLix
 {
@@ -136,9 +137,9 @@ namespace EltaLix
                 {
                     // Only wtBase0 is read for cycle rows.
                     int wtBase_Data = 0;
-                    wtBase1_val = MyNode.Attributes["wtBase0"].Value;
+                    wtbase0_val = MyNode.Attributes["wtBase0"].Value;
 
-                    if (int.TryParse(wtBase1_val, out wtBase_Data))
+                    if (int.TryParse(wtbase0_val, out wtBase_Data))
                     {
                         Ani_Time_Table_Class.CycleTiming[loop_index] = wtBase_Data;
                         loop_index++;
@@ -253,13 +254,13 @@ namespace EltaLix
 
         public static uint Color_To_ARGBInt(System.Drawing.Color color)
         {
-            return ((uint)(((byte)(color.A) << 24) | ((byte)(color.R) << 16) | ((byte)(color.G) << 8) | ((byte)(color.B))));
+            return (uint)((color.A << 24) | (color.R << 16) | (color.G << 8) | color.B);
         }
 
         public static uint Color_To_RGBInt(System.Drawing.Color color)
         {
             // Alpha is dropped, so 0xFF112233 round-trips to 0x00112233.
-            return ((uint)(((byte)(color.R) << 16) | ((byte)(color.G) << 8) | ((byte)(color.B))));
+            return (uint)((color.R << 16) | (color.G << 8) | color.B);
         }
 
         /// <summary>
@@ -288,7 +289,7 @@ namespace EltaLix
             private HSLColor To_HSL;
 
             /// <summary>
-            /// Same value as the 8888 case in Ani_Fun.
+            /// Mode for which Ani_Fun runs Sync_Fun.
             /// </summary>
             public const int Pattern_Sync_Color = 8888;
 
@@ -346,21 +347,21 @@ namespace EltaLix
             {
                 switch (Mode)
                 {
-                    case 1:
+                    case Pattern_Comm.PatternType_Breath:
                         AniBreathFun();
                         return true;
-                    case 9:
+                    case Pattern_Comm.PatternType_auto:
                         AniColorCycleFun();
                         return true;
-                    case 4:
-                    case 11:
+                    case Pattern_Comm.PatternType_Flash:
+                    case Pattern_Comm.PatternType_DFlash:
                         AniFlashFun();
                         return true;
-                    case 8888:
+                    case Pattern_Sync_Color:
                         Sync_Fun();
                         return true;
-                    case 0:
-                    case 8:
+                    case Pattern_Comm.PatternType_Still:
+                    case Pattern_Comm.PatternType_off:
                         AniStillFun();
                         return false;
                     default:
@@ -467,9 +468,7 @@ namespace EltaLix
 
                 // Integer division: Steps above 30 makes 30/Steps zero and throws. With Steps 10,
                 // 1000/3 = 333 ms per step.
-                int temp = wtBase0 / (30 / Steps);
-
-                SpinWait.SpinUntil(() => false, temp);
+                SpinWait.SpinUntil(() => false, wtBase0 / (30 / Steps));
 
                 Return_HSL.Hue += Steps;
                 // Only an exact 360 resets, so Steps must divide 360 or the hue never matches.
