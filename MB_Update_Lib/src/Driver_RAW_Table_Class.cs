@@ -329,13 +329,13 @@ namespace MB_Update_Lib
                                     if (current_Item != null)
                                     {
                                         ItemInfos_Array.Add(current_Item);
-                                        Log_Fun.Save_to_Log("Get_Driver_Table_Index OK", PCITable_RAW[PCI_Table][1] + PCITable_RAW[PCI_Table][2]);
+                                        Log_Fun.Save_to_Log("Get_Driver_Table_Index OK", PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.VendorDeviceID] + PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.ispeccase]);
                                     }
                                 }
                                 else
                                 {
                                     string device_id = String.Format("{0:x}:{1:x}", HW_Devices[hw_index].DevID, HW_Devices[hw_index].SubID);
-                                    Log_Fun.Save_to_Log("Get_Driver_Table_Index Fail", device_id + ":" + PCITable_RAW[PCI_Table][1] + PCITable_RAW[PCI_Table][2]);
+                                    Log_Fun.Save_to_Log("Get_Driver_Table_Index Fail", device_id + ":" + PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.VendorDeviceID] + PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.ispeccase]);
                                 }
                             }
                             break;
@@ -366,7 +366,7 @@ namespace MB_Update_Lib
             string Driver_URL = Get_Driver_Url(Driver_Table_index);
             int Driver_Size = Get_File_Size(Driver_URL);
             string Driver_Ver = szCurrVersion;
-            string Driver_WVer = DriverTable_RAW[Driver_Table_index][13];
+            string Driver_WVer = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver];
             if (isGetFakeInfoFlag)
             {
                 if (Driver_Ver.Equals("0.0.0.0"))
@@ -379,7 +379,7 @@ namespace MB_Update_Lib
                     Category = UpdateType.AutoInstall,
                     ProductType = Category_ID_Enum.BDR,
                     Descriptions = Driver_Desp[1],
-                    Version = DriverTable_RAW[Driver_Table_index][13],
+                    Version = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver],
                     ReleasedDate = "",
                     FileSize = ItemInfos_Array.FileSize
                 };
@@ -404,7 +404,7 @@ namespace MB_Update_Lib
                         Category = UpdateType.AutoInstall,
                         ProductType = Category_ID_Enum.BDR,
                         Descriptions = Driver_Desp[1],
-                        Version = DriverTable_RAW[Driver_Table_index][13],
+                        Version = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver],
                         ReleasedDate = "",
                         FileSize = ItemInfos_Array.FileSize
                     };
@@ -680,12 +680,12 @@ namespace MB_Update_Lib
             string TempUrl = "";
             try
             {
-                string strTemp = DriverTable_RAW[Driver_Table_index][3];
-                strTemp += DriverTable_RAW[Driver_Table_index][0];
+                string strTemp = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Path];
+                strTemp += DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Num];
                 strTemp += "_";
-                strTemp += DriverTable_RAW[Driver_Table_index][13];
+                strTemp += DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver];
                 strTemp += "_";
-                strTemp += DriverTable_RAW[Driver_Table_index][4];
+                strTemp += DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Exe_File];
                 strTemp = strTemp.Replace(@"\", @"/");
                 strTemp = strTemp.ToUpper();
                 TempUrl = Web_Addr + strTemp;
@@ -707,7 +707,7 @@ namespace MB_Update_Lib
             int iFileSize = 0;
             try
             {
-                int.TryParse(DriverTable_RAW[Driver_Table_index][5], out iFileSize);
+                int.TryParse(DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Ver], out iFileSize);
                 file_size = (DriverVer_Index_enum)iFileSize;
             }
             catch (Exception e)
@@ -917,18 +917,18 @@ namespace MB_Update_Lib
         private string[] Get_Driver_Desp(int Driver_Table_index)
         {
             string[] TempStr = new string[2];
-            int Driver_Desp_ID = Convert.ToInt32(DriverTable_RAW[Driver_Table_index][2], 10);
+            int Driver_Desp_ID = Convert.ToInt32(DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Desp_Num], 10);
             int Driver_Desp_ID_Compare;
             int i;
             try
             {
                 for (i = 1; i < DriverDesp_RAW.Count; i++)
                 {
-                    Driver_Desp_ID_Compare = Convert.ToInt32(DriverDesp_RAW[i][0], 10);
+                    Driver_Desp_ID_Compare = Convert.ToInt32(DriverDesp_RAW[i][(int)DriverDesp_Index_enum.Num], 10);
                     if (Driver_Desp_ID == Driver_Desp_ID_Compare)
                     {
-                        TempStr[0] = DriverDesp_RAW[i][1];
-                        TempStr[1] = DriverDesp_RAW[i][2];
+                        TempStr[0] = DriverDesp_RAW[i][(int)DriverDesp_Index_enum.Driver_Desp];
+                        TempStr[1] = DriverDesp_RAW[i][(int)DriverDesp_Index_enum.Driver_Tip];
                         break;
                     }
                 }
@@ -947,7 +947,7 @@ namespace MB_Update_Lib
         /// </summary>
         private int Get_Os_Type()
         {
-            int OS_Type_Num = 3;
+            int OS_Type_Num = (int)IDtoDriver_Index_enum.Win1164;
             try
             {
                 System.Version version = System.Environment.OSVersion.Version;
@@ -969,11 +969,11 @@ namespace MB_Update_Lib
                             {
                                 if (iReleaseNum >= 22000)
                                 {
-                                    OS_Type_Num = 3;
+                                    OS_Type_Num = (int)IDtoDriver_Index_enum.Win1164;
                                 }
                                 else
                                 {
-                                    OS_Type_Num = 16;
+                                    OS_Type_Num = (int)IDtoDriver_Index_enum.W1064;
                                 }
                             }
                         }
@@ -1004,16 +1004,16 @@ namespace MB_Update_Lib
             {
                 for (int i = 1; i < IDtoDriver_RAW.Count; i++)
                 {
-                    Compare_PCI_ID = Convert.ToInt32(IDtoDriver_RAW[i][1], 10);           //取得Driver_DB_ID裡的PCI的值(int)
+                    Compare_PCI_ID = Convert.ToInt32(IDtoDriver_RAW[i][(int)IDtoDriver_Index_enum.ID_num], 10);           //取得Driver_DB_ID裡的PCI的值(int)
                     if (PCI_ID == Compare_PCI_ID)           //如果pci傳來的跟Driver_DB_ID裡的值等於就進行以下動作
                     {
                         if (IDtoDriver_RAW[i][Get_Os_Type()].CompareTo("1") == 0)
                         {
-                            Driver_Number_Array.Add(Convert.ToInt32(IDtoDriver_RAW[i][2], 10));
+                            Driver_Number_Array.Add(Convert.ToInt32(IDtoDriver_RAW[i][(int)IDtoDriver_Index_enum.Driver_Num], 10));
                         }
                         else
                         {
-                            Log_Fun.Save_to_Log("Get_ID_To_Driver_Driver_Num", "Check OS Fail" + IDtoDriver_RAW[i][0]);
+                            Log_Fun.Save_to_Log("Get_ID_To_Driver_Driver_Num", "Check OS Fail" + IDtoDriver_RAW[i][(int)IDtoDriver_Index_enum.Num]);
                         }
                     }
 
@@ -1039,7 +1039,7 @@ namespace MB_Update_Lib
 
                 for (int i = 1; i < DriverTable_RAW.Count; i++)
                 {
-                    iDriverID = Convert.ToInt32(DriverTable_RAW[i][0], 10);
+                    iDriverID = Convert.ToInt32(DriverTable_RAW[i][(int)DriverTable_Index_num.Num], 10);
                     if (iDriverID == Driver_ID)
                     {
                         Driver_Table_index = i;
@@ -1065,25 +1065,25 @@ namespace MB_Update_Lib
             int Pci_ID = -1;
             try
             {
-                if (Convert.ToInt32(PCI_RAW[2], 10) == 0)
+                if (Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.ispeccase], 10) == 0)
                 {
 
-                    int iPCI_ID = Convert.ToInt32(PCI_RAW[1], 16);
+                    int iPCI_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.VendorDeviceID], 16);
                     if (DevID == iPCI_ID)
                     {
-                        Pci_ID = Convert.ToInt32(PCI_RAW[5], 10);
+                        Pci_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.Num], 10);
                         return Pci_ID;
                     }
                 }
                 else
                 {
-                    int iPCI_ID = Convert.ToInt32(PCI_RAW[1], 16);
-                    if (PCI_RAW[3].Length != 0)
+                    int iPCI_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.VendorDeviceID], 16);
+                    if (PCI_RAW[(int)PCITable_Index_enum.SubSystemID].Length != 0)
                     {
-                        int iSubID = Convert.ToInt32(PCI_RAW[3], 16);
+                        int iSubID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.SubSystemID], 16);
                         if (DevID == iPCI_ID && SubID == iSubID)
                         {
-                            Pci_ID = Convert.ToInt32(PCI_RAW[5], 10);
+                            Pci_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.Num], 10);
                             return Pci_ID;
                         }
                     }
