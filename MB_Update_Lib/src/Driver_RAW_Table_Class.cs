@@ -354,13 +354,13 @@ namespace MB_Update_Lib
 
         private UpdateItemInfo Set_To_Update_Info(int Driver_Table_index, string szCurrVersion, bool isGetFakeInfoFlag)
         {
-            UpdateItemInfo ItemInfos_Array = new UpdateItemInfo();
-            ItemInfos_Array.GroupName = UpdateGroup.HARDWARE;
-            ItemInfos_Array.isSelected = true;
-            ItemInfos_Array.ItemType = UpdateType.AutoInstall;
-            ItemInfos_Array.Product = Category_ID_Enum.BDR;
-            ItemInfos_Array.RequireRestart = false;
-            ItemInfos_Array.Status = new StatusInfo();
+            UpdateItemInfo NewItem = new UpdateItemInfo();
+            NewItem.GroupName = UpdateGroup.HARDWARE;
+            NewItem.isSelected = true;
+            NewItem.ItemType = UpdateType.AutoInstall;
+            NewItem.Product = Category_ID_Enum.BDR;
+            NewItem.RequireRestart = false;
+            NewItem.Status = new StatusInfo();
 
             string[] Driver_Desp = Get_Driver_Desp(Driver_Table_index);
             string Driver_URL = Get_Driver_Url(Driver_Table_index);
@@ -373,59 +373,59 @@ namespace MB_Update_Lib
                 {
                     Driver_Ver = "N/A";
                 }
-                ItemInfos_Array.FileSize = Get_Size_Str(Driver_Size);
-                ItemInfos_Array.ItemDescription = new DetailInformation
+                NewItem.FileSize = Get_Size_Str(Driver_Size);
+                NewItem.ItemDescription = new DetailInformation
                 {
                     Category = UpdateType.AutoInstall,
                     ProductType = Category_ID_Enum.BDR,
                     Descriptions = Driver_Desp[1],
                     Version = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver],
                     ReleasedDate = "",
-                    FileSize = ItemInfos_Array.FileSize
+                    FileSize = NewItem.FileSize
                 };
-                ItemInfos_Array.Status = new StatusInfo
+                NewItem.Status = new StatusInfo
                 {
                     StatusMsg = SetupStatus.Downloading,
                     ProgressValue = 0
                 };
-                ItemInfos_Array.Name = Driver_Desp[0];
-                ItemInfos_Array.Version = Driver_Ver;
-                ItemInfos_Array.NewVersion = Driver_WVer;
-                ItemInfos_Array.Link = Driver_URL;
+                NewItem.Name = Driver_Desp[0];
+                NewItem.Version = Driver_Ver;
+                NewItem.NewVersion = Driver_WVer;
+                NewItem.Link = Driver_URL;
                 Log_Fun.Save_to_Log("Set_To_Update_Info OK URL", Driver_URL);
             }
             else
             {
                 if (Driver_Size != 0 && Check_Version(Driver_WVer, Driver_Ver))
                 {
-                    ItemInfos_Array.FileSize = Get_Size_Str(Driver_Size);
-                    ItemInfos_Array.ItemDescription = new DetailInformation
+                    NewItem.FileSize = Get_Size_Str(Driver_Size);
+                    NewItem.ItemDescription = new DetailInformation
                     {
                         Category = UpdateType.AutoInstall,
                         ProductType = Category_ID_Enum.BDR,
                         Descriptions = Driver_Desp[1],
                         Version = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver],
                         ReleasedDate = "",
-                        FileSize = ItemInfos_Array.FileSize
+                        FileSize = NewItem.FileSize
                     };
-                    ItemInfos_Array.Status = new StatusInfo
+                    NewItem.Status = new StatusInfo
                     {
                         StatusMsg = SetupStatus.Downloading,
                         ProgressValue = 0
                     };
-                    ItemInfos_Array.Name = Driver_Desp[0];
-                    ItemInfos_Array.Version = Driver_Ver;
-                    ItemInfos_Array.NewVersion = Driver_WVer;
-                    ItemInfos_Array.Link = Driver_URL;
+                    NewItem.Name = Driver_Desp[0];
+                    NewItem.Version = Driver_Ver;
+                    NewItem.NewVersion = Driver_WVer;
+                    NewItem.Link = Driver_URL;
                     Log_Fun.Save_to_Log("Set_To_Update_Info OK URL", Driver_URL);
                 }
                 else
                 {
-                    ItemInfos_Array = null;
+                    NewItem = null;
                     Log_Fun.Save_to_Log("Set_To_Update_Info Fail URL", Driver_URL + " Current Ver:" + Driver_Ver + " File_Size:" + Driver_Size);
                 }
             }
-            return ItemInfos_Array;
+            return NewItem;
         }
 
         private string Get_I_Ver_string(string Desp, string PCI_Ver)
@@ -703,20 +703,20 @@ namespace MB_Update_Lib
         private DriverVer_Index_enum Get_DriverVerIndex(int Driver_Table_index)
 
         {
-            DriverVer_Index_enum file_size = DriverVer_Index_enum.Check_Unknow;
-            int iFileSize = 0;
+            DriverVer_Index_enum verInDB = DriverVer_Index_enum.Check_Unknow;
+            int iVerInDB = 0;
             try
             {
-                int.TryParse(DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Ver], out iFileSize);
-                file_size = (DriverVer_Index_enum)iFileSize;
+                int.TryParse(DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Ver], out iVerInDB);
+                verInDB = (DriverVer_Index_enum)iVerInDB;
             }
             catch (Exception e)
             {
-                iFileSize = -1;
+                iVerInDB = -1;
                 Log_Fun.Save_to_Log("Get_Driver_VerInDB", e.Message);
             }
 
-            return file_size;
+            return verInDB;
         }
 
 
@@ -959,12 +959,12 @@ namespace MB_Update_Lib
                 if (((version.Major == 6) && (version.Minor >= 2)))//win  8 
                 {
                     using (RegistryKey Base_Registry = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
-                    using (RegistryKey BIOS_Registry = Base_Registry.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion"))
+                    using (RegistryKey OS_Registry = Base_Registry.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion"))
                     {
-                        if (BIOS_Registry != null)
+                        if (OS_Registry != null)
                         {
-                            Product_Name = BIOS_Registry.GetValue("ProductName").ToString();
-                            string keyValue = BIOS_Registry.GetValue("CurrentBuildNumber").ToString();
+                            Product_Name = OS_Registry.GetValue("ProductName").ToString();
+                            string keyValue = OS_Registry.GetValue("CurrentBuildNumber").ToString();
                             if (int.TryParse(keyValue, out iReleaseNum))
                             {
                                 if (iReleaseNum >= 22000)
