@@ -128,7 +128,6 @@ namespace MB_Update_Lib
             UpdateItemInfo updateitems_info = null;
             string[] Driver_Desp = null;
             string current_driver_ver_temp_str = string.Empty;
-            bool isReallyGetFakeInfoFlag = isGetFakeInfoFlag;
 
             try
             {
@@ -143,7 +142,7 @@ namespace MB_Update_Lib
                 current_driver_ver_temp_str = Get_I_Ver_string(Driver_Desp[0], null);
                 updateitems_info = new UpdateItemInfo();
 
-                if (isReallyGetFakeInfoFlag)
+                if (isGetFakeInfoFlag)
                 {
                     updateitems_info = Set_To_Update_Info(special_driver_table_index, current_driver_ver_temp_str, isGetFakeInfoFlag);
                     if (updateitems_info != null)
@@ -229,7 +228,7 @@ namespace MB_Update_Lib
                     foreach (var item in HW_Devices)
                     {
                         if ((i == 0 && item.DevID == RealtekLanArrary[i, 0]
-                            || (i == 1) && (item.DevID == RealtekLanArrary[i, 0]) && (item.RevID == RealtekLanArrary[i, (int)2])
+                            || (i == 1) && (item.DevID == RealtekLanArrary[i, 0]) && (item.RevID == RealtekLanArrary[i, 2])
                             ))
                         {
                             for (int PCI_Table = 1; PCI_Table < PCITable_RAW.Count; PCI_Table++)
@@ -291,8 +290,6 @@ namespace MB_Update_Lib
         public List<UpdateItemInfo> Get_Update_List(List<PCI_Device_Info> HW_Devices, List<PackageInfo> packageInfos, bool isGetFakeInfoFlag = false)
         {
             var ItemInfos_Array = new List<UpdateItemInfo>();
-            var Driver_Number_Array = new List<int>();
-            var Driver_Number_Index_Array = new List<int>();
             var temp_package_info = new PackageInfo();
             try
             {
@@ -483,7 +480,7 @@ namespace MB_Update_Lib
 
                     if (!string.IsNullOrEmpty(regPath) && !string.IsNullOrEmpty(regKeyName))
                     {
-                        str = str = GetRegistryVersion(regView, regPath, regKeyName);
+                        str = GetRegistryVersion(regView, regPath, regKeyName);
                     }
                 }
                 else
@@ -863,7 +860,6 @@ namespace MB_Update_Lib
             string newdrvDataPath = string.Empty;
             string newDrvDataVer = string.Empty;
             string httpFilePath = string.Empty;
-            string httpFile = string.Empty;
 
             try
             {
@@ -883,7 +879,6 @@ namespace MB_Update_Lib
                         foreach (string srcFile in DrvDataBaseFiles)
                         {
                             string tarFilePath = string.Empty;
-                            string tarFile = string.Empty;
 
                             httpFilePath = this.Web_Addr + "Drvdata/" + newDrvDataVer + "/" + srcFile;
                             tarFilePath = Path.Combine(newdrvDataPath, srcFile);
@@ -951,8 +946,6 @@ namespace MB_Update_Lib
             try
             {
                 System.Version version = System.Environment.OSVersion.Version;
-                string httpFilePath = string.Empty;
-                string httpFile = string.Empty;
                 string Product_Name;
                 int iReleaseNum = 0;
 
