@@ -41,8 +41,7 @@ namespace Norrano.DeviceDriver
             string executionDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // The file is resolved next to the executing assembly, not the working directory. For
             // example, an assembly in C:\App gives C:\App\Drvdata\Package.csv.
-            string filePath = Path.Combine(executionDir, TXT_DRIVER_DATA_FOLDER_NAME, TXT_APP_INFO_FILE_NAME);
-            this.FilePath = filePath;
+            this.FilePath = Path.Combine(executionDir, TXT_DRIVER_DATA_FOLDER_NAME, TXT_APP_INFO_FILE_NAME);
         }
         #endregion
 
@@ -71,7 +70,7 @@ namespace Norrano.DeviceDriver
             if (pAppInfos.Count > 0) pAppInfos.Clear();
             // The list has already been cleared at this point. So an empty path or a missing file
             // leaves the caller with an empty list rather than an exception.
-            if (string.IsNullOrEmpty(this.FilePath) || string.IsNullOrEmpty(this.FilePath)) return;
+            if (string.IsNullOrEmpty(this.FilePath)) return;
 
             // 지정된 경로에서 앱 리스트 파일 검색
             filePath = this.FilePath;
@@ -100,8 +99,7 @@ namespace Norrano.DeviceDriver
         /// <returns>포함되어 있는지 여부</returns>
         public bool IsExist(PackageInfo targetAppInfo)
         {
-            bool ret = false;
-            return ret;
+            return false;
         }
         #endregion
     }
