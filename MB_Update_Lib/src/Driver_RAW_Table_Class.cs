@@ -128,7 +128,6 @@ namespace MB_Update_Lib
             UpdateItemInfo updateitems_info = null;
             string[] Driver_Desp = null;
             string current_driver_ver_temp_str = string.Empty;
-            bool isReallyGetFakeInfoFlag = isGetFakeInfoFlag;
 
             try
             {
@@ -143,7 +142,7 @@ namespace MB_Update_Lib
                 current_driver_ver_temp_str = Get_I_Ver_string(Driver_Desp[0], null);
                 updateitems_info = new UpdateItemInfo();
 
-                if (isReallyGetFakeInfoFlag)
+                if (isGetFakeInfoFlag)
                 {
                     updateitems_info = Set_To_Update_Info(special_driver_table_index, current_driver_ver_temp_str, isGetFakeInfoFlag);
                     if (updateitems_info != null)
@@ -229,7 +228,7 @@ namespace MB_Update_Lib
                     foreach (var item in HW_Devices)
                     {
                         if ((i == 0 && item.DevID == RealtekLanArrary[i, 0]
-                            || (i == 1) && (item.DevID == RealtekLanArrary[i, 0]) && (item.RevID == RealtekLanArrary[i, (int)2])
+                            || (i == 1) && (item.DevID == RealtekLanArrary[i, 0]) && (item.RevID == RealtekLanArrary[i, 2])
                             ))
                         {
                             for (int PCI_Table = 1; PCI_Table < PCITable_RAW.Count; PCI_Table++)
@@ -291,8 +290,6 @@ namespace MB_Update_Lib
         public List<UpdateItemInfo> Get_Update_List(List<PCI_Device_Info> HW_Devices, List<PackageInfo> packageInfos, bool isGetFakeInfoFlag = false)
         {
             var ItemInfos_Array = new List<UpdateItemInfo>();
-            var Driver_Number_Array = new List<int>();
-            var Driver_Number_Index_Array = new List<int>();
             var temp_package_info = new PackageInfo();
             try
             {
@@ -329,13 +326,13 @@ namespace MB_Update_Lib
                                     if (current_Item != null)
                                     {
                                         ItemInfos_Array.Add(current_Item);
-                                        Log_Fun.Save_to_Log("Get_Driver_Table_Index OK", PCITable_RAW[PCI_Table][1] + PCITable_RAW[PCI_Table][2]);
+                                        Log_Fun.Save_to_Log("Get_Driver_Table_Index OK", PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.VendorDeviceID] + PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.ispeccase]);
                                     }
                                 }
                                 else
                                 {
                                     string device_id = String.Format("{0:x}:{1:x}", HW_Devices[hw_index].DevID, HW_Devices[hw_index].SubID);
-                                    Log_Fun.Save_to_Log("Get_Driver_Table_Index Fail", device_id + ":" + PCITable_RAW[PCI_Table][1] + PCITable_RAW[PCI_Table][2]);
+                                    Log_Fun.Save_to_Log("Get_Driver_Table_Index Fail", device_id + ":" + PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.VendorDeviceID] + PCITable_RAW[PCI_Table][(int)PCITable_Index_enum.ispeccase]);
                                 }
                             }
                             break;
@@ -354,78 +351,78 @@ namespace MB_Update_Lib
 
         private UpdateItemInfo Set_To_Update_Info(int Driver_Table_index, string szCurrVersion, bool isGetFakeInfoFlag)
         {
-            UpdateItemInfo ItemInfos_Array = new UpdateItemInfo();
-            ItemInfos_Array.GroupName = UpdateGroup.HARDWARE;
-            ItemInfos_Array.isSelected = true;
-            ItemInfos_Array.ItemType = UpdateType.AutoInstall;
-            ItemInfos_Array.Product = Category_ID_Enum.BDR;
-            ItemInfos_Array.RequireRestart = false;
-            ItemInfos_Array.Status = new StatusInfo();
+            UpdateItemInfo NewItem = new UpdateItemInfo();
+            NewItem.GroupName = UpdateGroup.HARDWARE;
+            NewItem.isSelected = true;
+            NewItem.ItemType = UpdateType.AutoInstall;
+            NewItem.Product = Category_ID_Enum.BDR;
+            NewItem.RequireRestart = false;
+            NewItem.Status = new StatusInfo();
 
             string[] Driver_Desp = Get_Driver_Desp(Driver_Table_index);
             string Driver_URL = Get_Driver_Url(Driver_Table_index);
             int Driver_Size = Get_File_Size(Driver_URL);
             string Driver_Ver = szCurrVersion;
-            string Driver_WVer = DriverTable_RAW[Driver_Table_index][13];
+            string Driver_WVer = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver];
             if (isGetFakeInfoFlag)
             {
                 if (Driver_Ver.Equals("0.0.0.0"))
                 {
                     Driver_Ver = "N/A";
                 }
-                ItemInfos_Array.FileSize = Get_Size_Str(Driver_Size);
-                ItemInfos_Array.ItemDescription = new DetailInformation
+                NewItem.FileSize = Get_Size_Str(Driver_Size);
+                NewItem.ItemDescription = new DetailInformation
                 {
                     Category = UpdateType.AutoInstall,
                     ProductType = Category_ID_Enum.BDR,
                     Descriptions = Driver_Desp[1],
-                    Version = DriverTable_RAW[Driver_Table_index][13],
+                    Version = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver],
                     ReleasedDate = "",
-                    FileSize = ItemInfos_Array.FileSize
+                    FileSize = NewItem.FileSize
                 };
-                ItemInfos_Array.Status = new StatusInfo
+                NewItem.Status = new StatusInfo
                 {
                     StatusMsg = SetupStatus.Downloading,
                     ProgressValue = 0
                 };
-                ItemInfos_Array.Name = Driver_Desp[0];
-                ItemInfos_Array.Version = Driver_Ver;
-                ItemInfos_Array.NewVersion = Driver_WVer;
-                ItemInfos_Array.Link = Driver_URL;
+                NewItem.Name = Driver_Desp[0];
+                NewItem.Version = Driver_Ver;
+                NewItem.NewVersion = Driver_WVer;
+                NewItem.Link = Driver_URL;
                 Log_Fun.Save_to_Log("Set_To_Update_Info OK URL", Driver_URL);
             }
             else
             {
                 if (Driver_Size != 0 && Check_Version(Driver_WVer, Driver_Ver))
                 {
-                    ItemInfos_Array.FileSize = Get_Size_Str(Driver_Size);
-                    ItemInfos_Array.ItemDescription = new DetailInformation
+                    NewItem.FileSize = Get_Size_Str(Driver_Size);
+                    NewItem.ItemDescription = new DetailInformation
                     {
                         Category = UpdateType.AutoInstall,
                         ProductType = Category_ID_Enum.BDR,
                         Descriptions = Driver_Desp[1],
-                        Version = DriverTable_RAW[Driver_Table_index][13],
+                        Version = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver],
                         ReleasedDate = "",
-                        FileSize = ItemInfos_Array.FileSize
+                        FileSize = NewItem.FileSize
                     };
-                    ItemInfos_Array.Status = new StatusInfo
+                    NewItem.Status = new StatusInfo
                     {
                         StatusMsg = SetupStatus.Downloading,
                         ProgressValue = 0
                     };
-                    ItemInfos_Array.Name = Driver_Desp[0];
-                    ItemInfos_Array.Version = Driver_Ver;
-                    ItemInfos_Array.NewVersion = Driver_WVer;
-                    ItemInfos_Array.Link = Driver_URL;
+                    NewItem.Name = Driver_Desp[0];
+                    NewItem.Version = Driver_Ver;
+                    NewItem.NewVersion = Driver_WVer;
+                    NewItem.Link = Driver_URL;
                     Log_Fun.Save_to_Log("Set_To_Update_Info OK URL", Driver_URL);
                 }
                 else
                 {
-                    ItemInfos_Array = null;
+                    NewItem = null;
                     Log_Fun.Save_to_Log("Set_To_Update_Info Fail URL", Driver_URL + " Current Ver:" + Driver_Ver + " File_Size:" + Driver_Size);
                 }
             }
-            return ItemInfos_Array;
+            return NewItem;
         }
 
         private string Get_I_Ver_string(string Desp, string PCI_Ver)
@@ -483,7 +480,7 @@ namespace MB_Update_Lib
 
                     if (!string.IsNullOrEmpty(regPath) && !string.IsNullOrEmpty(regKeyName))
                     {
-                        str = str = GetRegistryVersion(regView, regPath, regKeyName);
+                        str = GetRegistryVersion(regView, regPath, regKeyName);
                     }
                 }
                 else
@@ -680,12 +677,12 @@ namespace MB_Update_Lib
             string TempUrl = "";
             try
             {
-                string strTemp = DriverTable_RAW[Driver_Table_index][3];
-                strTemp += DriverTable_RAW[Driver_Table_index][0];
+                string strTemp = DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Path];
+                strTemp += DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Num];
                 strTemp += "_";
-                strTemp += DriverTable_RAW[Driver_Table_index][13];
+                strTemp += DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Current_Ver];
                 strTemp += "_";
-                strTemp += DriverTable_RAW[Driver_Table_index][4];
+                strTemp += DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Exe_File];
                 strTemp = strTemp.Replace(@"\", @"/");
                 strTemp = strTemp.ToUpper();
                 TempUrl = Web_Addr + strTemp;
@@ -703,20 +700,20 @@ namespace MB_Update_Lib
         private DriverVer_Index_enum Get_DriverVerIndex(int Driver_Table_index)
 
         {
-            DriverVer_Index_enum file_size = DriverVer_Index_enum.Check_Unknow;
-            int iFileSize = 0;
+            DriverVer_Index_enum verInDB = DriverVer_Index_enum.Check_Unknow;
+            int iVerInDB = 0;
             try
             {
-                int.TryParse(DriverTable_RAW[Driver_Table_index][5], out iFileSize);
-                file_size = (DriverVer_Index_enum)iFileSize;
+                int.TryParse(DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Ver], out iVerInDB);
+                verInDB = (DriverVer_Index_enum)iVerInDB;
             }
             catch (Exception e)
             {
-                iFileSize = -1;
+                iVerInDB = -1;
                 Log_Fun.Save_to_Log("Get_Driver_VerInDB", e.Message);
             }
 
-            return file_size;
+            return verInDB;
         }
 
 
@@ -863,7 +860,6 @@ namespace MB_Update_Lib
             string newdrvDataPath = string.Empty;
             string newDrvDataVer = string.Empty;
             string httpFilePath = string.Empty;
-            string httpFile = string.Empty;
 
             try
             {
@@ -883,7 +879,6 @@ namespace MB_Update_Lib
                         foreach (string srcFile in DrvDataBaseFiles)
                         {
                             string tarFilePath = string.Empty;
-                            string tarFile = string.Empty;
 
                             httpFilePath = this.Web_Addr + "Drvdata/" + newDrvDataVer + "/" + srcFile;
                             tarFilePath = Path.Combine(newdrvDataPath, srcFile);
@@ -917,18 +912,18 @@ namespace MB_Update_Lib
         private string[] Get_Driver_Desp(int Driver_Table_index)
         {
             string[] TempStr = new string[2];
-            int Driver_Desp_ID = Convert.ToInt32(DriverTable_RAW[Driver_Table_index][2], 10);
+            int Driver_Desp_ID = Convert.ToInt32(DriverTable_RAW[Driver_Table_index][(int)DriverTable_Index_num.Driver_Desp_Num], 10);
             int Driver_Desp_ID_Compare;
             int i;
             try
             {
                 for (i = 1; i < DriverDesp_RAW.Count; i++)
                 {
-                    Driver_Desp_ID_Compare = Convert.ToInt32(DriverDesp_RAW[i][0], 10);
+                    Driver_Desp_ID_Compare = Convert.ToInt32(DriverDesp_RAW[i][(int)DriverDesp_Index_enum.Num], 10);
                     if (Driver_Desp_ID == Driver_Desp_ID_Compare)
                     {
-                        TempStr[0] = DriverDesp_RAW[i][1];
-                        TempStr[1] = DriverDesp_RAW[i][2];
+                        TempStr[0] = DriverDesp_RAW[i][(int)DriverDesp_Index_enum.Driver_Desp];
+                        TempStr[1] = DriverDesp_RAW[i][(int)DriverDesp_Index_enum.Driver_Tip];
                         break;
                     }
                 }
@@ -947,33 +942,31 @@ namespace MB_Update_Lib
         /// </summary>
         private int Get_Os_Type()
         {
-            int OS_Type_Num = 3;
+            int OS_Type_Num = (int)IDtoDriver_Index_enum.Win1164;
             try
             {
                 System.Version version = System.Environment.OSVersion.Version;
-                string httpFilePath = string.Empty;
-                string httpFile = string.Empty;
                 string Product_Name;
                 int iReleaseNum = 0;
 
                 if (((version.Major == 6) && (version.Minor >= 2)))//win  8 
                 {
                     using (RegistryKey Base_Registry = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
-                    using (RegistryKey BIOS_Registry = Base_Registry.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion"))
+                    using (RegistryKey OS_Registry = Base_Registry.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion"))
                     {
-                        if (BIOS_Registry != null)
+                        if (OS_Registry != null)
                         {
-                            Product_Name = BIOS_Registry.GetValue("ProductName").ToString();
-                            string keyValue = BIOS_Registry.GetValue("CurrentBuildNumber").ToString();
+                            Product_Name = OS_Registry.GetValue("ProductName").ToString();
+                            string keyValue = OS_Registry.GetValue("CurrentBuildNumber").ToString();
                             if (int.TryParse(keyValue, out iReleaseNum))
                             {
                                 if (iReleaseNum >= 22000)
                                 {
-                                    OS_Type_Num = 3;
+                                    OS_Type_Num = (int)IDtoDriver_Index_enum.Win1164;
                                 }
                                 else
                                 {
-                                    OS_Type_Num = 16;
+                                    OS_Type_Num = (int)IDtoDriver_Index_enum.W1064;
                                 }
                             }
                         }
@@ -1004,16 +997,16 @@ namespace MB_Update_Lib
             {
                 for (int i = 1; i < IDtoDriver_RAW.Count; i++)
                 {
-                    Compare_PCI_ID = Convert.ToInt32(IDtoDriver_RAW[i][1], 10);           //取得Driver_DB_ID裡的PCI的值(int)
+                    Compare_PCI_ID = Convert.ToInt32(IDtoDriver_RAW[i][(int)IDtoDriver_Index_enum.ID_num], 10);           //取得Driver_DB_ID裡的PCI的值(int)
                     if (PCI_ID == Compare_PCI_ID)           //如果pci傳來的跟Driver_DB_ID裡的值等於就進行以下動作
                     {
                         if (IDtoDriver_RAW[i][Get_Os_Type()].CompareTo("1") == 0)
                         {
-                            Driver_Number_Array.Add(Convert.ToInt32(IDtoDriver_RAW[i][2], 10));
+                            Driver_Number_Array.Add(Convert.ToInt32(IDtoDriver_RAW[i][(int)IDtoDriver_Index_enum.Driver_Num], 10));
                         }
                         else
                         {
-                            Log_Fun.Save_to_Log("Get_ID_To_Driver_Driver_Num", "Check OS Fail" + IDtoDriver_RAW[i][0]);
+                            Log_Fun.Save_to_Log("Get_ID_To_Driver_Driver_Num", "Check OS Fail" + IDtoDriver_RAW[i][(int)IDtoDriver_Index_enum.Num]);
                         }
                     }
 
@@ -1039,7 +1032,7 @@ namespace MB_Update_Lib
 
                 for (int i = 1; i < DriverTable_RAW.Count; i++)
                 {
-                    iDriverID = Convert.ToInt32(DriverTable_RAW[i][0], 10);
+                    iDriverID = Convert.ToInt32(DriverTable_RAW[i][(int)DriverTable_Index_num.Num], 10);
                     if (iDriverID == Driver_ID)
                     {
                         Driver_Table_index = i;
@@ -1065,25 +1058,25 @@ namespace MB_Update_Lib
             int Pci_ID = -1;
             try
             {
-                if (Convert.ToInt32(PCI_RAW[2], 10) == 0)
+                if (Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.ispeccase], 10) == 0)
                 {
 
-                    int iPCI_ID = Convert.ToInt32(PCI_RAW[1], 16);
+                    int iPCI_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.VendorDeviceID], 16);
                     if (DevID == iPCI_ID)
                     {
-                        Pci_ID = Convert.ToInt32(PCI_RAW[5], 10);
+                        Pci_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.Num], 10);
                         return Pci_ID;
                     }
                 }
                 else
                 {
-                    int iPCI_ID = Convert.ToInt32(PCI_RAW[1], 16);
-                    if (PCI_RAW[3].Length != 0)
+                    int iPCI_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.VendorDeviceID], 16);
+                    if (PCI_RAW[(int)PCITable_Index_enum.SubSystemID].Length != 0)
                     {
-                        int iSubID = Convert.ToInt32(PCI_RAW[3], 16);
+                        int iSubID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.SubSystemID], 16);
                         if (DevID == iPCI_ID && SubID == iSubID)
                         {
-                            Pci_ID = Convert.ToInt32(PCI_RAW[5], 10);
+                            Pci_ID = Convert.ToInt32(PCI_RAW[(int)PCITable_Index_enum.Num], 10);
                             return Pci_ID;
                         }
                     }
