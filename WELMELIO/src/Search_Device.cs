@@ -39,19 +39,19 @@ namespace WELMELIO
 
         public void Search_Display()
         {
-            WIN32_LIB.DISPLAY_DEVICE test = new WIN32_LIB.DISPLAY_DEVICE();
+            WIN32_LIB.DISPLAY_DEVICE DisplayDevice = new WIN32_LIB.DISPLAY_DEVICE();
             // EnumDisplayDevices requires cb to be set to the struct size before each call.
-            test.cb = Marshal.SizeOf(test);
+            DisplayDevice.cb = Marshal.SizeOf(DisplayDevice);
             try
             {
                 // Passing null as the device name lists the adapters. The loop ends when the call
                 // returns false for an index past the last adapter.
-                for (uint i = 0; WIN32_LIB.EnumDisplayDevices(null, i, ref test, 0); i++)
+                for (uint i = 0; WIN32_LIB.EnumDisplayDevices(null, i, ref DisplayDevice, 0); i++)
                 {
-                    Console.WriteLine(string.Format("{0}, {1}, {2}, {3}, {4}, {5}", i, test.DeviceName, test.DeviceString, test.StateFlags, test.DeviceID, test.DeviceKey));
+                    Console.WriteLine(string.Format("{0}, {1}, {2}, {3}, {4}, {5}", i, DisplayDevice.DeviceName, DisplayDevice.DeviceString, DisplayDevice.StateFlags, DisplayDevice.DeviceID, DisplayDevice.DeviceKey));
                     // The same struct is passed by ref on every pass, so cb is set again before
                     // the next call.
-                    test.cb = Marshal.SizeOf(test);
+                    DisplayDevice.cb = Marshal.SizeOf(DisplayDevice);
                 }            
             }
             catch (Exception e)
