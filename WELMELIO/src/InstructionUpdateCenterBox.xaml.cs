@@ -423,7 +423,7 @@ namespace WELMELIO
             {
                 systemLanguage = Tool_Fun.Get_System_Lang();
                 m_languageReader = new Lang();
-                m_languageReader.Set_Lang_File_Resource(systemLanguage, "WELMELIO");
+                m_languageReader.Set_Lang_File_Resource(systemLanguage, "GCC");
             }
 
 
