@@ -354,17 +354,17 @@ namespace WELMELIO
             // Step 2 depends on the page. Update_Page points at the check button. Update_Page_2
             // has only two steps, so its second step reuses the live-update text and highlight
             // area 3.
-            switch ((int)e.NewValue)
+            switch (e.NewValue)
             {
                 case 1:
                     ShowVersionInfo2MessageBox();
-                    ShowHighlightBorder((int)e.NewValue);
+                    ShowHighlightBorder(e.NewValue);
                     break;
                 case 2:
                     if (NavigationStatus.Current_Page_Nav == Nav_Class.Page_Nav_enum.Update_Page)
                     {
                         ShowCheckButton2MessageBox();
-                        ShowHighlightBorder((int)e.NewValue);
+                        ShowHighlightBorder(e.NewValue);
                     }
                     else if (NavigationStatus.Current_Page_Nav == Nav_Class.Page_Nav_enum.Update_Page_2)
                     {
@@ -374,7 +374,7 @@ namespace WELMELIO
                     break;
                 case 3:
                     ShowLiveUpdate2MessageBox();
-                    ShowHighlightBorder((int)e.NewValue);
+                    ShowHighlightBorder(e.NewValue);
                     break;
             }
         }
@@ -385,24 +385,24 @@ namespace WELMELIO
         private string TryFindTitle()
         {
             string newTitle = string.Empty;
-            string temp01 = string.Empty;
-            string temp02 = string.Empty;
+            string tutorialText = string.Empty;
+            string updateCenterText = string.Empty;
 
-            temp01 = TryFindLanguageText("Tutorial");
+            tutorialText = TryFindLanguageText("Tutorial");
 
-            if (temp01 == null)
+            if (tutorialText == null)
             {
-                temp01 = "Tutorial";
+                tutorialText = "Tutorial";
             }
 
-            temp02 = TryFindLanguageText("Update center");
+            updateCenterText = TryFindLanguageText("Update center");
 
-            if (temp02 == null)
+            if (updateCenterText == null)
             {
-                temp02 = "Update Center";
+                updateCenterText = "Update Center";
             }
 
-            newTitle = $"{temp01} - {temp02}";
+            newTitle = $"{tutorialText} - {updateCenterText}";
 
             return newTitle;
         }
