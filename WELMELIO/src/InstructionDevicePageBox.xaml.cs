@@ -131,20 +131,20 @@ namespace WELMELIO
         /// </summary>
         private void ShowFunctionBar2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Collapsed;
-            Thickness arrowLeftTailMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
+            Thickness arrowUpTailMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpTailVisibility = Visibility.Visible;
             string title = string.Empty;
             string subTitle = string.Empty;
             string text = string.Empty;
 
-            // Steps 1 and 2 share the spot (125, 105) with the left-pointing arrow, and only their
+            // Steps 1 and 2 share the spot (125, 105) with the upward arrow, and only their
             // description text differs.
             ChangePosition2MessageBox(125, 105);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             // The title is the same on every device page step. For example, it reads "Tutorial -
             // Device Page" when neither key is found.
@@ -165,18 +165,18 @@ namespace WELMELIO
         /// </summary>
         private void ShowFunctionButton2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Collapsed;
-            Thickness arrowLeftTailMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
+            Thickness arrowUpTailMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpTailVisibility = Visibility.Visible;
             string title = string.Empty;
             string subTitle = string.Empty;
             string text = string.Empty;
 
             ChangePosition2MessageBox(125, 105);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             title = TryFindTitle();
             subTitle = TryFindLanguageText("FunctionMenu");
@@ -195,21 +195,21 @@ namespace WELMELIO
         /// </summary>
         private void ShowProductPanel2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Visible;
-            Thickness arrowLeftTailMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            Thickness arrowUpTailMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpTailVisibility = Visibility.Collapsed;
             string title = string.Empty;
             string subTitle = string.Empty;
             string text = string.Empty;
-            // Step 3 moves the box down to (320, 360) and switches to the upward arrow.
+            // Step 3 moves the box down to (320, 360) and switches to the left-pointing arrow.
             double left = 320.0;
             double top = 360.0;
 
             ChangePosition2MessageBox(left, top);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             title = TryFindTitle();
             subTitle = TryFindLanguageText("ProductList");

@@ -110,12 +110,12 @@ namespace WELMELIO
         /// </summary>
         private void ShowFunctionBar2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Collapsed;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
             // This arrow's margin is on the right side (0, 0, 40, 0), unlike the device and home
-            // page boxes, which indent their left arrow from the left by 40.
-            Thickness arrowLeftTailMargin = new Thickness(0, 0, 40, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            // page boxes, which indent their up arrow from the left by 40.
+            Thickness arrowUpTailMargin = new Thickness(0, 0, 40, 0);
+            Visibility arrowUpTailVisibility = Visibility.Visible;
             HorizontalAlignment arrowUpHorizontalAlignment = HorizontalAlignment.Right;
             string title = string.Empty;
             string subTitle = string.Empty;
@@ -126,8 +126,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(left, top);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpHorizontalAlignment, arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowUpHorizontalAlignment, arrowLeftTailVisibility, arrowLeftTailMargin);
 
             title = TryFindLanguageText("FirstTimeHere");
             if (title == null)

@@ -79,19 +79,19 @@ namespace WELMELIO
         /// </summary>
         private void ShowNavigationBar2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Visible;
-            Thickness arrowLeftTailMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            Thickness arrowUpTailMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpTailVisibility = Visibility.Collapsed;
             string title = string.Empty;
             string subTitle = string.Empty;
             string text = string.Empty;
 
-            // Steps 1 and 2 share the spot (115, 80) with the upward arrow.
+            // Steps 1 and 2 share the spot (115, 80) with the left-pointing arrow.
             ChangePosition2MessageBox(115, 80);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             // Step 1 uses the Tutorial text alone as its title, and its fallback already reads
             // "Tutorial - Navigation". Steps 2 and 3 join two strings instead.
@@ -115,10 +115,10 @@ namespace WELMELIO
         /// </summary>
         private void ShowHomePageButton2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Visible;
-            Thickness arrowLeftTailMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            Thickness arrowUpTailMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpTailVisibility = Visibility.Collapsed;
             string title = string.Empty;
             string tutorialText = string.Empty;
             string navigationText = string.Empty;
@@ -127,8 +127,8 @@ namespace WELMELIO
 
             ChangePosition2MessageBox(115, 80);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             tutorialText = TryFindLanguageText("Tutorial");
             if (tutorialText == null)
@@ -156,16 +156,16 @@ namespace WELMELIO
         /// </summary>
         private void ShowProductbutton2MessageBox()
         {
-            Thickness arrowUpTailMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpTailVisibility = Visibility.Collapsed;
-            Thickness arrowLeftTailMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftTailVisibility = Visibility.Visible;
+            Thickness arrowLeftTailMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftTailVisibility = Visibility.Collapsed;
+            Thickness arrowUpTailMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpTailVisibility = Visibility.Visible;
 
-            // Step 3 moves the box down to (201, 671) and switches to the left-pointing arrow.
+            // Step 3 moves the box down to (201, 671) and switches to the upward arrow.
             ChangePosition2MessageBox(201, 671);
             ChangeTailPosition2MessageBox(
-                arrowLeftTailVisibility, arrowLeftTailMargin,
-                arrowUpTailVisibility, arrowUpTailMargin);
+                arrowUpTailVisibility, arrowUpTailMargin,
+                arrowLeftTailVisibility, arrowLeftTailMargin);
 
             string tutorialText = TryFindLanguageText("Tutorial");
             if (tutorialText == null)

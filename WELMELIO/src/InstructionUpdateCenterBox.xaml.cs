@@ -110,11 +110,11 @@ namespace WELMELIO
 
         private void ShowVersionInfo2MessageBox()
         {
-            Thickness arrowUpMargin = new Thickness(0, 40, 0, 0);
-            var arrowUpVisibility = Visibility.Visible;
+            Thickness arrowLeftMargin = new Thickness(0, 40, 0, 0);
+            var arrowLeftVisibility = Visibility.Visible;
 
-            Thickness arrowLeftMargin = new Thickness(40, 0, 0, 0);
-            var arrowLeftVisibility = Visibility.Collapsed;
+            Thickness arrowUpMargin = new Thickness(40, 0, 0, 0);
+            var arrowUpVisibility = Visibility.Collapsed;
 
             string newTitle = string.Empty;
             string newSubTitle = string.Empty;
@@ -126,7 +126,7 @@ namespace WELMELIO
             double newTop = Double.Parse("304");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -149,11 +149,11 @@ namespace WELMELIO
 
         private void ShowCheckButton2MessageBox()
         {
-            Thickness arrowUpMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpVisibility = Visibility.Visible;
+            Thickness arrowLeftMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftVisibility = Visibility.Visible;
 
-            Thickness arrowLeftMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftVisibility = Visibility.Collapsed;
+            Thickness arrowUpMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpVisibility = Visibility.Collapsed;
 
             string newTitle = string.Empty;
             string newSubTitle = string.Empty;
@@ -163,7 +163,7 @@ namespace WELMELIO
             double newTop = Double.Parse("110");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -186,23 +186,23 @@ namespace WELMELIO
 
         private void ShowLiveUpdate2MessageBox()
         {
-            Thickness arrowUpMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpVisibility = Visibility.Collapsed;
+            Thickness arrowLeftMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftVisibility = Visibility.Collapsed;
 
-            Thickness arrowLeftMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftVisibility = Visibility.Visible;
+            Thickness arrowUpMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpVisibility = Visibility.Visible;
 
             string newTitle = string.Empty;
             string newSubTitle = string.Empty;
             string newText = string.Empty;
 
-            // This step shows the left tail instead of the up tail, and the box sits further left
+            // This step shows the up tail instead of the left tail, and the box sits further left
             // beside the list.
             double newLeft = Double.Parse("1465");
             double newTop = Double.Parse("360");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
