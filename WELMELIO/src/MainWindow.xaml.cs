@@ -317,7 +317,7 @@ namespace WELMELIO
                 // refilling the same one.
                 Temp_Device_List = Search_Obj.Devices_List;
             }
-            List<System_Device_Class> Temp_Device_List_2 = new List<System_Device_Class>();
+            List<System_Device_Class> Changed_Device_List = new List<System_Device_Class>();
             // Waits 500 ms before rescanning. This runs on the USB change thread, not inside the
             // window hook.
             Thread.Sleep(500);
@@ -328,17 +328,17 @@ namespace WELMELIO
             // and isEquip stays true.
             if (Temp_Device_List.Count > Search_Obj.Devices_List.Count)
             {
-                Temp_Device_List_2 = Temp_Device_List.Except(Search_Obj.Devices_List, new DataComparer()).ToList();
+                Changed_Device_List = Temp_Device_List.Except(Search_Obj.Devices_List, new DataComparer()).ToList();
                 isEquip = false;
                 Log_Fun.Save_to_Log("Check_USB_Change", "USB Remove");
             }
             else if (Temp_Device_List.Count < Search_Obj.Devices_List.Count)
             {   
-                Temp_Device_List_2 = Search_Obj.Devices_List.Except(Temp_Device_List, new DataComparer()).ToList();
+                Changed_Device_List = Search_Obj.Devices_List.Except(Temp_Device_List, new DataComparer()).ToList();
                 isEquip = true;
                 Log_Fun.Save_to_Log("Check_USB_Change", "USB ADD");
             }
-            foreach (System_Device_Class Device_Temp in Temp_Device_List_2)
+            foreach (System_Device_Class Device_Temp in Changed_Device_List)
             {
                 foreach (Lib_Map_Class Temp_Map_info in Lib_Obj.Class_Map_List)
                 {
@@ -1516,15 +1516,15 @@ namespace WELMELIO
                         if (Lib_Index != -1)
                         {
                             ToggleButton Temp_Tog_Button = Create_Device_Sync_Button(Lib_Index, Index);
-                            TextBlock txt1 = new TextBlock();
-                            txt1.FontSize = 20;
-                            txt1.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
-                            txt1.Text = "SYNC";
-                            txt1.Margin = new Thickness(30, 145, 100, 0);
-                            Grid.SetColumn(txt1, 0);
-                            Grid.SetRow(txt1, Index);
+                            TextBlock Sync_Text = new TextBlock();
+                            Sync_Text.FontSize = 20;
+                            Sync_Text.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
+                            Sync_Text.Text = "SYNC";
+                            Sync_Text.Margin = new Thickness(30, 145, 100, 0);
+                            Grid.SetColumn(Sync_Text, 0);
+                            Grid.SetRow(Sync_Text, Index);
 
-                            S_Device_Grid.Children.Add(txt1);
+                            S_Device_Grid.Children.Add(Sync_Text);
                             S_Device_Grid.Children.Add(Temp_Tog_Button);
                         }
                     }
@@ -2060,11 +2060,11 @@ namespace WELMELIO
             {
                 if (Int32.TryParse(((Button)sender).Uid, out id) == true)
                 {
-                    Capability_Keys Temp_str = (Capability_Keys)((Button)sender).Tag;
-                    Show_Device_But(Temp_str);
+                    Capability_Keys Temp_Cap = (Capability_Keys)((Button)sender).Tag;
+                    Show_Device_But(Temp_Cap);
                     // Show_Device_But has already rebuilt mDevice_List for this capability. The
                     // first device in it becomes the selection.
-                    Page_Nav.Current_Cap = Temp_str;
+                    Page_Nav.Current_Cap = Temp_Cap;
                     if (mDevice_List.Count > 0)
                     {
                         Page_Nav.Current_Device_But = mDevice_List[0].Device_Cap;
@@ -2138,12 +2138,12 @@ namespace WELMELIO
                 Check_Page_IS_First();
                 Set_Select_Device_But(Page_Nav.Current_Device_But.Device_Category_ID, Page_Nav.Current_Device_But.Device_ID);
                 Set_Select_Fun_But();
-                int Device_Index = Device_Info_Class.Find_Lib_Index(Page_Nav.Current_Cap, But_Tag, Device_List);
-                if (Device_Index != -1)
+                int Lib_Index = Device_Info_Class.Find_Lib_Index(Page_Nav.Current_Cap, But_Tag, Device_List);
+                if (Lib_Index != -1)
                 {
                     Patch_UI(But_Tag.Device_Category_ID, Cap);
                     UI_Ini_Device_Args_Class Temp_args = new UI_Ini_Device_Args_Class();
-                    UserControl_Obj_Class Temp_User_Control_Info = Lib_Obj.Lib_List[Device_Index];
+                    UserControl_Obj_Class Temp_User_Control_Info = Lib_Obj.Lib_List[Lib_Index];
                     Temp_args.FunctionPage = Cap;
                     Temp_args.Device_ID = But_Tag.Device_ID;
                     Temp_args.Ext_Desp = new Dictionary<string, string>();
@@ -2174,11 +2174,11 @@ namespace WELMELIO
         /// Receives a category ID. On a notebook, the B_Boot, RGB_Monitor and Recovery pages hide
         /// the device column and record Cap_Page_2. Every other case shows the column.
         /// </summary>
-        void Patch_UI(int Device_ID, Capability_Keys Cap)
+        void Patch_UI(int Device_Category_ID, Capability_Keys Cap)
         {
             try
             {
-                if (Device_ID == (int)Category_ID_Enum.NoteBook)
+                if (Device_Category_ID == (int)Category_ID_Enum.NoteBook)
                 {
                     if ((Cap == Capability_Keys.Cap_General)||(Cap== Capability_Keys.Cap_Dashboard)||(Cap == Capability_Keys.Cap_Recovery))
                     {
@@ -2547,7 +2547,7 @@ namespace WELMELIO
         }
         bool Get_Setting_Page_Lib(String Lib_Class_name)
         {
-            bool flag = false;
+            bool Found_Flag = false;
             UserControl_Obj_Class temp_Obj = null;
             try
             {
@@ -2562,14 +2562,14 @@ namespace WELMELIO
                 {
                     temp_Obj.UI_Controler.UICulture(Lang_Str);
                     Setup_Obj_Page.Set_Current_Lib(temp_Obj);
-                    flag = true;
+                    Found_Flag = true;
                 }
             }
             catch (Exception)
             {
                 temp_Obj = null;
             }
-            return flag;
+            return Found_Flag;
 
         }
         void Show_Update()
@@ -2642,9 +2642,9 @@ namespace WELMELIO
             // ToggleButton.IsChecked binds two-way by default, so flipping the switch writes
             // isSync. A switch follows later isSync changes only if Device_Info_Class raises
             // change notification for isSync.
-            System.Windows.Data.Binding myQueryIdsBinding = new System.Windows.Data.Binding("isSync");
-            myQueryIdsBinding.Source = mDevice_List[Device_Index];
-            Return_Button.SetBinding(ToggleButton.IsCheckedProperty, myQueryIdsBinding);
+            System.Windows.Data.Binding isSync_Binding = new System.Windows.Data.Binding("isSync");
+            isSync_Binding.Source = mDevice_List[Device_Index];
+            Return_Button.SetBinding(ToggleButton.IsCheckedProperty, isSync_Binding);
 
             string button_name = "RGB_Sync_But_" + Device_Index.ToString();
             if (this.FindName(button_name) != null)
@@ -2660,15 +2660,15 @@ namespace WELMELIO
             try
             {
                 ToggleButton SourceButton = (ToggleButton)sender;
-                int question_num = -1;
+                int device_index = -1;
                 int lib_index = -1;
                 // ToggleButton updates IsChecked before raising Click, so isSync already holds the
                 // new state when this runs. Sync_Info is then rebuilt from every device's flag.
-                if (Int32.TryParse(SourceButton.Uid, out question_num) && Int32.TryParse(SourceButton.Tag.ToString(), out lib_index))
+                if (Int32.TryParse(SourceButton.Uid, out device_index) && Int32.TryParse(SourceButton.Tag.ToString(), out lib_index))
                 {
                     Set_Device_RGB_Sync_By_Flag();
                     Set_Sync_All_But();
-                    Show_RGB_Page(question_num);
+                    Show_RGB_Page(device_index);
                 }
             }
             catch (Exception XE)
@@ -3225,7 +3225,7 @@ namespace WELMELIO
         /// </summary>
         bool Check_Page_IS_First()
         {
-            bool temp = false;
+            bool Is_First = false;
 
             switch (Page_Nav.Current_Page_Nav)
             {
@@ -3237,7 +3237,7 @@ namespace WELMELIO
                     String Temp_str = Page_Nav.Current_Page_Nav.ToString();
                     if (Tool_Fun.Get_From_Key(Temp_str, 0) == 0)
                     {
-                        temp = true;
+                        Is_First = true;
                         Tool_Fun.Save_To_Key(Temp_str, 1);
                         ShowInstructionFirstTimeUseBox();
                     }
@@ -3245,7 +3245,7 @@ namespace WELMELIO
                 default:
                     break;
             }
-            return temp;
+            return Is_First;
         }
         void ShowInstructionBox()
         {
