@@ -196,7 +196,7 @@ namespace WELMELIO
 
                                     if ((!Update_Page_Flag))
                                     {
-                                        // On the SSD_TOOL page device changes are dropped. On the
+                                        // On the Cap_SsdTool page device changes are dropped. On the
                                         // Recovery page the raw message is passed to the plug-ins
                                         // instead of reloading libraries.
                                         switch (Page_Nav.Current_Cap)
@@ -919,7 +919,7 @@ namespace WELMELIO
 
         void Ini_RGB_Sync()
         {
-            // Builds the full menu and opens the home page, then keeps only RGB_SYNC devices in
+            // Builds the full menu and opens the home page, then keeps only Cap_RGB devices in
             // mDevice_List before the saved sync flags are applied.
             Set_Menu(1);
             Menu_Select(0);
@@ -1202,7 +1202,7 @@ namespace WELMELIO
                                             break;
                                         default:
                                             // An entry with a "change" key acts only when its
-                                            // Support_Flag is exactly RGB_SYNC. In that case the
+                                            // Support_Flag is exactly Cap_RGB. In that case the
                                             // view switches to that device's RGB page. Without the
                                             // key, the device list and UI are rebuilt.
                                             if (TD.Ext_Desp.ContainsKey("change") == true)
@@ -1501,7 +1501,7 @@ namespace WELMELIO
                 try
                 {
                     RowDefinition D_Row = new RowDefinition();
-                    // Each device gets a 204-px row. In RGB_SYNC mode the sync border, the "SYNC"
+                    // Each device gets a 204-px row. In Cap_RGB mode the sync border, the "SYNC"
                     // label and the switch share the row with the device button.
                     D_Row.Height = new GridLength(204);
                     S_Device_Grid.RowDefinitions.Add(D_Row);
@@ -1510,7 +1510,7 @@ namespace WELMELIO
                     if (Cap == Capability_Keys.Cap_RGB)
                     {
                         S_Device_Grid.Children.Add(Create_Sync_Border(Index));
-                        // The SYNC label and switch are added only when a library serves RGB_SYNC
+                        // The SYNC label and switch are added only when a library serves Cap_RGB
                         // for this device.
                         int Lib_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[Index].Device_Cap, Device_List);
                         if (Lib_Index != -1)
@@ -2150,7 +2150,7 @@ namespace WELMELIO
 
                     if (Cap == Capability_Keys.Cap_RGB)
                     {
-                        // RGB_SYNC pages go through Show_RGB_Page, which picks between the shared
+                        // Cap_RGB pages go through Show_RGB_Page, which picks between the shared
                         // sync page and the device's own page.
                         Show_RGB_Page(Device_Info_Class.Get_Device_index(Page_Nav.Current_Cap, But_Tag, mDevice_List));
                         Sync_But.Visibility = Visibility.Visible;
@@ -2171,8 +2171,8 @@ namespace WELMELIO
             }
         }
         /// <summary>
-        /// Receives a category ID. On a notebook, the B_Boot, RGB_Monitor and Recovery pages hide
-        /// the device column and record Cap_Page_2. Every other case shows the column.
+        /// Receives a category ID. On a notebook, the Cap_General, Cap_Dashboard and Cap_Recovery
+        /// pages hide the device column and record Cap_Page_2. Every other case shows the column.
         /// </summary>
         void Patch_UI(int Device_Category_ID, Capability_Keys Cap)
         {
@@ -2334,7 +2334,7 @@ namespace WELMELIO
         }
         Capability_Keys Find_Fun_But_Cap(int But_Index)
         {
-            // B_Boot is returned when no button with that name exists.
+            // Cap_General is returned when no button with that name exists.
             Capability_Keys Tmep_Cap = Capability_Keys.Cap_General;
             try
             {
@@ -2704,7 +2704,7 @@ namespace WELMELIO
         }
         /// <summary>
         /// Acts only when the chosen row is the current device and the current capability is
-        /// RGB_SYNC. A synced device shows the shared sync page; an unsynced one shows its own
+        /// Cap_RGB. A synced device shows the shared sync page; an unsynced one shows its own
         /// library page. −1 means no row was chosen.
         /// </summary>
         void Show_RGB_Page(int Sel_Index)
@@ -2799,7 +2799,7 @@ namespace WELMELIO
                 Device_Info_Class Temp_info = mDevice_List[i];
                 Int32 temp_index;
                 // Every border is hidden first, then shown again only for synced devices whose
-                // library supports RGB_SYNC.
+                // library supports Cap_RGB.
                 Set_Sync_Border_Status(i, Visibility.Collapsed);
                 if (Temp_info.isSync == true)
                 {
@@ -2840,7 +2840,7 @@ namespace WELMELIO
             if (Status == true)
             {
                 Stop_RGB_Sync();
-                // Every device is marked synced and its border shown, even without an RGB_SYNC
+                // Every device is marked synced and its border shown, even without a Cap_RGB
                 // library. Only devices that have a library are added to Sync_Info, once each by
                 // category and ID.
                 for (int i=0;i< mDevice_List.Count;i++)
