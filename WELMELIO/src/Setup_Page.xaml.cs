@@ -98,13 +98,13 @@ namespace WELMELIO
             Binding_Flag.Source = Setup_info_obj;
             RGB_Sync_Flag_Check.SetBinding(ToggleButton.IsCheckedProperty, Binding_Flag);
 
-             Binding GDPR_Binding_Flag = new Binding("Profile_Path");
-            GDPR_Binding_Flag.Source = Setup_info_obj;
-            settingpath.SetBinding(TextBlock.TextProperty, GDPR_Binding_Flag);
+             Binding Path_Binding = new Binding("Profile_Path");
+            Path_Binding.Source = Setup_info_obj;
+            settingpath.SetBinding(TextBlock.TextProperty, Path_Binding);
 
-            Binding GDPR_Binding_Flag_2 = new Binding("Cloud_Check");
-            GDPR_Binding_Flag_2.Source = Setup_info_obj;
-            Cloud_Check.SetBinding(ToggleButton.IsCheckedProperty, GDPR_Binding_Flag_2);
+            Binding GDPR_Binding_Flag = new Binding("Cloud_Check");
+            GDPR_Binding_Flag.Source = Setup_info_obj;
+            Cloud_Check.SetBinding(ToggleButton.IsCheckedProperty, GDPR_Binding_Flag);
             setting_p04.SelectedIndex = Setup_info_obj.No_Update_Flag;
             // The handler is detached while the stored scale is shown, so loading the page neither
             // writes the registry nor raises Setting_Event.
