@@ -2775,18 +2775,18 @@ namespace WELMELIO
             // The label is the only record of the button's state, so the strings here must match
             // Set_Sync_All_But exactly.
             String But_Text_String = ((Button)sender).Content.ToString();
-            Boolean Tag = true;
+            Boolean Sync_Status = true;
             if (But_Text_String == "SYNC ALL")
             {
                 ((Button)sender).Content = "SYNC OFF";
-                Tag = true;
+                Sync_Status = true;
             }
             else
             {
                 ((Button)sender).Content = "SYNC ALL";
-                Tag = false;
+                Sync_Status = false;
             }
-            Set_All_Device_RGB_Sync_Status(Tag);
+            Set_All_Device_RGB_Sync_Status(Sync_Status);
         }
         void Set_Device_RGB_Sync_By_Flag()
         {
@@ -2797,22 +2797,22 @@ namespace WELMELIO
             for (int i = 0; i < mDevice_List.Count; i++)
             {
                 Device_Info_Class Temp_info = mDevice_List[i];
-                Int32 temp_index;
+                Int32 lib_index;
                 // Every border is hidden first, then shown again only for synced devices whose
                 // library supports Cap_RGB.
                 Set_Sync_Border_Status(i, Visibility.Collapsed);
                 if (Temp_info.isSync == true)
                 {
-                     temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
-                    if (temp_index != -1)
+                     lib_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
+                    if (lib_index != -1)
                     {
-                        Device_Sync_Info Return_info = new Device_Sync_Info();
-                        Return_info.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
-                        Return_info.Device_ID = Temp_info.Device_Cap.Device_ID;
-                        Return_info.Support_Flag = Capability_Keys.Cap_RGB;
-                        Return_info.syncRGB = Lib_Obj.Lib_List[temp_index].ucSyncRGB;
+                        Device_Sync_Info Sync_Item = new Device_Sync_Info();
+                        Sync_Item.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
+                        Sync_Item.Device_ID = Temp_info.Device_Cap.Device_ID;
+                        Sync_Item.Support_Flag = Capability_Keys.Cap_RGB;
+                        Sync_Item.syncRGB = Lib_Obj.Lib_List[lib_index].ucSyncRGB;
 
-                        Sync_Info.Add(Return_info);
+                        Sync_Info.Add(Sync_Item);
                         Set_Sync_Border_Status(i, Visibility.Visible);
                     }
                 }
@@ -2836,7 +2836,7 @@ namespace WELMELIO
         }
         void Set_All_Device_RGB_Sync_Status(bool Status)
         {
-            int temp_index;
+            int lib_index;
             if (Status == true)
             {
                 Stop_RGB_Sync();
@@ -2847,18 +2847,18 @@ namespace WELMELIO
                 {
                     Device_Info_Class Temp_info = mDevice_List[i];
                     Temp_info.isSync = Status;
-                    Device_Sync_Info Return_info = new Device_Sync_Info();
-                    Return_info.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
-                    Return_info.Device_ID = Temp_info.Device_Cap.Device_ID;
-                    Return_info.Support_Flag = Capability_Keys.Cap_RGB;
+                    Device_Sync_Info Sync_Item = new Device_Sync_Info();
+                    Sync_Item.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
+                    Sync_Item.Device_ID = Temp_info.Device_Cap.Device_ID;
+                    Sync_Item.Support_Flag = Capability_Keys.Cap_RGB;
                     Set_Sync_Border_Status(i, Visibility.Visible);
-                    temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
-                    if (temp_index != -1)
+                    lib_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
+                    if (lib_index != -1)
                     {
-                        Return_info.syncRGB = Lib_Obj.Lib_List[temp_index].ucSyncRGB;
-                        if(Sync_Info.FindIndex(X=>(X.Device_Category_ID== Return_info.Device_Category_ID)&&(X.Device_ID== Return_info.Device_ID))==-1)
+                        Sync_Item.syncRGB = Lib_Obj.Lib_List[lib_index].ucSyncRGB;
+                        if(Sync_Info.FindIndex(X=>(X.Device_Category_ID== Sync_Item.Device_Category_ID)&&(X.Device_ID== Sync_Item.Device_ID))==-1)
                         {
-                            Sync_Info.Add(Return_info);
+                            Sync_Info.Add(Sync_Item);
                         }
                     }
                 }
@@ -2878,13 +2878,13 @@ namespace WELMELIO
                 }
                 Sync_Info.Clear();
                 Set_Sync_info_To_Device();
-                temp_index = (mDevice_List.Count == 0) ? -1 : Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
-                if (temp_index != -1)
+                lib_index = (mDevice_List.Count == 0) ? -1 : Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
+                if (lib_index != -1)
                 {
                     Page_Nav.Current_Device_But = mDevice_List[0].Device_Cap;
                     Page_Nav.Current_Cap = Capability_Keys.Cap_RGB;
                     SetUI_To_Current_Device();
-                    Display_Frame.Navigate(Lib_Obj.Lib_List[temp_index].UI_Controler);
+                    Display_Frame.Navigate(Lib_Obj.Lib_List[lib_index].UI_Controler);
                 }
 
             }
