@@ -166,8 +166,7 @@ namespace WELMELIO
             // must therefore run before any library is loaded, which is why Window_Loaded calls it
             // first.
             m_HandleSource = HwndSource.FromHwnd(windowHandle);
-            HwndSource temp = HwndSource.FromHwnd(windowHandle);
-            temp.AddHook(HwndSourceHook);
+            HwndSource.FromHwnd(windowHandle).AddHook(HwndSourceHook);
 
             // Registers the window for device notifications, which arrive in HwndSourceHook as
             // WM_DEVICECHANGE.
