@@ -110,11 +110,11 @@ namespace WELMELIO
 
         private void ShowVersionInfo2MessageBox()
         {
-            Thickness arrowUpMargin = new Thickness(0, 40, 0, 0);
-            var arrowUpVisibility = Visibility.Visible;
+            Thickness arrowLeftMargin = new Thickness(0, 40, 0, 0);
+            var arrowLeftVisibility = Visibility.Visible;
 
-            Thickness arrowLeftMargin = new Thickness(40, 0, 0, 0);
-            var arrowLeftVisibility = Visibility.Collapsed;
+            Thickness arrowUpMargin = new Thickness(40, 0, 0, 0);
+            var arrowUpVisibility = Visibility.Collapsed;
 
             string newTitle = string.Empty;
             string newSubTitle = string.Empty;
@@ -126,7 +126,7 @@ namespace WELMELIO
             double newTop = Double.Parse("304");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -149,11 +149,11 @@ namespace WELMELIO
 
         private void ShowCheckButton2MessageBox()
         {
-            Thickness arrowUpMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpVisibility = Visibility.Visible;
+            Thickness arrowLeftMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftVisibility = Visibility.Visible;
 
-            Thickness arrowLeftMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftVisibility = Visibility.Collapsed;
+            Thickness arrowUpMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpVisibility = Visibility.Collapsed;
 
             string newTitle = string.Empty;
             string newSubTitle = string.Empty;
@@ -163,7 +163,7 @@ namespace WELMELIO
             double newTop = Double.Parse("110");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -186,23 +186,23 @@ namespace WELMELIO
 
         private void ShowLiveUpdate2MessageBox()
         {
-            Thickness arrowUpMargin = new Thickness(0, 40, 0, 0);
-            Visibility arrowUpVisibility = Visibility.Collapsed;
+            Thickness arrowLeftMargin = new Thickness(0, 40, 0, 0);
+            Visibility arrowLeftVisibility = Visibility.Collapsed;
 
-            Thickness arrowLeftMargin = new Thickness(40, 0, 0, 0);
-            Visibility arrowLeftVisibility = Visibility.Visible;
+            Thickness arrowUpMargin = new Thickness(40, 0, 0, 0);
+            Visibility arrowUpVisibility = Visibility.Visible;
 
             string newTitle = string.Empty;
             string newSubTitle = string.Empty;
             string newText = string.Empty;
 
-            // This step shows the left tail instead of the up tail, and the box sits further left
+            // This step shows the up tail instead of the left tail, and the box sits further left
             // beside the list.
             double newLeft = Double.Parse("1465");
             double newTop = Double.Parse("360");
 
             ChangePosition2MessageBox(newLeft, newTop);
-            ChangeTailPosition2MessageBox(arrowLeftVisibility, arrowLeftMargin, arrowUpVisibility, arrowUpMargin);
+            ChangeTailPosition2MessageBox(arrowUpVisibility, arrowUpMargin, arrowLeftVisibility, arrowLeftMargin);
 
             newTitle = TryFindTitle();
 
@@ -354,17 +354,17 @@ namespace WELMELIO
             // Step 2 depends on the page. Update_Page points at the check button. Update_Page_2
             // has only two steps, so its second step reuses the live-update text and highlight
             // area 3.
-            switch ((int)e.NewValue)
+            switch (e.NewValue)
             {
                 case 1:
                     ShowVersionInfo2MessageBox();
-                    ShowHighlightBorder((int)e.NewValue);
+                    ShowHighlightBorder(e.NewValue);
                     break;
                 case 2:
                     if (NavigationStatus.Current_Page_Nav == Nav_Class.Page_Nav_enum.Update_Page)
                     {
                         ShowCheckButton2MessageBox();
-                        ShowHighlightBorder((int)e.NewValue);
+                        ShowHighlightBorder(e.NewValue);
                     }
                     else if (NavigationStatus.Current_Page_Nav == Nav_Class.Page_Nav_enum.Update_Page_2)
                     {
@@ -374,7 +374,7 @@ namespace WELMELIO
                     break;
                 case 3:
                     ShowLiveUpdate2MessageBox();
-                    ShowHighlightBorder((int)e.NewValue);
+                    ShowHighlightBorder(e.NewValue);
                     break;
             }
         }
@@ -385,24 +385,24 @@ namespace WELMELIO
         private string TryFindTitle()
         {
             string newTitle = string.Empty;
-            string temp01 = string.Empty;
-            string temp02 = string.Empty;
+            string tutorialText = string.Empty;
+            string updateCenterText = string.Empty;
 
-            temp01 = TryFindLanguageText("Tutorial");
+            tutorialText = TryFindLanguageText("Tutorial");
 
-            if (temp01 == null)
+            if (tutorialText == null)
             {
-                temp01 = "Tutorial";
+                tutorialText = "Tutorial";
             }
 
-            temp02 = TryFindLanguageText("Update center");
+            updateCenterText = TryFindLanguageText("Update center");
 
-            if (temp02 == null)
+            if (updateCenterText == null)
             {
-                temp02 = "Update Center";
+                updateCenterText = "Update Center";
             }
 
-            newTitle = $"{temp01} - {temp02}";
+            newTitle = $"{tutorialText} - {updateCenterText}";
 
             return newTitle;
         }
@@ -423,7 +423,7 @@ namespace WELMELIO
             {
                 systemLanguage = Tool_Fun.Get_System_Lang();
                 m_languageReader = new Lang();
-                m_languageReader.Set_Lang_File_Resource(systemLanguage, "WELMELIO");
+                m_languageReader.Set_Lang_File_Resource(systemLanguage, "GCC");
             }
 
 

@@ -166,8 +166,7 @@ namespace WELMELIO
             // must therefore run before any library is loaded, which is why Window_Loaded calls it
             // first.
             m_HandleSource = HwndSource.FromHwnd(windowHandle);
-            HwndSource temp = HwndSource.FromHwnd(windowHandle);
-            temp.AddHook(HwndSourceHook);
+            HwndSource.FromHwnd(windowHandle).AddHook(HwndSourceHook);
 
             // Registers the window for device notifications, which arrive in HwndSourceHook as
             // WM_DEVICECHANGE.
@@ -196,7 +195,7 @@ namespace WELMELIO
 
                                     if ((!Update_Page_Flag))
                                     {
-                                        // On the SSD_TOOL page device changes are dropped. On the
+                                        // On the Cap_SsdTool page device changes are dropped. On the
                                         // Recovery page the raw message is passed to the plug-ins
                                         // instead of reloading libraries.
                                         switch (Page_Nav.Current_Cap)
@@ -317,7 +316,7 @@ namespace WELMELIO
                 // refilling the same one.
                 Temp_Device_List = Search_Obj.Devices_List;
             }
-            List<System_Device_Class> Temp_Device_List_2 = new List<System_Device_Class>();
+            List<System_Device_Class> Changed_Device_List = new List<System_Device_Class>();
             // Waits 500 ms before rescanning. This runs on the USB change thread, not inside the
             // window hook.
             Thread.Sleep(500);
@@ -328,17 +327,17 @@ namespace WELMELIO
             // and isEquip stays true.
             if (Temp_Device_List.Count > Search_Obj.Devices_List.Count)
             {
-                Temp_Device_List_2 = Temp_Device_List.Except(Search_Obj.Devices_List, new DataComparer()).ToList();
+                Changed_Device_List = Temp_Device_List.Except(Search_Obj.Devices_List, new DataComparer()).ToList();
                 isEquip = false;
                 Log_Fun.Save_to_Log("Check_USB_Change", "USB Remove");
             }
             else if (Temp_Device_List.Count < Search_Obj.Devices_List.Count)
             {   
-                Temp_Device_List_2 = Search_Obj.Devices_List.Except(Temp_Device_List, new DataComparer()).ToList();
+                Changed_Device_List = Search_Obj.Devices_List.Except(Temp_Device_List, new DataComparer()).ToList();
                 isEquip = true;
                 Log_Fun.Save_to_Log("Check_USB_Change", "USB ADD");
             }
-            foreach (System_Device_Class Device_Temp in Temp_Device_List_2)
+            foreach (System_Device_Class Device_Temp in Changed_Device_List)
             {
                 foreach (Lib_Map_Class Temp_Map_info in Lib_Obj.Class_Map_List)
                 {
@@ -919,7 +918,7 @@ namespace WELMELIO
 
         void Ini_RGB_Sync()
         {
-            // Builds the full menu and opens the home page, then keeps only RGB_SYNC devices in
+            // Builds the full menu and opens the home page, then keeps only Cap_RGB devices in
             // mDevice_List before the saved sync flags are applied.
             Set_Menu(1);
             Menu_Select(0);
@@ -1202,7 +1201,7 @@ namespace WELMELIO
                                             break;
                                         default:
                                             // An entry with a "change" key acts only when its
-                                            // Support_Flag is exactly RGB_SYNC. In that case the
+                                            // Support_Flag is exactly Cap_RGB. In that case the
                                             // view switches to that device's RGB page. Without the
                                             // key, the device list and UI are rebuilt.
                                             if (TD.Ext_Desp.ContainsKey("change") == true)
@@ -1501,7 +1500,7 @@ namespace WELMELIO
                 try
                 {
                     RowDefinition D_Row = new RowDefinition();
-                    // Each device gets a 204-px row. In RGB_SYNC mode the sync border, the "SYNC"
+                    // Each device gets a 204-px row. In Cap_RGB mode the sync border, the "SYNC"
                     // label and the switch share the row with the device button.
                     D_Row.Height = new GridLength(204);
                     S_Device_Grid.RowDefinitions.Add(D_Row);
@@ -1510,21 +1509,21 @@ namespace WELMELIO
                     if (Cap == Capability_Keys.Cap_RGB)
                     {
                         S_Device_Grid.Children.Add(Create_Sync_Border(Index));
-                        // The SYNC label and switch are added only when a library serves RGB_SYNC
+                        // The SYNC label and switch are added only when a library serves Cap_RGB
                         // for this device.
                         int Lib_Index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[Index].Device_Cap, Device_List);
                         if (Lib_Index != -1)
                         {
                             ToggleButton Temp_Tog_Button = Create_Device_Sync_Button(Lib_Index, Index);
-                            TextBlock txt1 = new TextBlock();
-                            txt1.FontSize = 20;
-                            txt1.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
-                            txt1.Text = "SYNC";
-                            txt1.Margin = new Thickness(30, 145, 100, 0);
-                            Grid.SetColumn(txt1, 0);
-                            Grid.SetRow(txt1, Index);
+                            TextBlock Sync_Text = new TextBlock();
+                            Sync_Text.FontSize = 20;
+                            Sync_Text.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
+                            Sync_Text.Text = "SYNC";
+                            Sync_Text.Margin = new Thickness(30, 145, 100, 0);
+                            Grid.SetColumn(Sync_Text, 0);
+                            Grid.SetRow(Sync_Text, Index);
 
-                            S_Device_Grid.Children.Add(txt1);
+                            S_Device_Grid.Children.Add(Sync_Text);
                             S_Device_Grid.Children.Add(Temp_Tog_Button);
                         }
                     }
@@ -2060,11 +2059,11 @@ namespace WELMELIO
             {
                 if (Int32.TryParse(((Button)sender).Uid, out id) == true)
                 {
-                    Capability_Keys Temp_str = (Capability_Keys)((Button)sender).Tag;
-                    Show_Device_But(Temp_str);
+                    Capability_Keys Temp_Cap = (Capability_Keys)((Button)sender).Tag;
+                    Show_Device_But(Temp_Cap);
                     // Show_Device_But has already rebuilt mDevice_List for this capability. The
                     // first device in it becomes the selection.
-                    Page_Nav.Current_Cap = Temp_str;
+                    Page_Nav.Current_Cap = Temp_Cap;
                     if (mDevice_List.Count > 0)
                     {
                         Page_Nav.Current_Device_But = mDevice_List[0].Device_Cap;
@@ -2138,19 +2137,19 @@ namespace WELMELIO
                 Check_Page_IS_First();
                 Set_Select_Device_But(Page_Nav.Current_Device_But.Device_Category_ID, Page_Nav.Current_Device_But.Device_ID);
                 Set_Select_Fun_But();
-                int Device_Index = Device_Info_Class.Find_Lib_Index(Page_Nav.Current_Cap, But_Tag, Device_List);
-                if (Device_Index != -1)
+                int Lib_Index = Device_Info_Class.Find_Lib_Index(Page_Nav.Current_Cap, But_Tag, Device_List);
+                if (Lib_Index != -1)
                 {
                     Patch_UI(But_Tag.Device_Category_ID, Cap);
                     UI_Ini_Device_Args_Class Temp_args = new UI_Ini_Device_Args_Class();
-                    UserControl_Obj_Class Temp_User_Control_Info = Lib_Obj.Lib_List[Device_Index];
+                    UserControl_Obj_Class Temp_User_Control_Info = Lib_Obj.Lib_List[Lib_Index];
                     Temp_args.FunctionPage = Cap;
                     Temp_args.Device_ID = But_Tag.Device_ID;
                     Temp_args.Ext_Desp = new Dictionary<string, string>();
 
                     if (Cap == Capability_Keys.Cap_RGB)
                     {
-                        // RGB_SYNC pages go through Show_RGB_Page, which picks between the shared
+                        // Cap_RGB pages go through Show_RGB_Page, which picks between the shared
                         // sync page and the device's own page.
                         Show_RGB_Page(Device_Info_Class.Get_Device_index(Page_Nav.Current_Cap, But_Tag, mDevice_List));
                         Sync_But.Visibility = Visibility.Visible;
@@ -2171,14 +2170,14 @@ namespace WELMELIO
             }
         }
         /// <summary>
-        /// Receives a category ID. On a notebook, the B_Boot, RGB_Monitor and Recovery pages hide
-        /// the device column and record Cap_Page_2. Every other case shows the column.
+        /// Receives a category ID. On a notebook, the Cap_General, Cap_Dashboard and Cap_Recovery
+        /// pages hide the device column and record Cap_Page_2. Every other case shows the column.
         /// </summary>
-        void Patch_UI(int Device_ID, Capability_Keys Cap)
+        void Patch_UI(int Device_Category_ID, Capability_Keys Cap)
         {
             try
             {
-                if (Device_ID == (int)Category_ID_Enum.NoteBook)
+                if (Device_Category_ID == (int)Category_ID_Enum.NoteBook)
                 {
                     if ((Cap == Capability_Keys.Cap_General)||(Cap== Capability_Keys.Cap_Dashboard)||(Cap == Capability_Keys.Cap_Recovery))
                     {
@@ -2334,7 +2333,7 @@ namespace WELMELIO
         }
         Capability_Keys Find_Fun_But_Cap(int But_Index)
         {
-            // B_Boot is returned when no button with that name exists.
+            // Cap_General is returned when no button with that name exists.
             Capability_Keys Tmep_Cap = Capability_Keys.Cap_General;
             try
             {
@@ -2547,7 +2546,7 @@ namespace WELMELIO
         }
         bool Get_Setting_Page_Lib(String Lib_Class_name)
         {
-            bool flag = false;
+            bool Found_Flag = false;
             UserControl_Obj_Class temp_Obj = null;
             try
             {
@@ -2562,14 +2561,14 @@ namespace WELMELIO
                 {
                     temp_Obj.UI_Controler.UICulture(Lang_Str);
                     Setup_Obj_Page.Set_Current_Lib(temp_Obj);
-                    flag = true;
+                    Found_Flag = true;
                 }
             }
             catch (Exception)
             {
                 temp_Obj = null;
             }
-            return flag;
+            return Found_Flag;
 
         }
         void Show_Update()
@@ -2642,9 +2641,9 @@ namespace WELMELIO
             // ToggleButton.IsChecked binds two-way by default, so flipping the switch writes
             // isSync. A switch follows later isSync changes only if Device_Info_Class raises
             // change notification for isSync.
-            System.Windows.Data.Binding myQueryIdsBinding = new System.Windows.Data.Binding("isSync");
-            myQueryIdsBinding.Source = mDevice_List[Device_Index];
-            Return_Button.SetBinding(ToggleButton.IsCheckedProperty, myQueryIdsBinding);
+            System.Windows.Data.Binding isSync_Binding = new System.Windows.Data.Binding("isSync");
+            isSync_Binding.Source = mDevice_List[Device_Index];
+            Return_Button.SetBinding(ToggleButton.IsCheckedProperty, isSync_Binding);
 
             string button_name = "RGB_Sync_But_" + Device_Index.ToString();
             if (this.FindName(button_name) != null)
@@ -2660,15 +2659,15 @@ namespace WELMELIO
             try
             {
                 ToggleButton SourceButton = (ToggleButton)sender;
-                int question_num = -1;
+                int device_index = -1;
                 int lib_index = -1;
                 // ToggleButton updates IsChecked before raising Click, so isSync already holds the
                 // new state when this runs. Sync_Info is then rebuilt from every device's flag.
-                if (Int32.TryParse(SourceButton.Uid, out question_num) && Int32.TryParse(SourceButton.Tag.ToString(), out lib_index))
+                if (Int32.TryParse(SourceButton.Uid, out device_index) && Int32.TryParse(SourceButton.Tag.ToString(), out lib_index))
                 {
                     Set_Device_RGB_Sync_By_Flag();
                     Set_Sync_All_But();
-                    Show_RGB_Page(question_num);
+                    Show_RGB_Page(device_index);
                 }
             }
             catch (Exception XE)
@@ -2704,7 +2703,7 @@ namespace WELMELIO
         }
         /// <summary>
         /// Acts only when the chosen row is the current device and the current capability is
-        /// RGB_SYNC. A synced device shows the shared sync page; an unsynced one shows its own
+        /// Cap_RGB. A synced device shows the shared sync page; an unsynced one shows its own
         /// library page. −1 means no row was chosen.
         /// </summary>
         void Show_RGB_Page(int Sel_Index)
@@ -2775,18 +2774,18 @@ namespace WELMELIO
             // The label is the only record of the button's state, so the strings here must match
             // Set_Sync_All_But exactly.
             String But_Text_String = ((Button)sender).Content.ToString();
-            Boolean Tag = true;
+            Boolean Sync_Status = true;
             if (But_Text_String == "SYNC ALL")
             {
                 ((Button)sender).Content = "SYNC OFF";
-                Tag = true;
+                Sync_Status = true;
             }
             else
             {
                 ((Button)sender).Content = "SYNC ALL";
-                Tag = false;
+                Sync_Status = false;
             }
-            Set_All_Device_RGB_Sync_Status(Tag);
+            Set_All_Device_RGB_Sync_Status(Sync_Status);
         }
         void Set_Device_RGB_Sync_By_Flag()
         {
@@ -2797,22 +2796,22 @@ namespace WELMELIO
             for (int i = 0; i < mDevice_List.Count; i++)
             {
                 Device_Info_Class Temp_info = mDevice_List[i];
-                Int32 temp_index;
+                Int32 lib_index;
                 // Every border is hidden first, then shown again only for synced devices whose
-                // library supports RGB_SYNC.
+                // library supports Cap_RGB.
                 Set_Sync_Border_Status(i, Visibility.Collapsed);
                 if (Temp_info.isSync == true)
                 {
-                     temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
-                    if (temp_index != -1)
+                     lib_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
+                    if (lib_index != -1)
                     {
-                        Device_Sync_Info Return_info = new Device_Sync_Info();
-                        Return_info.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
-                        Return_info.Device_ID = Temp_info.Device_Cap.Device_ID;
-                        Return_info.Support_Flag = Capability_Keys.Cap_RGB;
-                        Return_info.syncRGB = Lib_Obj.Lib_List[temp_index].ucSyncRGB;
+                        Device_Sync_Info Sync_Item = new Device_Sync_Info();
+                        Sync_Item.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
+                        Sync_Item.Device_ID = Temp_info.Device_Cap.Device_ID;
+                        Sync_Item.Support_Flag = Capability_Keys.Cap_RGB;
+                        Sync_Item.syncRGB = Lib_Obj.Lib_List[lib_index].ucSyncRGB;
 
-                        Sync_Info.Add(Return_info);
+                        Sync_Info.Add(Sync_Item);
                         Set_Sync_Border_Status(i, Visibility.Visible);
                     }
                 }
@@ -2836,29 +2835,29 @@ namespace WELMELIO
         }
         void Set_All_Device_RGB_Sync_Status(bool Status)
         {
-            int temp_index;
+            int lib_index;
             if (Status == true)
             {
                 Stop_RGB_Sync();
-                // Every device is marked synced and its border shown, even without an RGB_SYNC
+                // Every device is marked synced and its border shown, even without a Cap_RGB
                 // library. Only devices that have a library are added to Sync_Info, once each by
                 // category and ID.
                 for (int i=0;i< mDevice_List.Count;i++)
                 {
                     Device_Info_Class Temp_info = mDevice_List[i];
                     Temp_info.isSync = Status;
-                    Device_Sync_Info Return_info = new Device_Sync_Info();
-                    Return_info.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
-                    Return_info.Device_ID = Temp_info.Device_Cap.Device_ID;
-                    Return_info.Support_Flag = Capability_Keys.Cap_RGB;
+                    Device_Sync_Info Sync_Item = new Device_Sync_Info();
+                    Sync_Item.Device_Category_ID = (Category_ID_Enum)Temp_info.Device_Cap.Device_Category_ID;
+                    Sync_Item.Device_ID = Temp_info.Device_Cap.Device_ID;
+                    Sync_Item.Support_Flag = Capability_Keys.Cap_RGB;
                     Set_Sync_Border_Status(i, Visibility.Visible);
-                    temp_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
-                    if (temp_index != -1)
+                    lib_index = Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, Temp_info.Device_Cap, Device_List);
+                    if (lib_index != -1)
                     {
-                        Return_info.syncRGB = Lib_Obj.Lib_List[temp_index].ucSyncRGB;
-                        if(Sync_Info.FindIndex(X=>(X.Device_Category_ID== Return_info.Device_Category_ID)&&(X.Device_ID== Return_info.Device_ID))==-1)
+                        Sync_Item.syncRGB = Lib_Obj.Lib_List[lib_index].ucSyncRGB;
+                        if(Sync_Info.FindIndex(X=>(X.Device_Category_ID== Sync_Item.Device_Category_ID)&&(X.Device_ID== Sync_Item.Device_ID))==-1)
                         {
-                            Sync_Info.Add(Return_info);
+                            Sync_Info.Add(Sync_Item);
                         }
                     }
                 }
@@ -2878,13 +2877,13 @@ namespace WELMELIO
                 }
                 Sync_Info.Clear();
                 Set_Sync_info_To_Device();
-                temp_index = (mDevice_List.Count == 0) ? -1 : Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
-                if (temp_index != -1)
+                lib_index = (mDevice_List.Count == 0) ? -1 : Device_Info_Class.Find_Lib_Index(Capability_Keys.Cap_RGB, mDevice_List[0].Device_Cap, Device_List);
+                if (lib_index != -1)
                 {
                     Page_Nav.Current_Device_But = mDevice_List[0].Device_Cap;
                     Page_Nav.Current_Cap = Capability_Keys.Cap_RGB;
                     SetUI_To_Current_Device();
-                    Display_Frame.Navigate(Lib_Obj.Lib_List[temp_index].UI_Controler);
+                    Display_Frame.Navigate(Lib_Obj.Lib_List[lib_index].UI_Controler);
                 }
 
             }
@@ -3225,7 +3224,7 @@ namespace WELMELIO
         /// </summary>
         bool Check_Page_IS_First()
         {
-            bool temp = false;
+            bool Is_First = false;
 
             switch (Page_Nav.Current_Page_Nav)
             {
@@ -3237,7 +3236,7 @@ namespace WELMELIO
                     String Temp_str = Page_Nav.Current_Page_Nav.ToString();
                     if (Tool_Fun.Get_From_Key(Temp_str, 0) == 0)
                     {
-                        temp = true;
+                        Is_First = true;
                         Tool_Fun.Save_To_Key(Temp_str, 1);
                         ShowInstructionFirstTimeUseBox();
                     }
@@ -3245,7 +3244,7 @@ namespace WELMELIO
                 default:
                     break;
             }
-            return temp;
+            return Is_First;
         }
         void ShowInstructionBox()
         {
