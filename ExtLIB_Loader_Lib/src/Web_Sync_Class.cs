@@ -94,7 +94,7 @@ namespace ExtLIB_Loader_Lib
             try
             {
                 Dev_cap_Temp.Support_Flag = (int)Capability_Keys.Cap_Update;
-                Dev_cap_Temp.Device_Category_ID = -1;
+                Dev_cap_Temp.Device_Category_ID = (int)Category_ID_Enum.GCC;
                 Dev_cap_Temp.Device_ID = 0;
                 Dev_cap_Temp.Device_Desp_Name = "LIB Update";
                 Dev_cap_Temp.Ext_Desp = new Dictionary<string, string>();
